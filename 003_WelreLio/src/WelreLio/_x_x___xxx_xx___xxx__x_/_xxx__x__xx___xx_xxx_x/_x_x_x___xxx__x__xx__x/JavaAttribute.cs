@@ -1,0 +1,11 @@
+using ___x___xxx_x_x__x_____x_ = WelreLio._x_x___xxx_xx___xxx__x_.___x___xxx_x_x__x_____x_;
+
+namespace WelreLio._x_x___xxx_xx___xxx__x_._xxx__x__xx___xx_xxx_x._x_x_x___xxx__x__xx__x
+{
+    public class JavaAttribute
+    {
+        public int _x_x_____x_xx____x_x____ { get; set; }
+
+        public int _x_xxxxxx__x_____xxxxx_ { get; set; }
+    }
+}
