@@ -709,7 +709,7 @@ namespace WelreLio.Core.Data.Sqlite
 				minLocationLength = 150;
 				minLength = -1;
 			}
-			var attachments = conn.GetUnderlyingConnection<SQLiteConnection>().Table<Attachment>().Where(at => at.BrainId == conn.BrainId && aTypes.Contains(at.TypeInt) && at.SourceTypeInt == (int)Attachment.EntityType.Thought);
+			IEnumerable<Attachment> attachments = conn.GetUnderlyingConnection<SQLiteConnection>().Table<Attachment>().Where(at => at.BrainId == conn.BrainId && aTypes.Contains(at.TypeInt) && at.SourceTypeInt == (int)Attachment.EntityType.Thought);
 
 			string ideaFileName = FileManager.GetNotesFileName(NoteType.Idea);
 			if (skipProjectNotes)

@@ -1,0 +1,40 @@
+using System.Text.Json.Serialization;
+
+namespace WelreLio.Graphics
+{
+    /// <summary>
+    /// A 32-bit ARGB colour.
+    /// </summary>
+    public readonly struct Color
+    {
+        public int Argb { get; }
+
+        [JsonConstructor]
+        public Color(int argb)
+        {
+            Argb = argb;
+        }
+
+        [JsonIgnore]
+        public byte A => (byte)((Argb >> 24) & 0xFF);
+
+        [JsonIgnore]
+        public byte R => (byte)((Argb >> 16) & 0xFF);
+
+        [JsonIgnore]
+        public byte G => (byte)((Argb >> 8) & 0xFF);
+
+        [JsonIgnore]
+        public byte B => (byte)(Argb & 0xFF);
+
+        public static Color FromArgb(int argb)
+        {
+            return new Color(argb);
+        }
+
+        public static Color FromArgb(int alpha, Color baseColor)
+        {
+            return new Color((alpha << 24) | (baseColor.Argb & 0x00FFFFFF));
+        }
+    }
+}

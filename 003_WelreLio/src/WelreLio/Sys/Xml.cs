@@ -1,0 +1,4 @@
+// ConverterBase imports this namespace; nothing of it is used by the importers.
+namespace WelreLio.Sys.Xml
+{
+}
