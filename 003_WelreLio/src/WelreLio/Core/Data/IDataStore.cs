@@ -40,6 +40,8 @@ namespace WelreLio.Core.Data
 
         List<Link> GetLinks(Guid thoughtId, IDataStoreConnection conn);
 
+        Link GetLink(Guid thoughtIdA, Guid thoughtIdB, IDataStoreConnection conn);
+
         List<Attachment> GetAllAttachments(Guid sourceId, IDataStoreConnection conn);
 
         List<Thought> GetThoughts(HashSet<Guid> thoughtIds, bool includeForgotten, IDataStoreConnection conn);

@@ -92,7 +92,7 @@ namespace WelreLio.Core.DataExchange
             foreach (var entity in entities)
                 entity.BrainId = brainId;
             var existing = new HashSet<Guid>(brainDataStore.GetExistingEntityIds<T>(entities.Select(e => e.Id), conn));
-            var added = entities.Where(e => !existing.Contains(e.Id)).ToList();
+            var added = entities.Where(e => !existing.Contains(e.Id) && !LinksPairThatIsLinked(e, conn)).ToList();
             brainDataStore.Batch(added, BatchSize, e => brainDataStore.Insert(e, conn), conn);
             if (!keepExisting)
             {
@@ -100,6 +100,14 @@ namespace WelreLio.Core.DataExchange
                 brainDataStore.Batch(replaced, BatchSize, e => brainDataStore.UpdateSyncable(e, conn, true), conn);
             }
             return added.Count;
+        }
+
+        /// <summary>
+        /// A link between two thoughts that the brain links already is not added again.
+        /// </summary>
+        private bool LinksPairThatIsLinked(SyncEntityBase entity, IDataStoreConnection conn)
+        {
+            return entity is Link link && brainDataStore.GetLink(link.ThoughtIdA, link.ThoughtIdB, conn) != null;
         }
 
         /// <summary>
