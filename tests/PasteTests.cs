@@ -29,7 +29,7 @@ namespace WelreLio.Tests
             // The same paste again links nothing twice.
             start.Run("paste", brainId.ToString(), house.ToString(), start.Write("again.txt", "Tomatoes\n"));
             var again = start.Run("show", brainId.ToString(), house.ToString()).Output;
-            Assert.Single(again.Split('\n').Where(l => l.Contains("child: Tomatoes")));
+            Assert.Single(again.Split('\n'), l => l.Contains("child: Tomatoes"));
         }
 
         [Fact]

@@ -90,8 +90,10 @@ namespace WelreLio.Core.Model
         SubDirectory = Directory,
         DropBoxDirectory = 5,
         RemoteFolder = DropBoxDirectory,
+        // A thought's note, its notes.html file.
         Note = 6,
         RichText = Note,
+        Html = Note,
         Icon = 7,
         InternalLink = 8,
         Contact = 9,
@@ -99,7 +101,6 @@ namespace WelreLio.Core.Model
         Image = 11,
         Photo = 12,
         Picture = 13,
-        Html = 14,
         PowerPoint = 15,
         ThirdDimensionalModelE12 = 16,
         WelreLio7Attachment = 17

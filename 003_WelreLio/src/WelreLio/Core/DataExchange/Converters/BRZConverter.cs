@@ -116,7 +116,7 @@ namespace WelreLio.Core.DataExchange.Converters
 				}
 				conversionJob.AddEntity<Link>(link);
 			}
-			List<Attachment> attachments = new List<Attachment>();
+			List<Tuple<Attachment, string>> attachments = new List<Tuple<Attachment, string>>();
 			foreach (Attachment attachment in JsonFileEntityStore.ReadEntities<Attachment>(Path.Combine(conversionJob.WorkingDirectory, "attachments.json")))
 			{
 				bool isFileBased = attachment.Type == AttachmentType.File || attachment.Type == AttachmentType.Directory || attachment.Type == AttachmentType.WelreLio7Attachment || attachment.Type == AttachmentType.Html || attachment.Type == AttachmentType.Picture || attachment.Type == AttachmentType.PowerPoint || attachment.Type == AttachmentType.ThirdDimensionalModelE12;
@@ -171,14 +171,13 @@ namespace WelreLio.Core.DataExchange.Converters
 					}
 					else
 					{
-						attachments.Add(attachment);
+						attachments.Add(Tuple.Create(attachment, str1));
 					}
 				}
 				conversionJob.AddEntity<Attachment>(attachment);
 			}
-			foreach (Attachment attachment in attachments)
+			foreach ((Attachment attachment, string str2) in attachments)
 			{
-				string str2 = conversionJob.SourceBrainFilePathResolver.ResolveFullAttachmentLocation(attachment);
 				string str3 = conversionJob.OutputBrainFilePathResolver.ResolveFullAttachmentLocation(attachment);
 				DirectoryInfo directoryInfo = new DirectoryInfo(Path.GetDirectoryName(str2));
 				if (directoryInfo.Exists)
