@@ -181,6 +181,13 @@ namespace WelreLio.App
                 foreach (var link in links.OrderBy(l => Describe(l, thought.Id)))
                 {
                     var otherId = link.ThoughtIdA == thought.Id ? link.ThoughtIdB : link.ThoughtIdA;
+                    var calendarEvent = others.ContainsKey(otherId) ? null : store.Get<CalendarEvent>(otherId, conn);
+                    if (calendarEvent != null)
+                    {
+                        output.WriteLine($"  event: {calendarEvent.Summary}, {calendarEvent.StartDateTime:yyyy-MM-dd HH:mm} to " +
+                                         $"{calendarEvent.EndDateTime:HH:mm}" + (string.IsNullOrEmpty(calendarEvent.Location) ? "" : $" at {calendarEvent.Location}"));
+                        continue;
+                    }
                     var name = others.TryGetValue(otherId, out var other) ? other.Name : "?";
                     output.WriteLine($"  {Describe(link, thought.Id)}: {name}  [{otherId}]" + (string.IsNullOrEmpty(link.Name) ? "" : $"  \"{link.Name}\""));
                 }

@@ -26,9 +26,9 @@ namespace WelreLio.Core.FileSystem
         }
 
         /// <summary>
-        /// Unpacks a zip whose entries may have names too long for the disk: such a name is cut
-        /// short (keeping its extension and made unique). Returns the changed paths, from the
-        /// entry's path to the path written, both relative and with '/'.
+        /// Unpacks a zip whose entries may have names too long for the disk: such a file or folder
+        /// name is cut short, keeping its extension and made unique. Returns the changed names,
+        /// from the name in the zip to the name written.
         /// </summary>
         public static Dictionary<string, string> UnzipLongPaths(string zipPath, string destinationDirectory,
             Action<int> progress)
@@ -40,17 +40,18 @@ namespace WelreLio.Core.FileSystem
                 var count = 0;
                 foreach (var entry in archive.Entries)
                 {
-                    var entryPath = entry.FullName.Replace('\\', '/');
-                    var parts = entryPath.Split('/');
+                    var parts = entry.FullName.Replace('\\', '/').Split('/');
                     for (var i = 0; i < parts.Length; i++)
-                        parts[i] = ShortenName(parts[i]);
-                    var newPath = string.Join("/", parts);
-                    if (newPath != entryPath)
-                        changes[entryPath.TrimEnd('/')] = newPath.TrimEnd('/');
-                    var target = Path.GetFullPath(Path.Combine(root, newPath));
+                    {
+                        var shortName = ShortenName(parts[i]);
+                        if (shortName != parts[i])
+                            changes[parts[i]] = shortName;
+                        parts[i] = shortName;
+                    }
+                    var target = Path.GetFullPath(Path.Combine(root, string.Join("/", parts)));
                     if (!target.StartsWith(root, StringComparison.Ordinal))
                         throw new IOException("The zip entry " + entry.FullName + " lies outside the destination folder.");
-                    if (entryPath.EndsWith("/"))
+                    if (entry.FullName.EndsWith("/"))
                     {
                         Directory.CreateDirectory(target);
                     }
@@ -80,14 +81,18 @@ namespace WelreLio.Core.FileSystem
         }
 
         /// <summary>
-        /// The path that a file got when it was unpacked (see UnzipLongPaths).
+        /// A path with each of its names that was changed on unpacking (see UnzipLongPaths)
+        /// replaced by the name written.
         /// </summary>
         public static string GetChangedPath(string path, Dictionary<string, string> changes)
         {
-            if (changes == null || path == null)
-                return path;
-            var key = path.Replace('\\', '/');
-            return changes.TryGetValue(key, out var changed) ? changed : path;
+            var parts = path.Replace('\\', '/').Split('/');
+            for (var i = 0; i < parts.Length; i++)
+            {
+                if (changes.TryGetValue(parts[i], out var changed))
+                    parts[i] = changed;
+            }
+            return string.Join("/", parts);
         }
 
         public static string GetFileOrDirectoryName(string path)

@@ -5,17 +5,19 @@ namespace WelreLio.Core.Model
 
     public enum ThoughtKind
     {
+        // Brain 8 numbers its kinds 0 to 4: a normal thought, a type (abstract idea), an event
+        // (idea perspective), a tag (search normal) and a search (unvisited).
         Normal = 0,
         Type = 1,
-        Tag = 2,
-        Event = 3,
-        Markdown = 4,
-        AbstractIdea = 5,
-        IdeaPerspective = 6,
-        SearchNormal = 7,
-        SearchUnvisited = 8,
-        ThreeDimensionalModel = 9,
-        Unsupported = 10
+        AbstractIdea = Type,
+        Event = 2,
+        IdeaPerspective = Event,
+        Tag = 3,
+        SearchNormal = Tag,
+        SearchUnvisited = 4,
+        Markdown = 5,
+        ThreeDimensionalModel = 6,
+        Unsupported = 7
     }
 
     public enum ThoughtIconType

@@ -87,7 +87,8 @@ namespace WelreLio.Core.DataExchange.Converters
                 }
 
                 if (result?.DidSucceed != true)
-                    return ConversionManagerResult.CreateError(Localization.GetText("Error.GenericErrorDetailsLogged"));
+                    return ConversionManagerResult.CreateError(string.IsNullOrEmpty(result?.ErrorMessage)
+                        ? Localization.GetText("Error.GenericErrorDetailsLogged") : result.ErrorMessage);
                 var orphanThoughtIds = conversionJob.GetOrphanThoughtIds();
 
                 // Edit mode. Just add child to existing brain
