@@ -55,7 +55,8 @@ namespace WelreLio.App
             {
                 new PlainTextConverter(),
                 new BRZConverter(),
-                new JavaBrainConverter()
+                new JavaBrainConverter(),
+                new BrainXMLConverter()
             };
         }
 

@@ -1,5 +1,9 @@
 // Namespaces that the importers import and use nothing from.
 
+namespace WelreLio.Core.ApplicationContext
+{
+}
+
 namespace WelreLio.Core.Database
 {
 }

@@ -12,6 +12,10 @@ namespace WelreLio.Core.Model
 
         public string Label { get; set; }
 
+        public string DisplayName { get; set; }
+
+        public string CachedLabel { get; set; }
+
         [Column("Kind")]
         public int KindInt { get; set; }
 

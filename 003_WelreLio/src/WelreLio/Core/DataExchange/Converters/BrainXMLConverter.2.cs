@@ -47,7 +47,7 @@ namespace WelreLio.Core.DataExchange.Converters
 		public override InitializationResult Initialize(string sourcePath, string workingDirectory, Guid userId)
 		{
 			XmlSerializer xmlSerializer = new XmlSerializer(typeof(BrainData));
-			using (FileStream fileStream = new FileStream(sourcePath, FileMode.Open))
+			using (FileStream fileStream = new FileStream(sourcePath, FileMode.Open, FileAccess.Read))
 			{
 				this.brainFromXML = (BrainData)xmlSerializer.Deserialize(fileStream);
 			}
@@ -302,7 +302,7 @@ namespace WelreLio.Core.DataExchange.Converters
 			{
 				num = 0;
 			}
-			str = str.Substring(0, str.LastIndexOf("@"));
+			str = str.LastIndexOf("@") < 0 ? str : str.Substring(0, str.LastIndexOf("@"));
 			if (string.IsNullOrEmpty(str))
 			{
 				return DateTime.UtcNow;
