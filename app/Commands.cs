@@ -174,7 +174,9 @@ namespace WelreLio.App
                 var store = services.BrainDataStore;
                 var conn = context.Connection;
                 var thought = context.ActiveThought;
-                output.WriteLine($"{thought.Name}  [{thought.Id}]" + (string.IsNullOrEmpty(thought.Label) ? "" : $"  label: {thought.Label}"));
+                output.WriteLine($"{thought.Name}  [{thought.Id}]" + (string.IsNullOrEmpty(thought.Label) ? "" : $"  label: {thought.Label}") +
+                                 (thought.ForegroundColor.HasValue ? $"  colour: #{thought.ForegroundColor.Value.Argb:x8}" : "") +
+                                 (thought.BackgroundColor.HasValue ? $"  background: #{thought.BackgroundColor.Value.Argb:x8}" : ""));
                 var links = store.GetLinks(thought.Id, conn);
                 var others = store.GetThoughts(new HashSet<Guid>(links.Select(l => l.ThoughtIdA == thought.Id ? l.ThoughtIdB : l.ThoughtIdA)), true, conn)
                     .ToDictionary(t => t.Id);

@@ -56,7 +56,8 @@ namespace WelreLio.App
                 new PlainTextConverter(),
                 new BRZConverter(),
                 new JavaBrainConverter(),
-                new BrainXMLConverter()
+                new BrainXMLConverter(),
+                new FreeMindConverter()
             };
         }
 

@@ -60,8 +60,15 @@ namespace WelreLio.Core.Model
 
         public int Thickness { get; set; }
 
+        [Column("Color")]
+        public int? ColorArgb { get; set; }
+
         [Ignore]
-        public Color? Color { get; set; }
+        public Color? Color
+        {
+            get => ColorArgb.HasValue ? Graphics.Color.FromArgb(ColorArgb.Value) : (Color?)null;
+            set => ColorArgb = value?.Argb;
+        }
 
         public static Link CreateNew()
         {

@@ -36,11 +36,25 @@ namespace WelreLio.Core.Model
 
         public int ACType { get; set; }
 
-        [Ignore]
-        public Color? BackgroundColor { get; set; }
+        [Column("BackgroundColor")]
+        public int? BackgroundColorArgb { get; set; }
 
         [Ignore]
-        public Color? ForegroundColor { get; set; }
+        public Color? BackgroundColor
+        {
+            get => BackgroundColorArgb.HasValue ? Color.FromArgb(BackgroundColorArgb.Value) : (Color?)null;
+            set => BackgroundColorArgb = value?.Argb;
+        }
+
+        [Column("ForegroundColor")]
+        public int? ForegroundColorArgb { get; set; }
+
+        [Ignore]
+        public Color? ForegroundColor
+        {
+            get => ForegroundColorArgb.HasValue ? Color.FromArgb(ForegroundColorArgb.Value) : (Color?)null;
+            set => ForegroundColorArgb = value?.Argb;
+        }
 
         [Ignore]
         public ThoughtIconInfo ThoughtIconInfo { get; set; }

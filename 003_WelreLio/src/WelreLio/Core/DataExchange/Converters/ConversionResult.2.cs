@@ -23,7 +23,7 @@ namespace WelreLio.Core.DataExchange.Converters
             ErrorMessage = errorMessage;
         }
 
-        public static ConversionResult CreateSuccess(Guid homeThoughtId, int orphanedAttachmentCount)
+        public static ConversionResult CreateSuccess(Guid homeThoughtId, int orphanedAttachmentCount = 0)
         {
             return new ConversionResult(true, homeThoughtId, orphanedAttachmentCount, "");
         }

@@ -5,6 +5,7 @@ using System.Xml;
 using System.Xml.Serialization;
 using MMclasses;
 using WelreLio.Core.Model;
+using WelreLio.Core.Model.Transient;
 using WelreLio.Graphics;
 using WelreLio.Sys.Logging;
 
