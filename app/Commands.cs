@@ -97,6 +97,9 @@ namespace WelreLio.App
                     return Fail($"Error: no format takes \"{Path.GetFileName(sourcePath)}\"; name one with --as.");
             }
 
+            if (Directory.Exists(sourcePath) && !Directory.EnumerateFileSystemEntries(sourcePath).Any())
+                return Fail($"Error: the folder {sourcePath} is empty.");
+
             Guid existingBrainId = Guid.Empty, existingThoughtId = Guid.Empty;
             if (into != null)
             {

@@ -57,7 +57,8 @@ namespace WelreLio.App
                 new BRZConverter(),
                 new JavaBrainConverter(),
                 new BrainXMLConverter(),
-                new FreeMindConverter()
+                new FreeMindConverter(),
+                new FolderConverter()
             };
         }
 

@@ -171,7 +171,7 @@ namespace WelreLio.Core.DataExchange.Converters
             return GuidUtility.Create(DestinationBrainId, oldValue.ToString());
         }
 
-        public void AddExternalAttachment(string name, string location, Guid sourceThoughtId, bool isUrl)
+        public void AddExternalAttachment(string name, string location, Guid sourceThoughtId, bool isUrl = false)
         {
             if (name.Length > 1024)
             {
@@ -183,7 +183,7 @@ namespace WelreLio.Core.DataExchange.Converters
         }
 
         public void AddInternalFileAttachment(string path, string fileName, long size, Guid sourceThoughtId,
-            bool isIcon)
+            bool isIcon = false)
         {
             if (!File.Exists(path))
             {
