@@ -76,7 +76,7 @@ namespace WelreLio.App
             if (args.Count == 0 && displayName == null && into == null)
             {
                 foreach (var c in converters)
-                    output.WriteLine($"{c.DisplayName}: {string.Join(", ", c.FileExtensions.Select(e => "." + e))}");
+                    output.WriteLine($"{c.DisplayName}: {string.Join(", ", c.FileExtensions.Select(e => "." + e.TrimStart('.')))}");
                 return 0;
             }
             if (args.Count != 1)
@@ -92,7 +92,7 @@ namespace WelreLio.App
             else
             {
                 var extension = Path.GetExtension(sourcePath).TrimStart('.');
-                converter = converters.FirstOrDefault(c => c.FileExtensions.Any(e => string.Equals(e, extension, StringComparison.OrdinalIgnoreCase)));
+                converter = converters.FirstOrDefault(c => c.FileExtensions.Any(e => string.Equals(e.TrimStart('.'), extension, StringComparison.OrdinalIgnoreCase)));
                 if (converter == null)
                     return Fail($"Error: no format takes \"{Path.GetFileName(sourcePath)}\"; name one with --as.");
             }

@@ -58,7 +58,9 @@ namespace WelreLio.App
                 new JavaBrainConverter(),
                 new BrainXMLConverter(),
                 new FreeMindConverter(),
-                new FolderConverter()
+                new FolderConverter(),
+                new XMindConverter(),
+                new OpmlConverter()
             };
         }
 

@@ -36,5 +36,10 @@ namespace WelreLio.Graphics
         {
             return new Color((alpha << 24) | (baseColor.Argb & 0x00FFFFFF));
         }
+
+        public static Color FromArgb(int alpha, int red, int green, int blue)
+        {
+            return new Color((alpha << 24) | (red << 16) | (green << 8) | blue);
+        }
     }
 }

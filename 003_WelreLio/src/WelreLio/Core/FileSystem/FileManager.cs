@@ -95,6 +95,12 @@ namespace WelreLio.Core.FileSystem
             return string.Join("/", parts);
         }
 
+        public static void DeleteDirectory(string path, bool recursive)
+        {
+            if (Directory.Exists(path))
+                Directory.Delete(path, recursive);
+        }
+
         public static string GetFileOrDirectoryName(string path)
         {
             return Path.GetFileName(path.TrimEnd('/', '\\'));

@@ -37,6 +37,7 @@ namespace WelreLio.Core.Model
     public enum LinkKind
     {
         Normal = 0,
+        Standard = Normal,
         Jump = 2
     }
 
@@ -52,13 +53,20 @@ namespace WelreLio.Core.Model
         SecondThoughtIsParentOfFirst = Child,
         Parent = 2,
         FirstThoughtIsParentOfSecond = Parent,
-        Jump = 3
+        ParentOf = Parent,
+        Simple = Parent,
+        Jump = 3,
+        Jumps = Jump,
+        // A thought that is placed apart and not linked.
+        Other = 4
     }
 
     public enum LinkMeaning
     {
         UserDefined = 0,
         RelatedThought = UserDefined,
+        Normal = UserDefined,
+        None = UserDefined,
         BrainDriven = 1,
         Undersearch = 2,
         Oversearch = 3,
@@ -70,7 +78,10 @@ namespace WelreLio.Core.Model
         SubTag = 9,
         InstanceOf = 10,
         TypeOf = 11,
-        System = 12
+        System = 12,
+        Refinement = 13,
+        Child = 14,
+        Organization = 15
     }
 
     public enum AttachmentType
@@ -101,11 +112,13 @@ namespace WelreLio.Core.Model
         Contact = 9,
         Text = 10,
         Image = 11,
+        ImageAttachment = Image,
         Photo = 12,
         Picture = 13,
         PowerPoint = 15,
         ThirdDimensionalModelE12 = 16,
-        WelreLio7Attachment = 17
+        WelreLio7Attachment = 17,
+        LegacyAttachment = 18
     }
 
     public enum AttachmentFileState

@@ -182,8 +182,8 @@ namespace WelreLio.Core.DataExchange.Converters
             this.AddEntity(attachment);
         }
 
-        public void AddInternalFileAttachment(string path, string fileName, long size, Guid sourceThoughtId,
-            bool isIcon = false)
+        public Guid AddInternalFileAttachment(string path, string fileName, long size, Guid sourceThoughtId,
+            bool isIcon = false, AttachmentType type = AttachmentType.File)
         {
             if (!File.Exists(path))
             {
@@ -191,12 +191,12 @@ namespace WelreLio.Core.DataExchange.Converters
                     LogMessage.Create(
                         $"Trying to create Attachment for {sourceThoughtId} with file {path}, but the file does not exist. Attachment will not be created.",
                         new object[] { }));
-                return;
+                return Guid.Empty;
             }
 
             var lastWriteTimeUtc = new FileInfo(path).LastWriteTimeUtc;
             var attachment = new Attachment(DestinationBrainId, sourceThoughtId, Attachment.EntityType.Thought, fileName,
-                fileName, size, lastWriteTimeUtc, AttachmentType.File);
+                fileName, size, lastWriteTimeUtc, type);
             attachment.IsIcon = isIcon;
             var destinationPath = OutputBrainFilePathResolver.ResolveFullAttachmentLocation(attachment);
             if (File.Exists(destinationPath))
@@ -204,12 +204,54 @@ namespace WelreLio.Core.DataExchange.Converters
                 logger.Warn(LogMessage.Create(
                     $"Trying to create Attachment for {sourceThoughtId} with file {path}, but a file with the same name has already been added. Attachment will not be created.",
                     new object[] { }));
-                return;
+                return Guid.Empty;
             }
 
             Directory.CreateDirectory(Path.GetDirectoryName(destinationPath));
             File.Copy(path, destinationPath);
             this.AddEntity(attachment);
+            return attachment.Id;
+        }
+
+        public Task AddEntityAsync<T>(T entity) where T : SyncEntityBase
+        {
+            AddEntity(entity);
+            return Task.CompletedTask;
+        }
+
+        public Task AddLinkAsync(Guid thoughtIdA, Guid thoughtIdB, LinkMeaning linkMeaning, LinkRelation linkRelation,
+            string name, WelreLio.Graphics.Color? color, Guid? typeId, LinkKind kind)
+        {
+            var link = Link.CreateNew();
+            link.Id = GetGuid(thoughtIdA.ToString() + thoughtIdB.ToString());
+            link.Meaning = linkMeaning;
+            link.Relation = linkRelation;
+            link.Kind = kind;
+            link.Name = name;
+            link.Color = color;
+            link.TypeId = typeId;
+            link.ThoughtIdA = thoughtIdA;
+            link.ThoughtIdB = thoughtIdB;
+            AddEntity(link);
+            return Task.CompletedTask;
+        }
+
+        public Task AddNoteAsync(string noteText, Guid sourceThoughtId)
+        {
+            AddNote(noteText, sourceThoughtId);
+            return Task.CompletedTask;
+        }
+
+        public Task AddExternalAttachmentAsync(string name, string location, Guid sourceThoughtId, bool isUrl)
+        {
+            AddExternalAttachment(name, location, sourceThoughtId, isUrl);
+            return Task.CompletedTask;
+        }
+
+        public Task<Guid> AddInternalFileAttachmentAsync(string path, string fileName, long size, Guid sourceThoughtId,
+            AttachmentType type)
+        {
+            return Task.FromResult(AddInternalFileAttachment(path, fileName, size, sourceThoughtId, false, type));
         }
 
         public void Dispose()

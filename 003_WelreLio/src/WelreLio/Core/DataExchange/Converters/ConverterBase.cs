@@ -32,9 +32,47 @@ namespace WelreLio.Core.DataExchange.Converters
             get;
         }
 
-        public abstract InitializationResult Initialize(string sourcePath, string workingDirectory, Guid userId);
+        public virtual string Icon
+        {
+            get { return ""; }
+        }
 
-        public abstract ConversionResult Convert(ConversionJob conversionJob);
+        public virtual string Description
+        {
+            get { return ""; }
+        }
+
+        public virtual ImportType ImportType
+        {
+            get { return ImportType.Other; }
+        }
+
+        public virtual Microsoft.Maui.Storage.PickOptions FilePickOptions
+        {
+            get { return null; }
+        }
+
+        // A converter overrides either the synchronous or the asynchronous pair; each of the pair
+        // it leaves runs the other one.
+        public virtual InitializationResult Initialize(string sourcePath, string workingDirectory, Guid userId)
+        {
+            return InitializeAsync(sourcePath, workingDirectory, userId).GetAwaiter().GetResult();
+        }
+
+        public virtual ConversionResult Convert(ConversionJob conversionJob)
+        {
+            return ConvertAsync(conversionJob).GetAwaiter().GetResult();
+        }
+
+        public virtual Task<InitializationResult> InitializeAsync(string sourcePath, string workingDirectory, Guid userId)
+        {
+            return Task.FromResult(Initialize(sourcePath, workingDirectory, userId));
+        }
+
+        public virtual Task<ConversionResult> ConvertAsync(ConversionJob conversionJob)
+        {
+            return Task.FromResult(Convert(conversionJob));
+        }
 
         protected string ConvertNotesText(string notesStr, Attachment attachment, Dictionary<string, string> assetToNewFileNameWithExt = null)
         {
