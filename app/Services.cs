@@ -60,7 +60,9 @@ namespace WelreLio.App
                 new FreeMindConverter(),
                 new FolderConverter(),
                 new XMindConverter(),
-                new OpmlConverter()
+                new OpmlConverter(),
+                new MarkdownFilesConverter(),
+                new ObsidianVaultConverter()
             };
         }
 

@@ -31,7 +31,9 @@ namespace WelreLio.Core.Model
         FileManager = 2,
         Notebook = 3,
         ThreeDimensional = 4,
-        SpecialNormalFolder = 5
+        SpecialNormalFolder = 5,
+        // A symbol of the icon font.
+        Glyph = 6
     }
 
     public enum LinkKind

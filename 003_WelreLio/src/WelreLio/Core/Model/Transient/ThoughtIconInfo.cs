@@ -1,3 +1,6 @@
+using System.Text.Json.Serialization;
+using Keza.Model;
+
 namespace WelreLio.Core.Model.Transient
 {
     /// <summary>
@@ -17,8 +20,11 @@ namespace WelreLio.Core.Model.Transient
 
         public int Version { get; }
 
+        public GlyphIcon Glyph { get; }
+
+        [JsonConstructor]
         public ThoughtIconInfo(ThoughtIconType type, string storageLocation, long fileLength, bool hasNote,
-            bool crossBrainLink, int version = 0)
+            bool crossBrainLink, int version = 0, GlyphIcon glyph = GlyphIcon.None)
         {
             Type = type;
             StorageLocation = storageLocation;
@@ -26,6 +32,14 @@ namespace WelreLio.Core.Model.Transient
             HasNote = hasNote;
             CrossBrainLink = crossBrainLink;
             Version = version;
+            Glyph = glyph;
+        }
+
+        /// <summary>
+        /// A symbol of the icon font as the icon.
+        /// </summary>
+        public ThoughtIconInfo(ThoughtIconType type, GlyphIcon glyph) : this(type, "", 0, false, false, 0, glyph)
+        {
         }
     }
 }
