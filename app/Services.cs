@@ -58,6 +58,7 @@ namespace WelreLio.App
                 new JavaBrainConverter(),
                 new BrainXMLConverter(),
                 new FreeMindConverter(),
+                new MmapConverter(),
                 new FolderConverter(),
                 new XMindConverter(),
                 new OpmlConverter(),

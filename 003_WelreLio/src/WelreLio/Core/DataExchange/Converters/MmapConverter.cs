@@ -11,6 +11,7 @@ using WelreLio.Graphics;
 namespace WelreLio.Core.DataExchange.Converters
 {
 	using MMAPclasses;
+	using Color = WelreLio.Graphics.Color;
 
 	public class MmapConverter : ConverterBase
 	{
@@ -116,7 +117,7 @@ namespace WelreLio.Core.DataExchange.Converters
                 if (null != topic.AttachmentGroup)
                     foreach (AttachmentData attData in topic.AttachmentGroup.AttachmentData)
                     {
-                        if (attData.Type == AttachmentKindType.File)
+                        if (attData.Type == AttachmentType.urnmindjetFile)
                         {
                             string recordedPath = (string)attData.Item;
                             string actualPath = ResolveExtractedPath(conversionJob.WorkingDirectory, recordedPath);
@@ -129,7 +130,7 @@ namespace WelreLio.Core.DataExchange.Converters
                         }
                     }
 
-                if (null != topic.OneImage && topic.OneImage.Image.ImageData.ImageType == ImageDataEnumType.File)
+                if (null != topic.OneImage && topic.OneImage.Image.ImageData.ImageType == ImageType.urnmindjetPngImage)
                 {
                     string recordedPath = (string)topic.OneImage.Image.ImageData.Item;
                     string actualPath = ResolveExtractedPath(conversionJob.WorkingDirectory, recordedPath);
