@@ -8,6 +8,8 @@ using WelreLio.Core.DataExchange.Converters;
 using WelreLio.Core.FileSystem;
 using WelreLio.Core.Model;
 using WelreLio.Core.Model.Transient;
+using WelreLio.Drawing.Mac;
+using WelreLio.Graphics;
 
 namespace WelreLio.App
 {
@@ -23,7 +25,11 @@ namespace WelreLio.App
             "  paste <brainId> <thoughtId> <outline.txt>\n" +
             "  brains\n" +
             "  show <brainId> [<thoughtId>]\n" +
-            "  search <brainId> <text>";
+            "  search <brainId> <text>\n" +
+            "  render <brainId> <out.png> [<thoughtId>]";
+
+        private const int RenderWidth = 1024;
+        private const int RenderHeight = 640;
 
         private readonly TextWriter output;
 
@@ -58,6 +64,8 @@ namespace WelreLio.App
                         return rest.Count is 1 or 2 ? Show(services, rest) : Fail(Usage, 2);
                     case "search":
                         return rest.Count == 2 ? Search(services, rest) : Fail(Usage, 2);
+                    case "render":
+                        return rest.Count is 2 or 3 ? Render(services, rest) : Fail(Usage, 2);
                     default:
                         return Fail(Usage, 2);
                 }
@@ -236,6 +244,32 @@ namespace WelreLio.App
             finally
             {
                 conn.Close();
+            }
+            return 0;
+        }
+
+        private int Render(Services services, List<string> args)
+        {
+            if (!Guid.TryParse(args[0], out var brainId))
+                return Fail("Error: render takes a brain id.");
+            var thoughtId = Guid.Empty;
+            if (args.Count == 3 && !Guid.TryParse(args[2], out thoughtId))
+                return Fail("Error: render takes a thought id after the file name.");
+            if (thoughtId == Guid.Empty)
+                thoughtId = ReadSettings(services, brainId)?.HomeThoughtId ?? Guid.Empty;
+            var opened = OpenBrain(services, brainId, thoughtId);
+            if (!opened.DidSucceed)
+                return Fail("Error: " + string.Join(" ", opened.Messages));
+            using (var context = opened.Data)
+            {
+                MacOffscreenStageRenderer.InitializeNSApplication();
+                IGraphicsManager graphicsManager = new MacGraphicsManager();
+                var controller = new ThoughtStageController(graphicsManager.CreateStage(), context,
+                    services.BrainDataStore, services.BrainFilePathResolverFactory);
+                var renderer = new MacOffscreenStageRendererFactory().Create(controller, RenderWidth, RenderHeight);
+                using (var file = File.Create(args[1]))
+                    renderer.RenderToStream(file);
+                output.WriteLine($"Rendered \"{context.ActiveThought.Name}\" to {args[1]}");
             }
             return 0;
         }

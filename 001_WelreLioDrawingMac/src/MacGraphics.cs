@@ -152,6 +152,7 @@ namespace WelreLio.Drawing.Mac {
 		});
 
         public MacGraphics(MacImageManager imageManager) { this.imageManager = imageManager; }
+        public MacGraphics() : this(new MacImageManager()) { }
 		public void SetStage(Stage stage) { this.stage = stage; }
 
 		public void ClearToTransparent() {

@@ -27,6 +27,21 @@ namespace WelreLio.Graphics
         [JsonIgnore]
         public byte B => (byte)(Argb & 0xFF);
 
+        public static Color Black => new Color(unchecked((int)0xFF000000));
+
+        public int ToArgb()
+        {
+            return Argb;
+        }
+
+        /// <summary>
+        /// An opaque colour.
+        /// </summary>
+        public static Color FromArgb(int red, int green, int blue)
+        {
+            return FromArgb(255, red, green, blue);
+        }
+
         public static Color FromArgb(int argb)
         {
             return new Color(argb);
