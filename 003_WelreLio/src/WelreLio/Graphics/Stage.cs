@@ -1,3 +1,6 @@
+// A plain stand-in for the program's scene renderer, which is not rebuilt: this Stage draws the
+// background with the brain's wallpaper and a thought with its linked thoughts as named boxes
+// joined by lines, through the platform's IPlatformGraphics.
 using System;
 using System.Collections.Generic;
 using System.Drawing;
