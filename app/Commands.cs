@@ -170,18 +170,11 @@ namespace WelreLio.App
 
         private int Show(Services services, List<string> args)
         {
-            if (!Guid.TryParse(args[0], out var brainId))
-                return Fail("Error: show takes a brain id.");
-            var thoughtId = Guid.Empty;
-            if (args.Count == 2 && !Guid.TryParse(args[1], out thoughtId))
-                return Fail("Error: show takes a thought id after the brain id.");
-            if (thoughtId == Guid.Empty)
-                thoughtId = ReadSettings(services, brainId)?.HomeThoughtId ?? Guid.Empty;
-            var opened = OpenBrain(services, brainId, thoughtId);
-            if (!opened.DidSucceed)
-                return Fail("Error: " + string.Join(" ", opened.Messages));
-            using (var context = opened.Data)
+            using (var context = OpenThought(services, args[0], args.Count == 2 ? args[1] : null, "show"))
             {
+                if (context == null)
+                    return 1;
+                var brainId = context.Brain.Id;
                 var store = services.BrainDataStore;
                 var conn = context.Connection;
                 var thought = context.ActiveThought;
@@ -250,18 +243,10 @@ namespace WelreLio.App
 
         private int Render(Services services, List<string> args)
         {
-            if (!Guid.TryParse(args[0], out var brainId))
-                return Fail("Error: render takes a brain id.");
-            var thoughtId = Guid.Empty;
-            if (args.Count == 3 && !Guid.TryParse(args[2], out thoughtId))
-                return Fail("Error: render takes a thought id after the file name.");
-            if (thoughtId == Guid.Empty)
-                thoughtId = ReadSettings(services, brainId)?.HomeThoughtId ?? Guid.Empty;
-            var opened = OpenBrain(services, brainId, thoughtId);
-            if (!opened.DidSucceed)
-                return Fail("Error: " + string.Join(" ", opened.Messages));
-            using (var context = opened.Data)
+            using (var context = OpenThought(services, args[0], args.Count == 3 ? args[2] : null, "render"))
             {
+                if (context == null)
+                    return 1;
                 MacOffscreenStageRenderer.InitializeNSApplication();
                 IGraphicsManager graphicsManager = new MacGraphicsManager();
                 var controller = new ThoughtStageController(graphicsManager.CreateStage(), context,
@@ -279,6 +264,29 @@ namespace WelreLio.App
             if (link.Relation == LinkRelation.Child || link.Relation == LinkRelation.Parent)
                 return link.ThoughtIdA == thoughtId ? "child" : "parent";
             return "jump";
+        }
+
+        /// <summary>
+        /// Opens a brain with a thought active: the one named, else the brain's home thought.
+        /// Prints the error and gives null when either id is bad or unknown.
+        /// </summary>
+        private BrainContext OpenThought(Services services, string brainText, string thoughtText, string command)
+        {
+            var thoughtId = Guid.Empty;
+            if (!Guid.TryParse(brainText, out var brainId) || (thoughtText != null && !Guid.TryParse(thoughtText, out thoughtId)))
+            {
+                Fail($"Error: {command} takes a brain id and may take a thought id.");
+                return null;
+            }
+            if (thoughtId == Guid.Empty)
+                thoughtId = ReadSettings(services, brainId)?.HomeThoughtId ?? Guid.Empty;
+            var opened = OpenBrain(services, brainId, thoughtId);
+            if (!opened.DidSucceed)
+            {
+                Fail("Error: " + string.Join(" ", opened.Messages));
+                return null;
+            }
+            return opened.Data;
         }
 
         private static WelreLio.Core.Response.GenericResponse<BrainContext> OpenBrain(Services services, Guid brainId, Guid thoughtId)

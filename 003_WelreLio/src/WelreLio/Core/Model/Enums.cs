@@ -133,8 +133,6 @@ namespace WelreLio.Core.Model
     public enum AccessType
     {
         None = 0,
-        Reader = 1,
-        Editor = 2,
         Admin = 3,
         Owner = 4
     }
@@ -149,7 +147,6 @@ namespace WelreLio.Core.Model
     public enum BrainStatus
     {
         Local = 0,
-        InSync = 1,
         OutOfSync = 2
     }
 
