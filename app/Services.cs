@@ -66,10 +66,5 @@ namespace WelreLio.App
                 new ObsidianVaultConverter()
             };
         }
-
-        public T Resolve<T>() where T : class
-        {
-            return container.Resolve<T>();
-        }
     }
 }

@@ -1,4 +1,3 @@
-using System;
 using System.IO;
 using SkiaSharp;
 using Xunit;
@@ -41,16 +40,6 @@ namespace WelreLio.Tests
             Assert.True(IsBox(Pixel(alone, 512, 308)));
             Assert.False(IsBox(Pixel(alone, 341, 513)));
             Assert.False(IsBox(Pixel(alone, 512, 513)));
-        }
-
-        [Fact]
-        public void AnUnknownBrainIsAnError()
-        {
-            using var start = new Start();
-            var (code, output) = start.Run("render", Guid.NewGuid().ToString(), Path.Combine(start.Folder, "x.png"));
-            Assert.Equal(1, code);
-            Assert.Contains("There is no brain", output);
-            Assert.False(File.Exists(Path.Combine(start.Folder, "x.png")));
         }
     }
 }

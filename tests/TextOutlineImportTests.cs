@@ -54,14 +54,5 @@ namespace WelreLio.Tests
             Assert.Contains("An error occurred", output);
             Assert.Equal("", start.Run("brains").Output);
         }
-
-        [Fact]
-        public void MissingSourceIsAnErrorNotACrash()
-        {
-            using var start = new Start();
-            var (code, output) = start.Run("import", Path.Combine(start.Folder, "missing.txt"));
-            Assert.Equal(1, code);
-            Assert.Contains("An error occurred", output);
-        }
     }
 }

@@ -120,7 +120,6 @@ namespace CoreGraphics
 
     public enum CGPathDrawingMode
     {
-        Fill,
         Stroke,
         FillStroke
     }
@@ -140,7 +139,6 @@ namespace CoreGraphics
 
     public enum CGInterpolationQuality
     {
-        Default,
         None
     }
 
@@ -151,7 +149,7 @@ namespace CoreGraphics
         DrawsAfterEndLocation = 2
     }
 
-    public class CGImage : IDisposable
+    public class CGImage
     {
         internal SKImage Image { get; }
 
@@ -165,11 +163,6 @@ namespace CoreGraphics
         public nint Height => Image.Height;
 
         public nint BitsPerPixel => Image.Info.BitsPerPixel;
-
-        public void Dispose()
-        {
-            Image.Dispose();
-        }
     }
 
     /// <summary>
@@ -276,10 +269,9 @@ namespace CoreGraphics
 
         public void DrawPath(CGPathDrawingMode mode)
         {
-            if (mode != CGPathDrawingMode.Stroke)
+            if (mode == CGPathDrawingMode.FillStroke)
                 Canvas.DrawPath(path, FillPaint());
-            if (mode != CGPathDrawingMode.Fill)
-                Canvas.DrawPath(path, StrokePaint());
+            Canvas.DrawPath(path, StrokePaint());
             path = new SKPath();
         }
 

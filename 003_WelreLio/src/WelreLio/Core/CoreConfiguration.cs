@@ -18,6 +18,5 @@ namespace WelreLio.Core
     /// </summary>
     public interface IDependencyResolver
     {
-        T Resolve<T>() where T : class;
     }
 }

@@ -34,13 +34,9 @@ namespace WelreLio.Graphics.Imaging
     /// </summary>
     public interface IImageManager
     {
-        bool HasImage(ImageKey key);
-
         /// <summary>
         /// Asks for the image to be loaded.
         /// </summary>
         void EnqueueImage(ImageKey key);
-
-        Color GetImageColor(ImageKey key);
     }
 }
