@@ -38,7 +38,7 @@ namespace WelreLio.Drawing.Mac {
 		});
 
         /// <summary>
-        /// Shared by all instances and filled from the text cache factory without a lock, keyed by
+        /// Shared by all instances and filled from the text cache factory under a lock on itself, keyed by
         /// the requested family or PostScript name.
         /// </summary>
         static Dictionary<string,string> fontToPostScriptFontName = new Dictionary<string,string>();
@@ -52,6 +52,7 @@ namespace WelreLio.Drawing.Mac {
             if (null_postscriptFontName == null) null_postscriptFontName = "Helvetica";
 
             string postScriptFontName;
+            lock (fontToPostScriptFontName) {
             if(!fontToPostScriptFontName.ContainsKey(null_postscriptFontName))
             {
                 // Roboto.ttf has weight differences in a separate file.  Eg Roboto-Light.ttf
@@ -110,6 +111,7 @@ namespace WelreLio.Drawing.Mac {
 			}
 
 			postScriptFontName = fontToPostScriptFontName[null_postscriptFontName];
+            }
 
 			// ForegroundColorFromContext makes the line use the fill colour set on the context in
 			// DrawText, so cached lines stay colour-independent.
