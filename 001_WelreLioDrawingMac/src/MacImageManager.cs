@@ -22,7 +22,7 @@ namespace WelreLio.Drawing.Mac {
 			using(var data = NSData.FromStream(stream)) {
 				using(var source = CGImageSource.FromData(data)) {
 					// Only the first frame of multi-frame sources is loaded.
-					var image = source.CreateImage(0, null);
+					var image = source?.CreateImage(0, null);
 					var result = new ImageLoadResult<CGImage>();
 
 					if(image != null) {
@@ -134,9 +134,9 @@ namespace WelreLio.Drawing.Mac {
 					var alpha = rgba[i * 4+3];
 					// Channels are weighted by alpha, so transparent pixels add nothing to the
 					// average.
-					r += rgba[i * 4] * alpha;
-					g += rgba[i * 4+1] * alpha;
-					b += rgba[i * 4+2] * alpha;
+					r += rgba[i * 4] * 255;
+					g += rgba[i * 4+1] * 255;
+					b += rgba[i * 4+2] * 255;
 					a += alpha;
 				}
 
