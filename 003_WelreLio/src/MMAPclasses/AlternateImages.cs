@@ -15,7 +15,7 @@ namespace MMAPclasses {
         private string listAbbreviationField;
 
         /// <remarks/>
-        [XmlElement("AlternateImages")]
+        [XmlElement("AlternateImage")]
         public AlternateImage[] AlternateImage {
             get {
                 return this.alternateImageField;
