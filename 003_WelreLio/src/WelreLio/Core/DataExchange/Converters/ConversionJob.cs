@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Runtime.ExceptionServices;
 using WelreLio.Core.Database;
 using WelreLio.Core.Exceptions;
 using WelreLio.Core.FileSystem;
@@ -261,6 +262,7 @@ namespace WelreLio.Core.DataExchange.Converters
 
         private void DisposeWriters()
         {
+            ExceptionDispatchInfo failure = null;
             foreach (var streamWriterByType in streamWritersByType)
             {
                 try
@@ -275,8 +277,10 @@ namespace WelreLio.Core.DataExchange.Converters
                             new object[] { }));
                     if (Debugger.IsAttached)
                         throw;
+                    failure = failure ?? ExceptionDispatchInfo.Capture(e);
                 }
             }
+            failure?.Throw();
         }
     }
 }
