@@ -17,6 +17,8 @@ namespace java.sql
         ResultSet executeQuery();
 
         void setInt(int index, int value);
+
+        void close();
     }
 
     public interface ResultSet

@@ -445,16 +445,28 @@ namespace WelreLio.Core.DataExchange.Converters
 		{
 			string sql = "SELECT BODY FROM ENTRIES WHERE ID = ?";
 			PreparedStatement ps = conn.prepareStatement(sql, 1);
-			ps.setInt(1, entryId);
-			ResultSet res = ps.executeQuery();
-			string result = null;
-			if (res.next())
+			try
 			{
-				result = res.getString("BODY");
+				ps.setInt(1, entryId);
+				ResultSet res = ps.executeQuery();
+				string result = null;
+				try
+				{
+					if (res.next())
+					{
+						result = res.getString("BODY");
+					}
+				}
+				finally
+				{
+					res.close();
+				}
+				return result;
 			}
-
-			res.close();
-			return result;
+			finally
+			{
+				ps.close();
+			}
 		}
 
 		public SyncPoint NextSyncPoint(Guid brainId)
