@@ -49,6 +49,22 @@ namespace WelreLio.Tests
         }
 
         [Fact]
+        public void WebLinksAnchorsAndEscapedImagePathsMakeNoStrayThoughts()
+        {
+            using var start = new Start();
+            start.Write("Web/Home.md", "See [site](https://example.org/readme.md), [[Beans#Care]] and [water](Beans.md#water). ![pic](attachments/my%20photo.png) #real\n");
+            start.Write("Web/Beans.md", "Beans climb.\n");
+            start.Write("Web/attachments/my photo.png", "PNG");
+            var brainId = start.Import(Path.Combine(start.Folder, "Web"), "--as", "Markdown Files");
+
+            var home = start.Run("show", brainId.ToString(), start.Find(brainId, "Home").ToString()).Output;
+            Assert.Contains("parent: real", home);
+            Assert.Contains("attachment (Image): my photo.png", home);
+            foreach (var stray in new[] { "readme", "Care", "water" })
+                Assert.Contains("Nothing found.", start.Run("search", brainId.ToString(), stray).Output);
+        }
+
+        [Fact]
         public void AFolderWithoutMarkdownGivesTheConvertersMessage()
         {
             using var start = new Start();

@@ -29,7 +29,7 @@ namespace WelreLio.Core.DataExchange.Converters
         // target and alias (wikilinks with links are image/emoji embeds)
         private static readonly Regex WikiLinkRegex = new(@"\[\[([^\]|#]+)(?:#[^\]|]*)?(\\|[^\]]+)?\]\]", RegexOptions.Compiled);
         // Markdown links only: exclude image embeds ![...](...) and external URLs (http/https)
-        private static readonly Regex MarkdownLinkRegex = new(@"\[([^\]]+)\]\(([^)#]+\.md)(?:#[^)]*)?\)", RegexOptions.IgnoreCase | RegexOptions.Compiled);
+        private static readonly Regex MarkdownLinkRegex = new(@"\[([^\]]+)\]\((?!https?://)([^)#]+\.md)(?:#[^)]*)?\)", RegexOptions.IgnoreCase | RegexOptions.Compiled);
         /// <summary>
         /// Captures everything between "![[" and "]]", including any "#anchor" or "|size". Callers
         /// cut at "#", but a "|..." suffix stays part of the name.
@@ -472,7 +472,7 @@ namespace WelreLio.Core.DataExchange.Converters
                 }
 
                 // Get just the filename from the path
-                string fileName = Path.GetFileName(imagePath);
+                string fileName = Path.GetFileName(Uri.UnescapeDataString(imagePath));
 
                 // Check if we have this file as an attachment
                 if (fileAttachmentGuids.TryGetValue(fileName, out Tuple<Guid, string> guidInfo2))
@@ -529,7 +529,7 @@ namespace WelreLio.Core.DataExchange.Converters
                         !imagePath.StartsWith("https://"))
                     {
                         // Extract just the filename from the path (could be relative path like "../attachments/file.ext")
-                        string fileName = Path.GetFileName(imagePath);
+                        string fileName = Path.GetFileName(Uri.UnescapeDataString(imagePath));
                         if (!string.IsNullOrWhiteSpace(fileName) &&
                             !fileName.EndsWith(".md", StringComparison.OrdinalIgnoreCase) &&
                             !foundFiles.Contains(fileName))
@@ -583,7 +583,7 @@ namespace WelreLio.Core.DataExchange.Converters
                     {
                         // The captured path may keep subfolders, for example "sub/x.pdf". Such a
                         // name never matches the bare file names used for lookup.
-                        string fileName = attachmentPath;
+                        string fileName = Uri.UnescapeDataString(attachmentPath);
 
                         if (!foundFiles.Contains(fileName))
                         {
@@ -637,7 +637,7 @@ namespace WelreLio.Core.DataExchange.Converters
             // Tags can contain letters, numbers, hyphens, underscores, and forward slashes
             // Match pattern: #[alphanumeric characters, hyphens, underscores, and forward slashes]
             // One or more segments separated by forward slashes
-            MatchCollection matches = Regex.Matches(cleanedContent, @"#([a-zA-Z0-9_\-]+(?:/[a-zA-Z0-9_\-]+)*)");
+            MatchCollection matches = Regex.Matches(cleanedContent, @"(?<![^\s])#([a-zA-Z0-9_\-]+(?:/[a-zA-Z0-9_\-]+)*)");
             foreach (Match match in matches)
             {
                 if (match.Groups.Count > 1)
