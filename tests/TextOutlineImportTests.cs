@@ -43,6 +43,18 @@ namespace WelreLio.Tests
             Assert.Contains("child: B", shown);
         }
 
+        [Fact]
+        public void LabelLinesAtTheTopLevelBecomeRoots()
+        {
+            using var start = new Start();
+            var brainId = start.Import(start.Write("labels.txt", "#Plants\nGarden\n#Crops\n\tBeans\n"));
+
+            var shown = start.Run("show", brainId.ToString()).Output;
+            Assert.Contains("child: Plants", shown);
+            Assert.Contains("child: Crops", shown);
+            Assert.Contains("parent: Crops", start.Run("show", brainId.ToString(), start.Find(brainId, "Beans").ToString()).Output);
+        }
+
         [Theory]
         [InlineData("A\n\t\tB\n")] // two levels deeper
         [InlineData("-note before any thought\n")]

@@ -133,7 +133,10 @@ namespace WelreLio.Core.DataExchange.Converters
                                     conversionJob.AddEntity(labelAsThought);
                                 }
 
-                                conversionJob.AddLink(hierarchyStack.Peek(), labelId);
+                                if (hierarchyStack.Count > 0)
+                                {
+                                    conversionJob.AddLink(hierarchyStack.Peek(), labelId);
+                                }
                                 hierarchyStack.Push(labelId);
                                 break;
                             //Case url
