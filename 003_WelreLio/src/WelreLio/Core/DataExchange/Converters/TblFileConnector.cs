@@ -665,13 +665,13 @@ namespace WelreLio.Core.DataExchange.Converters
                     continue;
                 }
 
-                // ID and BRAINID are skipped on purpose, and columns with other names are neither
-                // read nor skipped, so the row stays aligned only if those are the only columns
-                // present.
+                // ID and BRAINID are skipped on purpose, and columns with other names are skipped
+                // too, so the row stays aligned.
                 if (col.Name.ToUpper() == "ID") AdvancePosition(col, br);
                 else if (col.Name.ToUpper() == "BRAINID") AdvancePosition(col, br);
                 else if (col.Name.ToUpper() == "GUID") guid = BReader.GetGuid(brainId, br, col.Length);
                 else if (col.Name.ToUpper() == "SYNCDATETIME") syncDateTime = BReader.DateTimeData(br);
+                else { AdvancePosition(col, br); }
             }
             // A sync point needs both a GUID and a time; otherwise null is returned. Creation and
             // modification times are both set to the sync time.
