@@ -12,7 +12,7 @@ namespace WelreLio.Tests
         private static string Id(Guid id) => Convert.ToBase64String(id.ToByteArray());
 
         private static readonly Guid Central = Guid.NewGuid(), Tomatoes = Guid.NewGuid(), Beans = Guid.NewGuid(),
-            Cherry = Guid.NewGuid(), Shed = Guid.NewGuid(), Relation = Guid.NewGuid();
+            Cherry = Guid.NewGuid(), Shed = Guid.NewGuid(), Stakes = Guid.NewGuid(), Relation = Guid.NewGuid();
 
         private static string Document() => $@"<?xml version=""1.0"" encoding=""UTF-8""?>
 <ap:Map xmlns:ap=""http://schemas.mindjet.com/MindManager/Application/2003"" xmlns:cor=""http://schemas.mindjet.com/MindManager/Core/2003"" OId=""{Id(Guid.NewGuid())}"">
@@ -27,7 +27,8 @@ namespace WelreLio.Tests
     <ap:AttachmentGroup><ap:AttachmentData FileName=""plan.txt"" FileSize=""4"" Type=""urn:mindjet:File""><cor:Uri>bin/plan.txt</cor:Uri></ap:AttachmentData></ap:AttachmentGroup>
     <ap:SubTopics><ap:Topic OId=""{Id(Cherry)}""><ap:Text PlainText=""Cherry""><ap:Font/></ap:Text></ap:Topic></ap:SubTopics>
    </ap:Topic>
-   <ap:Topic OId=""{Id(Beans)}""><ap:Text PlainText=""Beans""><ap:Font/></ap:Text></ap:Topic>
+   <ap:Topic OId=""{Id(Beans)}""><ap:Text PlainText=""Beans""><ap:Font/></ap:Text>
+    <ap:FloatingTopics><ap:Topic OId=""{Id(Stakes)}""><ap:Text PlainText=""Stakes""><ap:Font/></ap:Text></ap:Topic></ap:FloatingTopics></ap:Topic>
   </ap:SubTopics>
   <ap:FloatingTopics><ap:Topic OId=""{Id(Shed)}""><ap:Text PlainText=""Shed""><ap:Font/></ap:Text></ap:Topic></ap:FloatingTopics>
  </ap:Topic></ap:OneTopic>
@@ -68,6 +69,8 @@ namespace WelreLio.Tests
             Assert.Contains("attachment (InternetLink): https://example.org/tomatoes", tomatoes);
             Assert.Contains("attachment (File): plan.txt", tomatoes);
             Assert.Contains("child: Beans", start.Run("show", brainId.ToString(), start.Find(brainId, "Cherry").ToString()).Output);
+            // A floating topic of any other topic is a jump from it.
+            Assert.Contains("jump: Stakes", start.Run("show", brainId.ToString(), start.Find(brainId, "Beans").ToString()).Output);
         }
 
         [Fact]

@@ -137,13 +137,13 @@ namespace WelreLio.Core.DataExchange.Converters
             AddLink(thoughtIdA, thoughtIdB, LinkMeaning.UserDefined);
         }
 
-        public void AddLink(Guid thoughtIdA, Guid thoughtIdB, LinkMeaning linkMeaning)
+        public void AddLink(Guid thoughtIdA, Guid thoughtIdB, LinkMeaning linkMeaning, LinkRelation linkRelation = LinkRelation.Child)
         {
             var link = Link.CreateNew();
             link.Id = GetGuid(thoughtIdA.ToString() + thoughtIdB.ToString());
             link.BrainId = DestinationBrainId;
             link.Meaning = linkMeaning;
-            link.Relation = LinkRelation.Child;
+            link.Relation = linkRelation;
             link.ThoughtIdA = thoughtIdA;
             link.ThoughtIdB = thoughtIdB;
             this.AddEntity(link);

@@ -170,7 +170,7 @@ namespace WelreLio.Core.DataExchange.Converters
             else
             {
                 if (relation != LinkRelation.NoValue)
-                    conversionJob.AddLink(parentGuid, thought.Id);
+                    conversionJob.AddLink(parentGuid, thought.Id, LinkMeaning.UserDefined, relation);
                 else
                     disconnectedTopics.Add(thought.Id);
             }
