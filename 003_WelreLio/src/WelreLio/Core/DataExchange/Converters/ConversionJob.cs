@@ -125,6 +125,9 @@ namespace WelreLio.Core.DataExchange.Converters
             writtenEntityCount = 0;
             DisposeWriters();
             streamWritersByType.Clear();
+            normalThoughtIds.Clear();
+            thoughtIdsWithAParent.Clear();
+            SkippedAttachmentPaths.Clear();
 
             Directory.Delete(outputPath, true);
             Directory.CreateDirectory(outputPath);
