@@ -1,4 +1,5 @@
 using System.IO;
+using System.Text.RegularExpressions;
 using Xunit;
 
 namespace WelreLio.Tests
@@ -62,6 +63,23 @@ namespace WelreLio.Tests
             Assert.Contains("attachment (Image): my photo.png", home);
             foreach (var stray in new[] { "readme", "Care", "water" })
                 Assert.Contains("Nothing found.", start.Run("search", brainId.ToString(), stray).Output);
+        }
+
+        [Theory]
+        [InlineData("Markdown Files")]
+        [InlineData("Obsidian Vault")]
+        public void AnImageInTwoNotesPointsAtEachNotesOwnCopy(string format)
+        {
+            using var start = new Start();
+            start.Write("Two/A.md", "A ![[photo.png]]\n");
+            start.Write("Two/B.md", "B ![[photo.png]]\n");
+            start.Write("Two/attachments/photo.png", "PNG");
+            var brainId = start.Import(Path.Combine(start.Folder, "Two"), "--as", format);
+
+            string Embed(string name) => Regex.Match(start.Run("show", brainId.ToString(), start.Find(brainId, name).ToString()).Output,
+                @"md-images/([0-9a-f-]{36})").Groups[1].Value;
+            Assert.NotEqual("", Embed("A"));
+            Assert.NotEqual(Embed("A"), Embed("B"));
         }
 
         [Fact]

@@ -402,9 +402,10 @@ namespace WelreLio.Core.DataExchange.Converters
         /// Converts image embed syntax (![[file.png]] or ![alt](file.png)) to standard markdown images with attachment paths.
         /// </summary>
         /// <param name="markdown">Markdown text</param>
-        /// <param name="fileAttachmentGuids">Mapping of file names to attachment GUIDs and extensions</param>
+        /// <param name="fileAttachmentGuids">Mapping of file names, and of "thought id/file name", to attachment GUIDs and extensions</param>
+        /// <param name="thoughtId">The thought whose note this is; its own attachment copy is used first</param>
         /// <returns>Updated markdown text with converted image embeds</returns>
-        private string ConvertImageEmbedsToMarkdown(string markdown, Dictionary<string, Tuple<Guid, string>> fileAttachmentGuids)
+        private string ConvertImageEmbedsToMarkdown(string markdown, Dictionary<string, Tuple<Guid, string>> fileAttachmentGuids, Guid thoughtId)
         {
             if (string.IsNullOrWhiteSpace(markdown))
             {
@@ -431,7 +432,7 @@ namespace WelreLio.Core.DataExchange.Converters
                 string fileNameWithoutExt = Path.GetFileNameWithoutExtension(fileName);
 
                 // Try to find the file by its actual filename
-                if (fileAttachmentGuids.TryGetValue(fileName, out Tuple<Guid, string> guidInfo))
+                if (fileAttachmentGuids.TryGetValue($"{thoughtId}/{fileName}", out Tuple<Guid, string> guidInfo) || fileAttachmentGuids.TryGetValue(fileName, out guidInfo))
                 {
                     Guid attachmentGuid = guidInfo.Item1;
                     string extension = guidInfo.Item2;
@@ -475,7 +476,7 @@ namespace WelreLio.Core.DataExchange.Converters
                 string fileName = Path.GetFileName(Uri.UnescapeDataString(imagePath));
 
                 // Check if we have this file as an attachment
-                if (fileAttachmentGuids.TryGetValue(fileName, out Tuple<Guid, string> guidInfo2))
+                if (fileAttachmentGuids.TryGetValue($"{thoughtId}/{fileName}", out Tuple<Guid, string> guidInfo2) || fileAttachmentGuids.TryGetValue(fileName, out guidInfo2))
                 {
                     Guid attachmentGuid = guidInfo2.Item1;
                     string extension = guidInfo2.Item2;
@@ -1117,7 +1118,7 @@ namespace WelreLio.Core.DataExchange.Converters
         /// <param name="conversionJob">Conversion job for tracking progress</param>
         /// <param name="basePath">Base path of the vault</param>
         /// <param name="fileReferences">Mapping of file names to list of tuples (thoughtId, isImage) that reference them</param>
-        /// <param name="fileAttachmentGuids">Mapping of file names to attachment GUIDs</param>
+        /// <param name="fileAttachmentGuids">Mapping of file names, and of "thought id/file name", to attachment GUIDs</param>
         /// <param name="folderPathToThoughtId">Mapping of folder paths to thought IDs (for adding links)</param>
         /// <param name="thoughtChildrenCount">Mapping of thought IDs to the count of child thoughts (for updating counts)</param>
         private async Task ImportReferencedFilesAsync(
@@ -1240,12 +1241,15 @@ namespace WelreLio.Core.DataExchange.Converters
                                     isImageReference ? AttachmentType.ImageAttachment : AttachmentType.File
                                 );
 
-                                // Only the first non-empty attachment GUID is kept. With notes A,
-                                // B and C referencing "a.png", every rewritten embed points at A's
-                                // copy, even inside B's and C's notes.
+                                // Each referencing note's embeds point at its own copy (keyed by
+                                // "thought id/file name"); the first copy stays the fallback by name.
                                 if (referenceAttachmentGuid != Guid.Empty && notesConversionAttachmentGuid == Guid.Empty)
                                 {
                                     notesConversionAttachmentGuid = referenceAttachmentGuid;
+                                }
+                                if (referenceAttachmentGuid != Guid.Empty)
+                                {
+                                    fileAttachmentGuids[$"{referencingThoughtId}/{fileName}"] = new Tuple<Guid, string>(referenceAttachmentGuid, Path.GetExtension(fileName));
                                 }
 
                                 // Add link from calling thought to the file thought
@@ -1321,11 +1325,15 @@ namespace WelreLio.Core.DataExchange.Converters
                                 capacitiesNotesConversionAttachmentGuid = attachmentGuid;
                                 logger.Debug(LogMessage.Create($"Successfully imported and tracked attachment: '{fileName}' with GUID {attachmentGuid}"));
                             }
+                            if (attachmentGuid != Guid.Empty)
+                            {
+                                fileAttachmentGuids[$"{thoughtId}/{fileName}"] = new Tuple<Guid, string>(attachmentGuid, Path.GetExtension(fileName));
+                            }
                         }
                         catch (Exception ex)
                         {
                             // A failure for one referencing item does not stop the others. The
-                            // first success still becomes the GUID used in notes.
+                            // first success still becomes the GUID used in notes without a copy.
                             logger.Warn(LogMessage.Create($"Failed to import attachment {fileName} to thought {thoughtId}: {ex.Message}"));
                         }
                     }
@@ -2065,7 +2073,7 @@ namespace WelreLio.Core.DataExchange.Converters
 
                     // Convert image embeds to markdown links with attachment GUIDs
                     // This MUST happen regardless of whether the file was successfully imported
-                    string convertedMarkdown = ConvertImageEmbedsToMarkdown(markdown, fileAttachmentGuids);
+                    string convertedMarkdown = ConvertImageEmbedsToMarkdown(markdown, fileAttachmentGuids, thoughtId);
 
                     // Convert markdown links to brain-format links
                     convertedMarkdown = ConvertMarkdownLinksToBrainLinks(convertedMarkdown, noteNameToThoughtId, conversionJob.DestinationBrainId);
