@@ -113,7 +113,8 @@ namespace WelreLio.Core.DataExchange.Converters {
                 }
                 l.Info(LogMessage.Create("Resolved Windows/Mac path problem. New location: {0}", location));
             }
-            if (objectId != null && objectId.Length > 0 && location.IndexOf(objectId) == 0) {
+            if (objectId != null && objectId.Length > 0 && location.IndexOf(objectId) == 0
+                && location.Length > objectId.Length && (location[objectId.Length] == '/' || location[objectId.Length] == '\\')) {
                 location = location.Substring(objectId.Length + 1);
             }
             return location;
