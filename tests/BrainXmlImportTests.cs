@@ -1,5 +1,7 @@
 using System;
 using System.IO;
+using System.Net;
+using WelreLio.Sys;
 using Xunit;
 
 namespace WelreLio.Tests
@@ -50,6 +52,38 @@ namespace WelreLio.Tests
             Assert.Contains("note: <p>Plant in May</p>", garden);
             Assert.Contains("attachment (File): plan.txt", garden);
             Assert.Contains("https://example.org/beans", start.Run("show", brainId.ToString(), start.Find(brainId, "Beans").ToString()).Output);
+        }
+
+        private static string Brain(Guid brainId, string homeId, string fileRoot, string entries = "", string attachments = "") =>
+            $"<BrainData><Source><guid>{brainId}</guid><name>b</name><homeThoughtGuid>{homeId}</homeThoughtGuid><fileRoot>{fileRoot}</fileRoot></Source>" +
+            $"<Thoughts><Thought><guid>{homeId}</guid><name>Home</name></Thought></Thoughts><Links/><Entries>{entries}</Entries><Attachments>{attachments}</Attachments></BrainData>";
+
+        [Fact]
+        public void AFolderAttachmentAtTheThoughtsOwnFolderIsImported()
+        {
+            using var start = new Start();
+            var brainId = Guid.NewGuid();
+            start.Write("files/T1/a.txt", "hi");
+            start.Import(start.Write("brain.xml", Brain(brainId, "T1", Path.Combine(start.Folder, "files"), "",
+                "<Attachment><guid>A1</guid><objectID>T1</objectID><name>T1</name><attachmentType>1</attachmentType><location>T1</location></Attachment>")));
+
+            var home = start.Run("show", brainId.ToString()).Output;
+            Assert.Contains("attachment (Directory): T1", home);
+            Assert.Contains("attachment (File): a.txt", home);
+        }
+
+        [Fact]
+        public void ANoteLinkIntoAnotherBrainPointsAtThatBrainsThought()
+        {
+            using var start = new Start();
+            Guid otherId = Guid.NewGuid(), otherHome = Guid.NewGuid(), brainId = Guid.NewGuid();
+            start.Import(start.Write("other.xml", Brain(otherId, otherHome.ToString(), start.Folder)));
+            var body = WebUtility.HtmlEncode($"<body><a href=\"brain://{otherId}/{otherHome}\">There</a></body>");
+            start.Import(start.Write("brain.xml", Brain(brainId, "T1", start.Folder,
+                $"<Entry><guid>E1</guid><body>{body}</body><EntryObjects><EntryObject><objectID>T1</objectID></EntryObject></EntryObjects></Entry>")));
+
+            var thoughtId = start.Find(otherId, "Home");
+            Assert.Contains($"/{GuidUtility.ToShortGuid(otherId)}/{GuidUtility.ToShortGuid(thoughtId)}/", start.Run("show", brainId.ToString()).Output);
         }
 
         [Fact]

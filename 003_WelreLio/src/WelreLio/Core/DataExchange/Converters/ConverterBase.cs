@@ -128,10 +128,10 @@ namespace WelreLio.Core.DataExchange.Converters
                         if (brainIdGuid != Guid.Empty && thoughtIdGuid != Guid.Empty)
                         {
                             localBrainId = GuidUtility.ToShortGuid(brainIdGuid);
-                            // The new item id is derived from the destination store id and the
-                            // original id text, so every link to the same source item resolves to
-                            // the same new id.
-                            thoughtIdGuid = GuidUtility.Create(attachment.BrainId, guidString);
+                            // The new item id is derived from the linked store's id and the
+                            // original id text, as that store's import derived it, so every link to
+                            // the same source item resolves to the same new id.
+                            thoughtIdGuid = GuidUtility.Create(brainIdGuid, guidString);
                             guidString = GuidUtility.ToShortGuid(thoughtIdGuid);
                             var name = BrainContext.MakeHumanReadable(linkName); // The name can only contain certain characters. Anything else is removed.
                             string newLinkString;
