@@ -171,7 +171,7 @@ public class TaskInfo : ActionCommon_ {
     
     private ActionAssignmentList assignmentListField;
     
-    private EffectSettingsGroupList accessListField;
+    private TaskAccessList accessListField;
     
     public TaskTopicId Dates {
         get {
@@ -200,7 +200,7 @@ public class TaskInfo : ActionCommon_ {
         }
     }
     
-    public EffectSettingsGroupList AccessList {
+    public TaskAccessList AccessList {
         get {
             return this.accessListField;
         }
