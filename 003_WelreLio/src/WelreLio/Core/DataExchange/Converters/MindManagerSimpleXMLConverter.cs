@@ -156,7 +156,12 @@ namespace WelreLio.Core.DataExchange.Converters
 					{
 						if (xmlNode.Attributes[j].Name == DecryptString("", "ÛöÀS\u008A"))
 						{
-							string fullPath = Path.GetFullPath(Path.Combine(path.ImportFilePath, DecryptString("çþ", "nIÂO\u0098ÝÀ"), xmlNode.Attributes[j].Value));
+							string baseDirectory = Path.GetFullPath(Path.Combine(path.ImportFilePath, DecryptString("çþ", "nIÂO\u0098ÝÀ")));
+							string fullPath = Path.GetFullPath(Path.Combine(baseDirectory, xmlNode.Attributes[j].Value));
+							if (!fullPath.StartsWith(Path.TrimEndingDirectorySeparator(baseDirectory) + Path.DirectorySeparatorChar, StringComparison.OrdinalIgnoreCase))
+							{
+								return false;
+							}
 							FileInfo fileInfo = new FileInfo(fullPath);
 							path.AttachFile(fullPath, WelreLio.Core.Shared.AttachmentType.File, fileInfo.Length, nodeId, true);
 							return true;
