@@ -57,9 +57,10 @@ namespace WelreLio.Core.DataExchange.Converters
             return ImportTarget.Create(Guid.NewGuid(), System.IO.Path.GetFileNameWithoutExtension(sourceFilePath), masterId);
         }
 
-        private MMAPclasses.Map ReadMap(System.IO.Stream stream, string tempDirectory)
+        private MMAPclasses.Map ReadMap(System.IO.Stream stream, string tempDirectory, bool keepFiles = false)
         {
-            string extractDirectory = System.IO.Path.Combine(tempDirectory, Guid.NewGuid().ToString());
+            // An import keeps the extracted files in its temp directory, where its attachments are read from.
+            string extractDirectory = keepFiles ? tempDirectory : System.IO.Path.Combine(tempDirectory, Guid.NewGuid().ToString());
             WelreLio.Sys.ZipHelper.ExtractToDirectory(stream, extractDirectory);
             MMAPclasses.Map map;
             using (var fileStream = new System.IO.FileStream(System.IO.Path.Combine(extractDirectory, MapFileName), System.IO.FileMode.Open, System.IO.FileAccess.Read))
@@ -70,7 +71,7 @@ namespace WelreLio.Core.DataExchange.Converters
 
             try
             {
-                WelreLio.Core.IO.FileHelper.DeleteDirectory(extractDirectory, true);
+                if (!keepFiles) WelreLio.Core.IO.FileHelper.DeleteDirectory(extractDirectory, true);
             }
             catch
             {
@@ -147,7 +148,7 @@ namespace WelreLio.Core.DataExchange.Converters
             System.Guid rootId;
             using (System.IO.Stream stream = System.IO.File.OpenRead(context.SourceFilePath))
             {
-                map = ReadMap(stream, context.TempDirectory);
+                map = ReadMap(stream, context.TempDirectory, true);
             }
 
             rootId = CreateThoughts(map.OneTopic.Topic, Guid.Empty, WelreLio.Core.Brain.LinkKind.None, context);
@@ -203,7 +204,7 @@ namespace WelreLio.Core.DataExchange.Converters
                         if (attachment.Type == MMAPclasses.AttachmentTypeEnum.Document)
                         {
                             string item = (string)attachment.Item;
-                            string filePath = System.IO.Path.Combine(context.TempDirectory, item.Substring(item.IndexOf(Decode("\u001A", "|/\u0018!\u000E-"))));
+                            string filePath = CombineInFolder(context.TempDirectory, item.Substring(item.IndexOf(Decode("\u001A", "|/\u0018!\u000E-"))));
 
                             context.AddFileAttachment(filePath, attachment.FileName, System.Convert.ToInt64(attachment.FileSize), thought.Id, false);
                         }
@@ -213,7 +214,7 @@ namespace WelreLio.Core.DataExchange.Converters
                 if (topic.OneImage != null && topic.OneImage.Image.ImageData.ImageType == MMAPclasses.ImageTypeEnum.File)
                 {
                     string item = (string)topic.OneImage.Image.ImageData.Item;
-                    string filePath = System.IO.Path.Combine(context.TempDirectory, item.Substring(item.IndexOf(Decode("`", "¤\u0087Wí"))));
+                    string filePath = CombineInFolder(context.TempDirectory, item.Substring(item.IndexOf(Decode("`", "¤\u0087Wí"))));
 
                     context.AddFileAttachment(filePath, WelreLio.Core.IO.FileHelper.ImageAttachmentName, new System.IO.FileInfo(filePath).Length, thought.Id, true);
                 }
@@ -251,7 +252,7 @@ namespace WelreLio.Core.DataExchange.Converters
                 }
                 else
                 {
-                    context.CreateLink(parentId, thought.Id, WelreLio.Core.Brain.LinkRelation.Child, WelreLio.Core.Brain.LinkKind.Normal, null, default, default, WelreLio.Core.Brain.LinkDirection.Forward);
+                    context.CreateLink(parentId, thought.Id, WelreLio.Core.Brain.LinkRelation.Child, linkKind, null, default, default, WelreLio.Core.Brain.LinkDirection.Forward);
                 }
             }
 
@@ -264,6 +265,16 @@ namespace WelreLio.Core.DataExchange.Converters
             }
 
             return thought.Id;
+        }
+
+        private static string CombineInFolder(string folder, string relativePath)
+        {
+            string basePath = System.IO.Path.GetFullPath(string.IsNullOrEmpty(folder) ? "." : folder);
+            string fullPath = System.IO.Path.GetFullPath(System.IO.Path.Combine(basePath, relativePath));
+            string prefix = System.IO.Path.EndsInDirectorySeparator(basePath) ? basePath : basePath + System.IO.Path.DirectorySeparatorChar;
+            if (!fullPath.StartsWith(prefix, StringComparison.OrdinalIgnoreCase))
+                throw new System.IO.IOException("The path lies outside the folder.");
+            return System.IO.Path.Combine(folder, relativePath);
         }
 
         private WelreLio.Drawing.ArgbColor ToColor(byte[] colorBytes) => WelreLio.Drawing.ArgbColor.FromArgb(colorBytes[0], colorBytes[1], colorBytes[2], colorBytes[3]);
