@@ -186,12 +186,13 @@ namespace WelreLio.Core.DataExchange.Converters
         }
 
         /// <summary>
-        /// Extacts the archive to a new folder below tempFolder and returns the deserialized document
+        /// Extacts the archive to a new folder below tempFolder (to tempFolder itself when the files are kept,
+        /// as an import reads its attachments from there) and returns the deserialized document
         /// </summary>
-        private MMAPclasses.Map ExtractDocument(Stream archiveStream, String tempFolder)
+        private MMAPclasses.Map ExtractDocument(Stream archiveStream, String tempFolder, bool keepFiles = false)
         {
 
-            var extractionFolder = Path.Combine(tempFolder, Guid.NewGuid().ToString());
+            var extractionFolder = keepFiles ? tempFolder : Path.Combine(tempFolder, Guid.NewGuid().ToString());
 
             WelreLio.Sys.ZipHelper.Extract(archiveStream, extractionFolder);
 
@@ -206,7 +207,7 @@ namespace WelreLio.Core.DataExchange.Converters
             // Delete the extracted content
             try
             {
-                WelreLio.Core.Files.FileHelper.DeleteDirectory(extractionFolder, true);
+                if (!keepFiles) WelreLio.Core.Files.FileHelper.DeleteDirectory(extractionFolder, true);
             }
             catch (Exception)
             {
@@ -287,7 +288,7 @@ namespace WelreLio.Core.DataExchange.Converters
 
             using (var fileStream = File.OpenRead(context.FilePath))
             {
-                map = ExtractDocument(fileStream, context.TempFolder);
+                map = ExtractDocument(fileStream, context.TempFolder, true);
             }
 
             var root = ImportTopic(map.OneTopic.Topic, Guid.Empty, Relation.None, context);
@@ -333,7 +334,7 @@ namespace WelreLio.Core.DataExchange.Converters
                         if (attachment.Type == MMAPclasses.TypeEnum.file)
                         {
                             string itemPath = (string)attachment.Item;
-                            string filePath = Path.Combine(context.TempFolder, itemPath.Substring(itemPath.IndexOf(DecodeString("ôôÊ", "Þ/)_'K0²(×\u0003\u0011"))));
+                            string filePath = CombineInFolder(context.TempFolder, itemPath.Substring(itemPath.IndexOf(DecodeString("ôôÊ", "Þ/)_'K0²(×\u0003\u0011"))));
 
                             context.AddAttachment(filePath, attachment.FileName,
                                 Convert.ToInt64(attachment.FileSize), thought.Id, false);
@@ -345,7 +346,7 @@ namespace WelreLio.Core.DataExchange.Converters
                     if (topic.OneImage.Image.ImageData.ImageType == MMAPclasses.TypeEnum.file)
                     {
                         string itemPath = (string)topic.OneImage.Image.ImageData.Item;
-                        string filePath = Path.Combine(context.TempFolder, itemPath.Substring(itemPath.IndexOf(DecodeString("TT*", "9\u0011÷óó"))));
+                        string filePath = CombineInFolder(context.TempFolder, itemPath.Substring(itemPath.IndexOf(DecodeString("TT*", "9\u0011÷óó"))));
                         context.AddAttachment(filePath, WelreLio.Core.Files.FileHelper.ImageFileName, new FileInfo(filePath).Length, thought.Id, true);
                     }
                 }
@@ -379,7 +380,7 @@ namespace WelreLio.Core.DataExchange.Converters
                 }
                 else
                 {
-                    context.CreateLink(parentId, thought.Id, LinkKind.Normal, Relation.Child, null, null, null, LinkMeaning.Normal);
+                    context.CreateLink(parentId, thought.Id, LinkKind.Normal, relation, null, null, null, LinkMeaning.Normal);
                 }
             }
             if (topic.SubTopics != null)
@@ -390,6 +391,16 @@ namespace WelreLio.Core.DataExchange.Converters
                 }
             }
             return thought.Id;
+        }
+
+        private static string CombineInFolder(string folder, string relativePath)
+        {
+            string basePath = Path.GetFullPath(string.IsNullOrEmpty(folder) ? "." : folder);
+            string fullPath = Path.GetFullPath(Path.Combine(basePath, relativePath));
+            string prefix = Path.EndsInDirectorySeparator(basePath) ? basePath : basePath + Path.DirectorySeparatorChar;
+            if (!fullPath.StartsWith(prefix, StringComparison.OrdinalIgnoreCase))
+                throw new IOException("The path lies outside the folder.");
+            return Path.Combine(folder, relativePath);
         }
 
         private ArgbColor ColorFromBytes(Byte[] bytes)
