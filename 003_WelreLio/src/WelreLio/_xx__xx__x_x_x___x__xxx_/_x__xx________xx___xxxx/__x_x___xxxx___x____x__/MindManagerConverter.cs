@@ -55,9 +55,10 @@ namespace WelreLio._xx__xx__x_x_x___x__xxx_._x__xx________xx___xxxx.__x_x___xxxx
         }
 
         private MMAPclasses.Map ReadMap(Stream stream,
-            string tempFolder)
+            string tempFolder, bool keepFiles = false)
         {
-            string extractFolder =
+            // An import keeps the extracted files in its temp folder, where its attachments are read from.
+            string extractFolder = keepFiles ? tempFolder :
                 Path.Combine(tempFolder, Guid.NewGuid().ToString());
             _x___xxxx______xx_x_xx__.__x_xx__x___xx_____xx_x_(stream, extractFolder);
 
@@ -72,7 +73,7 @@ namespace WelreLio._xx__xx__x_x_x___x__xxx_._x__xx________xx___xxxx.__x_x___xxxx
 
             try
             {
-                WelreLio._xx__xx__x_x_x___x__xxx_.______xxx_____x______x_.__xxxxxxx__xxxxx_xxx___x.___xx_x_x_x_x__x_x_x_x__(extractFolder, true);
+                if (!keepFiles) WelreLio._xx__xx__x_x_x___x__xxx_.______xxx_____x______x_.__xxxxxxx__xxxxx_xxx___x.___xx_x_x_x_x__x_x_x_x__(extractFolder, true);
             }
             catch
             {
@@ -138,7 +139,7 @@ namespace WelreLio._xx__xx__x_x_x___x__xxx_._x__xx________xx___xxxx.__x_x___xxxx
             MMAPclasses.Map mmapFile;
             using (var mmapStream = File.OpenRead(context._xx_x____x_x_xxx_xxx__x))
             {
-                mmapFile = ReadMap(mmapStream, context.__xxxxxx_xxxx__x_xx_xx_x);
+                mmapFile = ReadMap(mmapStream, context.__xxxxxx_xxxx__x_xx_xx_x, true);
             }
 
             var rootId = ImportTopic(mmapFile.OneTopic.Topic, Guid.Empty, __xxxx_x______x_x__xx_xx._xx_xxxxx__xxx_xx_x_xx_x.None, context);
@@ -259,7 +260,7 @@ namespace WelreLio._xx__xx__x_x_x___x__xxx_._x__xx________xx___xxxx.__x_x___xxxx
                     unlinkedThoughtIds.Add(thought.Id);
                 else
                     context._x__xxxxxxxx__xx_x___xx(parentId, thought.Id,
-                        __xxxx_x______x_x__xx_xx._____x_____xx_x__x_xxxx.Normal, __xxxx_x______x_x__xx_xx._xx_xxxxx__xxx_xx_x_xx_x.Child
+                        __xxxx_x______x_x__xx_xx._____x_____xx_x__x_xxxx.Normal, linkKind
                         , null, null, null,
                         __xxxx_x______x_x__xx_xx.___xx_x__x_x_____x_____x.Default);
             }
