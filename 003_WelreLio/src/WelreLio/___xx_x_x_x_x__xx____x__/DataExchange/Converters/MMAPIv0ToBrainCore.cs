@@ -327,7 +327,7 @@ namespace WelreLio.___xx_x_x_x_x__xx____x__.DataExchange.Converters
             }
             else
             {
-                context._x_x__xxxx___x_x_x___x_(parentId, thought.Id, WelreLio.___xx_x_x_x_x__xx____x__._xxx___xx_xxx__xxxx_.__xxxxxx_xx_x__xx__.requires, WelreLio.___xx_x_x_x_x__xx____x__._xxx___xx_xxx__xxxx_._xxxx_x__xx__x_x_x___x_x.Child, null, null, null, WelreLio.___xx_x_x_x_x__xx____x__._xxx___xx_xxx__xxxx_.___xx_xx____x__x_____xx.Automatic);
+                context._x_x__xxxx___x_x_x___x_(parentId, thought.Id, WelreLio.___xx_x_x_x_x__xx____x__._xxx___xx_xxx__xxxx_.__xxxxxx_xx_x__xx__.requires, relation, null, null, null, WelreLio.___xx_x_x_x_x__xx____x__._xxx___xx_xxx__xxxx_.___xx_xx____x__x_____xx.Automatic);
             }
             if (topic._x_x_____x__xx_xxxxxx_x_ != null)
             {

@@ -72,9 +72,10 @@ namespace WelreLio._x_xxx__xx_xxx___.__xxx_x_xxx____x_xx__x_x.____xxx___x__x____
         protected static readonly WelreLio._x_x_xxx__xx__x_xxx_x___.__xxx_xx_xx_xx__x_x__xx_.ILogger Logger = WelreLio._x_x_xxx__xx__x_xxx_x___.__xxx_xx_xx_xx__x_x__xx_._x___x_xx___x____x_xxx__.__x_x____xxxx____xx__xx_(DecodeString("", "®ÌXA\u0011Bê[@»W\u00999Æ\u000Eù'"));
         private static readonly string DefaultTopicName = DecodeString("\u0093¡¥µ\u0080", "\r¦â1p");
         private static readonly string DocumentEntryName = DecodeString("PtA\\]RP1b+7\r", "");
-        private MMAPclasses.Map ReadMap(System.IO.Stream stream, string workFolder)
+        private MMAPclasses.Map ReadMap(System.IO.Stream stream, string workFolder, bool keepFiles = false)
         {
-            string extractFolder = System.IO.Path.Combine(workFolder, System.Guid.NewGuid().ToString());
+            // An import keeps the extracted files in its work folder, where its attachments are read from.
+            string extractFolder = keepFiles ? workFolder : System.IO.Path.Combine(workFolder, System.Guid.NewGuid().ToString());
             WelreLio._x_x_xxx__xx__x_xxx_x___._x__x__x___xx___x_xx____.__xxxxxx_x_xx_x__x_x____(stream, extractFolder);
             MMAPclasses.Map map;
             using (System.IO.FileStream documentStream = new System.IO.FileStream(System.IO.Path.Combine(extractFolder, DocumentEntryName), System.IO.FileMode.Open, System.IO.FileAccess.Read))
@@ -84,7 +85,7 @@ namespace WelreLio._x_xxx__xx_xxx___.__xxx_x_xxx____x_xx__x_x.____xxx___x__x____
             }
             try
             {
-                WelreLio._x_xxx__xx_xxx___.__x_xxxxx_xx_xxx____xxx_.___x___xx_x_x__x_xx_x_x._____xx_x__xx_______(extractFolder, true);
+                if (!keepFiles) WelreLio._x_xxx__xx_xxx___.__x_xxxxx_xx_xxx____xxx_.___x___xx_x_x__x_xx_x_x._____xx_x__xx_______(extractFolder, true);
             }
             catch
             {
@@ -156,7 +157,7 @@ namespace WelreLio._x_xxx__xx_xxx___.__xxx_x_xxx____x_xx__x_x.____xxx___x__x____
             MMAPclasses.Map map = default(MMAPclasses.Map);
             using (System.IO.Stream stream = System.IO.File.OpenRead(context.____xxx___x_x_xxx____xxx))
             {
-                map = ReadMap(stream, context.__xxx_xx_xxxx_xxxxx_x__x);
+                map = ReadMap(stream, context.__xxx_xx_xxxx_xxxxx_x__x, true);
             }
             System.Guid rootId = ImportTopic(map.OneTopic.Topic, System.Guid.Empty, WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_.__x_xx____x_xx__x_xx_.__xx_xxxx___x______x_, context);
             if (map.Relationships != null)
@@ -248,7 +249,7 @@ namespace WelreLio._x_xxx__xx_xxx___.__xxx_x_xxx____x_xx__x_x.____xxx___x__x____
             }
             else
             {
-                context.___xx___xx_xx___x_x_(parentId, ((WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_.__xxxxxxxxxxxx____x__x_)thought).Id, WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_._xxx__xxx__x_____x__xx__.__xxx_x___xx____xxx_xx___, WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_.__x_xx____x_xx__x_xx_.Child, null, null, null, WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_.__xx_x_xx___xx___x.Normal);
+                context.___xx___xx_xx___x_x_(parentId, ((WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_.__xxxxxxxxxxxx____x__x_)thought).Id, WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_._xxx__xxx__x_____x__xx__.__xxx_x___xx____xxx_xx___, relation, null, null, null, WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_.__xx_x_xx___xx___x.Normal);
             }
             if (topic.SubTopics != null)
             {

@@ -108,11 +108,12 @@ namespace WelreLio._xxxxxx___xxx____xx_x__x.__xxx_x_x__xx_xx__x__x._xxxx_xx_x_x_
 
         /// <summary>
         /// Unzips the map file into a working folder and reads its content file
+        /// (an import keeps the files in the working folder itself, where its attachments are read from)
         /// </summary>
-        private Map ReadMap(Stream mapStream, string workingFolder)
+        private Map ReadMap(Stream mapStream, string workingFolder, bool keepFiles = false)
         {
             /* 1. Unzip the file into a working directory */
-            var unzipFolder = Path.Combine(workingFolder, Guid.NewGuid().ToString());
+            var unzipFolder = keepFiles ? workingFolder : Path.Combine(workingFolder, Guid.NewGuid().ToString());
             WelreLio._xx_x__x__x_x__x_x_xx._x_xxxxx___x__x_xx_xx_x.__x____xxx__xx_xx____xxx(mapStream, unzipFolder);
 
             /* 2. Deserialize the content file into an object */
@@ -130,7 +131,7 @@ namespace WelreLio._xxxxxx___xxx____xx_x__x.__xxx_x_x__xx_xx__x__x._xxxx_xx_x_x_
             // NOTE: If debugging using Visual Studio, may remove this block so you can manually inspect the unzipped content.
             try
             {
-                WelreLio._xxxxxx___xxx____xx_x__x._x___x_x_xxx__xxx__x_x__.___x_____x__x__xxxxx__xx._x_x_xxxxx___x_x_x_xxxxx(
+                if (!keepFiles) WelreLio._xxxxxx___xxx____xx_x__x._x___x_x_xxx__xxx__x_x__.___x_____x__x__xxxxx__xx._x_x_xxxxx___x_x_x_xxxxx(
                     unzipFolder, true);
             }
 
@@ -228,7 +229,7 @@ namespace WelreLio._xxxxxx___xxx____xx_x__x.__xxx_x_x__xx_xx__x__x._xxxx_xx_x_x_
             Map map;
             using (Stream mapStream = File.OpenRead(context._xx_xx_x_xx_____x__x))
             {
-                map = ReadMap(mapStream, context.____xxxx_x__x__x_xx_____);
+                map = ReadMap(mapStream, context.____xxxx_x__x__x_xx_____, true);
             }
 
             /* 2. Recursively add the topics */
@@ -399,7 +400,7 @@ namespace WelreLio._xxxxxx___xxx____xx_x__x.__xxx_x_x__xx_xx__x__x._xxxx_xx_x_x_
                     context._________x____x_x__xxxx_(
                         parentId,
                         thought.Id, WelreLio._xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_._xxx__xxx____x_x___x____.Normal,
-                        WelreLio._xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_._xx_x__x__xx__xx____xxx_.Child, null,
+                        relation, null,
                         default(WelreLio._xxx__x__x_x_xxx.___x_x____x_______x_x__?),
                         default(Guid?),
                         WelreLio._xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_.___xx_xx_xxx_xx__x_.Normal);
