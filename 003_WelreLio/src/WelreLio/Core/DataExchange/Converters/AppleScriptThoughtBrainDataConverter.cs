@@ -138,7 +138,7 @@ namespace WelreLio.Core.DataExchange.Converters
                         link.ThoughtIdA = context.MapId(sourceLink.idB);
                         link.ThoughtIdB = context.MapId(sourceLink.idA);
                         link.Relation = LinkRelation.Child;
-                        if (int.Parse(sourceLink.strength) > 0)
+                        if (ParseInt(sourceLink.strength) > 0)
                         {
                             link.Direction += 2;
                         }

@@ -556,6 +556,7 @@ namespace WelreLio.Core.DataExchange.Converters {
 					creationDateTime = BigEndian.ReadDateTime( reader );
 					continue;
 				}
+				SkipValue( column, reader );
 			}
 			if ( id != null && creationDateTime != null ) {
 				KzReference reference = new KzReference();

@@ -785,6 +785,8 @@ namespace WelreLio.Core.DataExchange.Converters
 					olastModified = BigEndian.ReadDateTime(_reader);
 					continue;
 				}
+
+				SkipColumn(column, _reader);
 			}
 
 			if (idNote.HasValue && olastModified.HasValue)

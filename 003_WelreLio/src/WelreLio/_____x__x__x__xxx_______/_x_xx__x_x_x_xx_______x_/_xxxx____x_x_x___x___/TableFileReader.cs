@@ -511,6 +511,9 @@ namespace WelreLio._____x__x__x__xxx_______._x_xx__x_x_x_xx_______x_._xxxx____x_
                 else if ((entry.Name.ToUpper() == Decode("", ""))) {
                     creationDateTime = new System.Nullable<System.DateTime>(TableFileReader.BigEndianReader.ReadDateTime(this.reader));
                 }
+                else {
+                    this.SkipField(entry, this.reader);
+                }
             }
             if ((entityId.HasValue && creationDateTime.HasValue)) {
                 WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.___x___xxxx_x_xxx_xx____ entity = new WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.___x___xxxx_x_xxx_xx____();

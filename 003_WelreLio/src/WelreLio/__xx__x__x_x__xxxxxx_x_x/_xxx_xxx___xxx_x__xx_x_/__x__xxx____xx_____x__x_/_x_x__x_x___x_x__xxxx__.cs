@@ -397,6 +397,8 @@ namespace WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx_xxx___xxx_x__xx_x_.__x__xxx____
                     entryId = new Nullable<Guid>(BigEndian.ReadGuid(mapId, reader, field.Length));
                 } else if(field.Name.ToUpper() == Decode("8>qzps`w%p`#` ", "_.b9*þ#")) {
                     entryDate = new Nullable<DateTime>(BigEndian.ReadDateTime(reader));
+                } else {
+                    SkipField(field, reader);
                 }
             }
             if (entryId != null && entryDate != null) {

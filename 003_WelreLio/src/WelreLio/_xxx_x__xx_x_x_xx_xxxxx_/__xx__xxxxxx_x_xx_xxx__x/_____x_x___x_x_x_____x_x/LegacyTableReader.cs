@@ -604,6 +604,7 @@ namespace WelreLio._xxx_x__xx_x_x_xx_xxxxx_.__xx__xxxxxx_x_xx_xxx__x._____x_x___
                     relationDateTime = BigEndianReader.ReadDateTime(_reader);
                     continue;
                 }
+                SkipColumn(column, _reader);
             }
 
             if (relationID != null && relationDateTime != null)
