@@ -101,7 +101,7 @@ namespace WelreLio.Core.DataExchange.Converters
         }
         context.Save<Link>(link);
       }
-      List<Attachment> missingFiles = new List<Attachment>();
+      List<Tuple<Attachment, string>> missingFiles = new List<Tuple<Attachment, string>>();
       foreach (Attachment attachment in JsonFile.ReadAll<Attachment>(Path.Combine(context.WorkingFolder, FileNames.Attachments)))
       {
         bool hasFile = attachment.Type == AttachmentType.InternalFile || attachment.Type == AttachmentType.InternalDirectory || attachment.Type == AttachmentType.Icon || attachment.Type == AttachmentType.NotesFile || attachment.Type == AttachmentType.NotesAsset || attachment.Type == AttachmentType.Image || attachment.Type == AttachmentType.Markdown || attachment.Type == AttachmentType.Thumbnail;
@@ -141,7 +141,7 @@ namespace WelreLio.Core.DataExchange.Converters
             File.Move(sourcePath, targetPath);
           }
           else
-            missingFiles.Add(attachment);
+            missingFiles.Add(Tuple.Create(attachment, sourcePath));
         }
         if (attachment.IsNotes)
         {
@@ -214,9 +214,8 @@ namespace WelreLio.Core.DataExchange.Converters
         }
         context.Save<Attachment>(attachment);
       }
-      foreach (Attachment attachment in missingFiles)
+      foreach ((Attachment attachment, string expectedPath) in missingFiles)
       {
-        string expectedPath = context.SourceAttachmentPaths.GetPath(attachment);
         string targetPath = context.TargetAttachmentPaths.GetPath(attachment);
         DirectoryInfo directoryInfo = new DirectoryInfo(Path.GetDirectoryName(expectedPath));
         if (directoryInfo.Exists)

@@ -67,7 +67,7 @@ namespace WelreLio.Core.DataExchange.Converters {
             string brainInfoPath = Path.Combine(context.SourceFolder, BrainFiles.BrainInfoFile);
             BrainInfo brainInfo = XmlStore.Read<BrainInfo>(brainInfoPath).Single();
             bool remapIds = context.BrainId != brainInfo.BrainId;
-            List<Attachment> missingAttachments;
+            List<Tuple<Attachment, string>> missingAttachments;
             BrainSettings settings;
             if (remapIds) {
                 Dictionary<Guid, AttachmentFileState> fileStates = new Dictionary<Guid, AttachmentFileState>();
@@ -97,7 +97,7 @@ namespace WelreLio.Core.DataExchange.Converters {
                 }
                 context.Save<Link>(link);
             }
-            missingAttachments = new List<Attachment>();
+            missingAttachments = new List<Tuple<Attachment, string>>();
             foreach (Attachment attachment in XmlStore.Read<Attachment>(Path.Combine(context.SourceFolder, BrainFiles.AttachmentsFile))) {
                 bool isStoredFile = attachment.Type == AttachmentType.InternalFile || attachment.Type == AttachmentType.InternalDirectory || attachment.Type == AttachmentType.NotesImage || attachment.Type == AttachmentType.NotesAsset || attachment.Type == AttachmentType.Icon || attachment.Type == AttachmentType.SavedReport || attachment.Type == AttachmentType.Snapshot || attachment.Type == AttachmentType.Template;
                 string sourcePath = "";
@@ -131,7 +131,7 @@ namespace WelreLio.Core.DataExchange.Converters {
                                 continue;
                             }
                         } else {
-                            missingAttachments.Add(attachment);
+                            missingAttachments.Add(Tuple.Create(attachment, sourcePath));
                         }
                     }
                 }
@@ -200,8 +200,7 @@ namespace WelreLio.Core.DataExchange.Converters {
                 }
                 context.Save<Attachment>(attachment);
             }
-            foreach (Attachment missing in missingAttachments) {
-                string expectedPath = context.SourceAttachmentPaths.GetPath(missing);
+            foreach ((Attachment missing, string expectedPath) in missingAttachments) {
                 string targetPath = context.TargetAttachmentPaths.GetPath(missing);
                 DirectoryInfo folder = new DirectoryInfo(Path.GetDirectoryName(expectedPath));
                 if (folder.Exists) {

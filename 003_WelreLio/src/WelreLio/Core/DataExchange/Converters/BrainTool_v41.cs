@@ -70,7 +70,7 @@ namespace WelreLio.Core.DataExchange.Converters
             string indexPath = Path.Combine(context.BrainFolder, Constants.BrainIndexName);
             TBDBrainIndex index = TBDFile.Read<TBDBrainIndex>(indexPath).Single();
             bool idsChanged = context.BrainId != index.BrainId;
-            List<TBDAttachment> missingFiles;
+            List<Tuple<TBDAttachment, string>> missingFiles;
             BrainSettings settings;
             if (idsChanged)
             {
@@ -98,7 +98,7 @@ namespace WelreLio.Core.DataExchange.Converters
                 }
                 context.AddEntity<TBDLink>(link);
             }
-            missingFiles = new List<TBDAttachment>(); foreach (TBDAttachment attachment in TBDFile.Read<TBDAttachment>(Path.Combine(context.BrainFolder, Constants.AttachmentsFileName)))
+            missingFiles = new List<Tuple<TBDAttachment, string>>(); foreach (TBDAttachment attachment in TBDFile.Read<TBDAttachment>(Path.Combine(context.BrainFolder, Constants.AttachmentsFileName)))
             {
                 bool hasFile = attachment.Type == TBDAttachmentType.File || attachment.Type == TBDAttachmentType.FolderFile || attachment.Type == TBDAttachmentType.Plugin || attachment.Type == TBDAttachmentType.Assembly || attachment.Type == TBDAttachmentType.DefaultThoughtType || attachment.Type == TBDAttachmentType.UserData || attachment.Type == TBDAttachmentType.Version || attachment.Type == TBDAttachmentType.DataPackage; string sourcePath = "";
                 if (hasFile)
@@ -135,7 +135,7 @@ namespace WelreLio.Core.DataExchange.Converters
                     }
                     else
                     {
-                        missingFiles.Add(attachment);
+                        missingFiles.Add(Tuple.Create(attachment, sourcePath));
                     }
                 }
                 if (attachment.IsNote)
@@ -180,9 +180,9 @@ namespace WelreLio.Core.DataExchange.Converters
                 }
                 context.AddEntity<TBDAttachment>(attachment);
             }
-            foreach (TBDAttachment reference in missingFiles)
+            foreach ((TBDAttachment reference, string expectedPath) in missingFiles)
             {
-                string expectedPath = context.SourceFiles.GetFilename(reference); string destinationPath = context.TargetFiles.GetFilename(reference); DirectoryInfo directory = new DirectoryInfo(Path.GetDirectoryName(expectedPath)); if (directory.Exists)
+                string destinationPath = context.TargetFiles.GetFilename(reference); DirectoryInfo directory = new DirectoryInfo(Path.GetDirectoryName(expectedPath)); if (directory.Exists)
                 {
                     FileInfo[] files = directory.GetFiles(); string bestMatch = null; int bestDistance = -1; bool exactMatch = false; foreach (FileInfo file in files)
                     {

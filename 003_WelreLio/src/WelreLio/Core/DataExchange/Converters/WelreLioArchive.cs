@@ -118,7 +118,7 @@ namespace WelreLio.Core.DataExchange.Converters
                 }
                 context.Import<Link>(link);
             }
-            var missingAttachments = new List<Attachment>();
+            var missingAttachments = new List<Tuple<Attachment, string>>();
             foreach (var attachment in ArchiveSerializer.Read<Attachment>(Path.Combine(context.ExtractFolder, ArchiveFileNames.Attachments)))
             {
                 var hasFile = attachment.Type == AttachmentType.InternalFile || attachment.Type == AttachmentType.InternalFolder || attachment.Type == AttachmentType.NotesHtml || attachment.Type == AttachmentType.NotesAsset || attachment.Type == AttachmentType.Icon || attachment.Type == AttachmentType.LinkIcon || attachment.Type == AttachmentType.TypeIcon || attachment.Type == AttachmentType.Wallpaper;
@@ -171,7 +171,7 @@ namespace WelreLio.Core.DataExchange.Converters
                         }
                         else
                         {
-                            missingAttachments.Add(attachment);
+                            missingAttachments.Add(Tuple.Create(attachment, sourcePath));
                         }
                     }
                 }
@@ -257,9 +257,8 @@ namespace WelreLio.Core.DataExchange.Converters
                 }
                 context.Import<Attachment>(attachment);
             }
-            foreach (var attachment in missingAttachments)
+            foreach (var (attachment, sourcePath) in missingAttachments)
             {
-                var sourcePath = context.SourceAttachmentPaths.GetPath(attachment);
                 var targetPath = context.TargetAttachmentPaths.GetPath(attachment);
                 var sourceFolder = new DirectoryInfo(Path.GetDirectoryName(sourcePath));
                 if (sourceFolder.Exists)
