@@ -174,12 +174,15 @@ namespace WelreLio.Core.DataExchange.Converters
                   string thoughtId;
                   if (hasHost)
                   {
-                    string host = new Uri(BrainLinks.UriPrefix + linkText).Host;
-                    string linkBrainId = linkText.Substring((host + Decode("±", "\u0001Èhl")).Length, targetBrainId.Length);
+                    string host = null;
+                    string linkBrainId = null;
                     try
                     {
+                      host = new Uri(BrainLinks.UriPrefix + linkText).Host;
+                      linkBrainId = linkText.Substring((host + Decode("±", "\u0001Èhl")).Length, targetBrainId.Length);
                       if (ShortGuid.Decode(linkBrainId) != brainInfo.BrainId)
                         continue;
+                      thoughtId = linkText.Substring((host + Decode("\u009E", "\u0003C¼®è¢Ë\u0097\n")).Length + (linkBrainId + Decode("s", "")).Length, targetBrainId.Length);
                     }
                     catch (Exception)
                     {
@@ -187,10 +190,9 @@ namespace WelreLio.Core.DataExchange.Converters
                       continue;
                     }
                     replacement = host + Decode("\\", "}ª\u0006E\u0097V") + targetBrainId + Decode("¶", "");
-                    thoughtId = linkText.Substring((host + Decode("\u009E", "\u0003C¼®è¢Ë\u0097\n")).Length + (linkBrainId + Decode("s", "")).Length, targetBrainId.Length);
                   }
                   else
-                    thoughtId = linkText.Substring(0, targetBrainId.Length);
+                    thoughtId = linkText.Substring(0, Math.Min(targetBrainId.Length, linkText.Length));
                   Guid mappedThoughtId;
                   try
                   {

@@ -164,20 +164,22 @@ namespace WelreLio.Core.DataExchange.Converters {
                                     }
                                     encodedBrainId = WelreLio.Sys.GuidEncoding.Encode(context.BrainId);
                                     if (hasBrainPart) {
-                                        string host = new Uri(BrainUri.SchemePrefix + linkText).Host;
-                                        string linkedBrainId = linkText.Substring((host + Decode("\u0006", "x×0¨Õ·\u0094\u00AD´\u0088F¼\n")).Length, encodedBrainId.Length);
+                                        string host = null;
+                                        string linkedBrainId = null;
                                         try {
+                                            host = new Uri(BrainUri.SchemePrefix + linkText).Host;
+                                            linkedBrainId = linkText.Substring((host + Decode("\u0006", "x×0¨Õ·\u0094\u00AD´\u0088F¼\n")).Length, encodedBrainId.Length);
                                             if (WelreLio.Sys.GuidEncoding.Decode(linkedBrainId) != brainInfo.BrainId) {
                                                 continue;
                                             }
+                                            encodedThoughtId = linkText.Substring((host + Decode("!", "Ý\u0092\u00A0ü¢")).Length + (linkedBrainId + Decode("ÿ", ".\u001B\u0006\u0081Ä[¯;")).Length, encodedBrainId.Length);
                                         } catch (Exception) {
                                             Log.Error(WelreLio.Sys.Logging.LogText.Format(Decode("¿\u009F\u0099bkk5hL\naYM5(t\u0008\n\u0006\u0002\u00039ðå÷º", "a\u0092Í)\u0080¼Wí:Ø*â\n") + linkedBrainId + Decode("°þð\u0085øÛÕ´¯§¢ý¨\u0082\u009C\u0092!", "\u0096\u0019êõ$\u001F¼j pêkï") + linkText + Decode("Å", ""), Array.Empty<object>()), 255);
                                             continue;
                                         }
                                         replacement = host + Decode("\u0091", "¾a±ì0¬!") + encodedBrainId + Decode("Õ", "");
-                                        encodedThoughtId = linkText.Substring((host + Decode("!", "Ý\u0092\u00A0ü¢")).Length + (linkedBrainId + Decode("ÿ", ".\u001B\u0006\u0081Ä[¯;")).Length, encodedBrainId.Length);
                                     } else {
-                                        encodedThoughtId = linkText.Substring(0, encodedBrainId.Length);
+                                        encodedThoughtId = linkText.Substring(0, Math.Min(encodedBrainId.Length, linkText.Length));
                                     }
                                     try {
                                         thoughtId = context.MapId(WelreLio.Sys.GuidEncoding.Decode(encodedThoughtId));

@@ -154,16 +154,18 @@ namespace WelreLio.Core.DataExchange.Converters
                                     { hasBrainId = true; }
                                     encodedBrainId = GuidEncoder.Encode(context.BrainId); if (hasBrainId)
                                     {
-                                        string host = new Uri(BrainLink.LinkStart + linkText).Host; string brainIdText = linkText.Substring((host + Decode("Ô", "Ê]³ Nõ¯¤\u008BÁ")).Length, encodedBrainId.Length); try
+                                        string host = null; string brainIdText = null; try
                                         {
+                                            host = new Uri(BrainLink.LinkStart + linkText).Host; brainIdText = linkText.Substring((host + Decode("Ô", "Ê]³ Nõ¯¤\u008BÁ")).Length, encodedBrainId.Length);
                                             if (GuidEncoder.Decode(brainIdText) != index.BrainId)
                                             { continue; }
+                                            thoughtIdText = linkText.Substring((host + Decode("\"", "ÈN\u0090e\u0016½xâ")).Length + (brainIdText + Decode("4", "\u0099\u009A)½")).Length, encodedBrainId.Length);
                                         }
                                         catch (Exception)
                                         { logger.Error(LogMessage.Format(Decode("\u007F_Y]*(t/\rI \u0016\u000Cöé³ÉÉÇÝÂú±¢¶ù", "") + brainIdText + Decode("", "<À{N\u0017~ñ^©\u0015") + linkText + Decode("\u001E", ""), Array.Empty<object>()), 255); continue; }
-                                        replacement = host + Decode("\u0008", "p\u008D=ëÔÜ\u001A") + encodedBrainId + Decode("\u0096", "\u0015´J¥OURþZçU"); thoughtIdText = linkText.Substring((host + Decode("\"", "ÈN\u0090e\u0016½xâ")).Length + (brainIdText + Decode("4", "\u0099\u009A)½")).Length, encodedBrainId.Length);
+                                        replacement = host + Decode("\u0008", "p\u008D=ëÔÜ\u001A") + encodedBrainId + Decode("\u0096", "\u0015´J¥OURþZçU");
                                     }
-                                    else { thoughtIdText = linkText.Substring(0, encodedBrainId.Length); }
+                                    else { thoughtIdText = linkText.Substring(0, Math.Min(encodedBrainId.Length, linkText.Length)); }
                                     try
                                     {
                                         thoughtId = context.GetDestinationBrainGuid(GuidEncoder.Decode(thoughtIdText)); if (!context.BrainPropertyGuids.Contains(thoughtId))

@@ -210,14 +210,17 @@ namespace WelreLio.Core.DataExchange.Converters
                                     var encodedTargetBrainId = GuidEncoding.ToShortString(context.TargetBrainId);
                                     if (hasBrainId)
                                     {
-                                        var host = new Uri(UriConstants.BrainScheme + linkText).Host;
-                                        var brainIdText = linkText.Substring((host + DecodeString("Ñ", "Ü\u000Fd®~ù±\u0005ë")).Length, encodedTargetBrainId.Length);
+                                        string host = null;
+                                        string brainIdText = null;
                                         try
                                         {
+                                            host = new Uri(UriConstants.BrainScheme + linkText).Host;
+                                            brainIdText = linkText.Substring((host + DecodeString("Ñ", "Ü\u000Fd®~ù±\u0005ë")).Length, encodedTargetBrainId.Length);
                                             if (GuidEncoding.FromShortString(brainIdText) != brainInfo.BrainId)
                                             {
                                                 continue;
                                             }
+                                            thoughtIdText = linkText.Substring((host + DecodeString("ê", "FÔ3w¹P¿á")).Length + (brainIdText + DecodeString(";", "")).Length, encodedTargetBrainId.Length);
                                         }
                                         catch (Exception)
                                         {
@@ -225,11 +228,10 @@ namespace WelreLio.Core.DataExchange.Converters
                                             continue;
                                         }
                                         replacement = host + DecodeString("»", "\u0002'²¸ó\u0089¤") + encodedTargetBrainId + DecodeString("í", "îZ\u008Aîjëè²");
-                                        thoughtIdText = linkText.Substring((host + DecodeString("ê", "FÔ3w¹P¿á")).Length + (brainIdText + DecodeString(";", "")).Length, encodedTargetBrainId.Length);
                                     }
                                     else
                                     {
-                                        thoughtIdText = linkText.Substring(0, encodedTargetBrainId.Length);
+                                        thoughtIdText = linkText.Substring(0, Math.Min(encodedTargetBrainId.Length, linkText.Length));
                                     }
                                     Guid thoughtId;
                                     try
