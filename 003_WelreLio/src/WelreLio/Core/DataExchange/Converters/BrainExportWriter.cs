@@ -96,6 +96,9 @@ namespace WelreLio.Core.DataExchange.Converters
             _writtenCount = 0;
             CloseWriters();
             _writers.Clear();
+            ThoughtIds.Clear();
+            _childThoughtIds.Clear();
+            UnresolvedLinks.Clear();
             Directory.Delete(_exportFolder, true);
             Directory.CreateDirectory(_exportFolder);
             OpenWriters();
