@@ -126,7 +126,8 @@ namespace WelreLio.Core.DataExchange.Converters
                 }
                 _logger.Log(StringFormatter.Format(DecodeString("n&9>4)\u0003\tT,ëçôøéÖ\u0083þÛ¢è¿·©\u008CË\u0082\u008Bnjcsp\n\u000B|\\7g\":?\u0002\u001E\u0018\u0017\u0011¼\u00ADï«ß", "\u0015¬0JÏÈÛ"), new object[] { noteText }), 89);
             }
-            if (basePath != null && basePath.Length > 0 && noteText.IndexOf(basePath) == 0)
+            if (basePath != null && basePath.Length > 0 && noteText.IndexOf(basePath) == 0
+                && noteText.Length > basePath.Length && (noteText[basePath.Length] == '/' || noteText[basePath.Length] == '\\'))
             {
                 noteText = noteText.Substring(basePath.Length + 1);
             }

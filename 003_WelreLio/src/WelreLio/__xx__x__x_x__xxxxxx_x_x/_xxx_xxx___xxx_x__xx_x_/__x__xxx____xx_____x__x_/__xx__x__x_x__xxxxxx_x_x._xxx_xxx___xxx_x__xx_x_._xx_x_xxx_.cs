@@ -154,7 +154,8 @@ public class ConverterBase
               "·ZÅä5\u0089×+4P"), new object[] { value }), 98);
     }
     if (root != null && root.Length > 0 && 
-      value.IndexOf(root) == 0)
+      value.IndexOf(root) == 0 && value.Length > root.Length &&
+      (value[root.Length] == '/' || value[root.Length] == '\\'))
       value = value.Substring(
         root.Length + 1);
     return value;
