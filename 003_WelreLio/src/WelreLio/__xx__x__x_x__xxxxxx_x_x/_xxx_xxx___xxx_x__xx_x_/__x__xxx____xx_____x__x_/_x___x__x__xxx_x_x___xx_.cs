@@ -123,7 +123,10 @@ namespace WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx_xxx___xxx_x__xx_x_.__x__xxx____
                                         context.__x_x_x_xx____x_x_xxx___(tag);
                                     }
                                 }
-                                context._xx____xx_x__x____xx__x(parents.Peek(), tagId, _x____x__xxxxxxx__xxxxxx.Up, _x_xx_x__x_x__x_xxx__x__.Right, null, null, null, ___xxx_xxx_xxxx_______x_.Propagate);
+                                if (parents.Count > 0)
+                                {
+                                    context._xx____xx_x__x____xx__x(parents.Peek(), tagId, _x____x__xxxxxxx__xxxxxx.Up, _x_xx_x__x_x__x_xxx__x__.Right, null, null, null, ___xxx_xxx_xxxx_______x_.Propagate);
+                                }
 
 
                                 parents.Push(tagId);
