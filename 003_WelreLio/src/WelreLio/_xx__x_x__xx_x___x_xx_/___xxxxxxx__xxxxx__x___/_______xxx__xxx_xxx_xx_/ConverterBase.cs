@@ -121,7 +121,7 @@ namespace WelreLio._xx__x_x__xx_x___x_xx_.___xxxxxxx__xxxxx__x___._______xxx__xx
                         if (linkBrainId != Guid.Empty && linkThoughtId != Guid.Empty)
                         {
                             brainIdText = Sys.___xxxx_xx_x__xxxx____.__xxxx____x__x______xx_x(linkBrainId);
-                            linkThoughtId = Sys.___xxxx_xx_x__xxxx____._x_x_xx_x_xxxx_xxx___x_(((Model._xxx___x____x_)entry).BrainId, thoughtIdText);
+                            linkThoughtId = Sys.___xxxx_xx_x__xxxx____._x_x_xx_x_xxxx_xxx___x_(linkBrainId, thoughtIdText);
                             thoughtIdText = Sys.___xxxx_xx_x__xxxx____.__xxxx____x__x______xx_x(linkThoughtId);
 
                             var escapedTitle = WelreLio.___x___________xx_x_xx._x____x_xx_____xx_xx_x_._xx_x__xxxxx_xxxxx___x_(title);
