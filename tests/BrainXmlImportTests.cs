@@ -28,6 +28,7 @@ namespace WelreLio.Tests
   <Attachments>
     <Attachment><guid>A1</guid><objectID>T2</objectID><name>plan.txt</name><attachmentType>1</attachmentType><location>T2/plan.txt</location><dataLength>4</dataLength></Attachment>
     <Attachment><guid>A2</guid><objectID>T3</objectID><name>site</name><attachmentType>3</attachmentType><location>https://example.org/beans</location></Attachment>
+    <Attachment><guid>A3</guid><objectID>L4</objectID><name>back</name><attachmentType>3</attachmentType><location>https://example.org/back</location></Attachment>
   </Attachments>
 </BrainData>";
 

@@ -174,6 +174,10 @@ namespace WelreLio.Core.DataExchange.Converters
                     ModificationDateTime = ParseDateTime(sourceAttachment.modificationDateTime),
                     Location = typeMapper.MapLocation(sourceAttachment.location.Replace('\\', '/'), sourceAttachment.objectID)
                 };
+                if (!sourceTypes.ContainsKey(attachment.SourceId))
+                {
+                    continue;
+                }
                 attachment.SourceType = sourceTypes[attachment.SourceId];
                 var sourcePath = Path.Combine(_brainData.Source.fileRoot, sourceAttachment.location);
                 var targetPath = context.FileStore.GetAttachmentPath(attachment);

@@ -101,7 +101,7 @@ namespace WelreLio.Core.DataExchange.Converters
                         link.ThoughtIdA = brain.ParseGuid(source.IdB);
                         link.ThoughtIdB = brain.ParseGuid(source.IdA);
                         link.Relation = Model.LinkRelation.Child;
-                        if (int.Parse(source.Dir) > 0)
+                        if (ToInt(source.Dir) > 0)
                             link.Direction += 2;
                     }
                     else
@@ -126,6 +126,8 @@ namespace WelreLio.Core.DataExchange.Converters
                 attachment.CreationDateTime = ToDateTime(source.CreationDateTime);
                 attachment.ModificationDateTime = ToDateTime(source.ModificationDateTime);
                 attachment.Location = mapper.ToLocation(source.Location.Replace('\\', '/'), source.SourceGuid);
+                if (!sourceTypes.ContainsKey(attachment.SourceId))
+                    continue;
                 attachment.SourceType = sourceTypes[attachment.SourceId];
                 string sourcePath = System.IO.Path.Combine(document.Header.RootFolder, source.Location);
                 string targetPath = brain.Files.GetAttachmentPath(attachment);

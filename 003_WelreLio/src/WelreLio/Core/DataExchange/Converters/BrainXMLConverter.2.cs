@@ -182,6 +182,10 @@ namespace WelreLio.Core.DataExchange.Converters
 					ModificationDateTime = this.DateTimeParse(attachment.modificationDateTime),
 					Location = brain8DataConnectorBase.TranslateAttachmentLocation(attachment.location.Replace('\\', '/'), attachment.objectID)
 				};
+				if (!guids.ContainsKey(attachment1.SourceId))
+				{
+					continue;
+				}
 				attachment1.SourceType = guids[attachment1.SourceId];
 				string str3 = Path.Combine(this.brainFromXML.Source.fileRoot, attachment.location);
 				string str4 = conversionJob.OutputBrainFilePathResolver.ResolveFullAttachmentLocation(attachment1);

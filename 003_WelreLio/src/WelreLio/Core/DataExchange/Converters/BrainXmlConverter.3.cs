@@ -117,7 +117,7 @@ namespace WelreLio.Core.DataExchange.Converters
                         link.ThoughtIdA = context.MapId(current2.idB);
                         link.ThoughtIdB = context.MapId(current2.idA);
                         link.Relation = LinkRelation.Child;
-                        if (int.Parse(current2.strength) > 0)
+                        if (this.ParseInt(current2.strength) > 0)
                         {
                             link.Direction += 2;
                         }
@@ -144,6 +144,10 @@ namespace WelreLio.Core.DataExchange.Converters
                 attachment.CreationDateTime = this.ParseDate(current3.creationDateTime);
                 attachment.ModificationDateTime = this.ParseDate(current3.modificationDateTime);
                 attachment.Location = mapper.ToAttachmentLocation(current3.location.Replace('\\', '/'), current3.objectID);
+                if (!sourceTypes.ContainsKey(attachment.SourceId))
+                {
+                    continue;
+                }
                 attachment.SourceType = sourceTypes[attachment.SourceId];
                 string path = Path.Combine(this._brainData.Source.fileRoot, current3.location);
                 string targetPath = context.Files.GetAttachmentPath(attachment);

@@ -125,7 +125,7 @@ namespace WelreLio.Core.DataExchange.Converters
                     link.ThoughtIdA = brain.MapId(xmlLink.IdB);
                     link.ThoughtIdB = brain.MapId(xmlLink.IdA);
                     link.Relation = LinkRelation.Child;
-                    if (int.Parse(xmlLink.Direction) > 0)
+                    if (ParseInt(xmlLink.Direction) > 0)
                     {
                         link.Direction += 2;
                     }
@@ -152,6 +152,10 @@ namespace WelreLio.Core.DataExchange.Converters
                 attachment.CreationDateTime = ParseDate(xmlEntry.CreationDateTime);
                 attachment.ModificationDateTime = ParseDate(xmlEntry.ModificationDateTime);
                 attachment.Location = mapper.ToLocation(xmlEntry.Location.Replace('\\', '/'), xmlEntry.SourceId);
+                if (!sourceTypes.ContainsKey(attachment.SourceId))
+                {
+                    continue;
+                }
                 attachment.SourceType = sourceTypes[attachment.SourceId];
                 string sourcePath = Path.Combine(_brainData.Brain.AttachmentsPath, xmlEntry.Location);
                 string targetPath = brain.FileStore.GetAttachmentPath(attachment);

@@ -107,7 +107,7 @@ public class FirstBrainToMindManagerImporter : DataConverter
                 link.ThoughtIdA = configuration.MapId(linkData.ThoughtIdB);
                 link.ThoughtIdB = configuration.MapId(linkData.ThoughtIdA);
                 link.Relation = LinkRelation.Child;
-                if(int.Parse(linkData.Direction) > 0)
+                if(ParseInt(linkData.Direction) > 0)
                 {
                     link.Direction += 2;
                 }
@@ -135,6 +135,10 @@ public class FirstBrainToMindManagerImporter : DataConverter
             attachment.CreationDateTime = ParseDate(file.CreationDateTime);
             attachment.ModificationDateTime = ParseDate(file.ModificationDateTime);
             attachment.Location = mapper.ToLocation(file.LocalPath.Replace('\\', '/'), file.SourceId);
+            if(!sourceKinds.ContainsKey(attachment.SourceId))
+            {
+                continue;
+            }
             attachment.SourceType = sourceKinds[attachment.SourceId];
             string sourcePath = System.IO.Path.Combine(brainData.Brain.FilesFolder, file.LocalPath);
             string targetPath = configuration.Storage.GetAttachmentPath(attachment);

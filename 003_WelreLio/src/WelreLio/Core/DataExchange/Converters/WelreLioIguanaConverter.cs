@@ -102,7 +102,7 @@ namespace WelreLio.Core.DataExchange.Converters
                         link.ThoughtIdA = context.GetItemId(linkData.IdB);
                         link.ThoughtIdB = context.GetItemId(linkData.IdA);
                         link.Relation = WelreLio.Core.Model.LinkRelation.Child;
-                        if (int.Parse(linkData.Direction) > 0) {
+                        if (ParseInt(linkData.Direction) > 0) {
                             link.Direction += 2;
                         }
                     } else {
@@ -125,6 +125,9 @@ namespace WelreLio.Core.DataExchange.Converters
                 ((WelreLio.Core.Model.IBrainEntity)attachment).CreationDateTime = ParseDate(attachmentData.CreationDateTime);
                 ((WelreLio.Core.Model.IBrainEntity)attachment).ModificationDateTime = ParseDate(attachmentData.ModificationDateTime);
                 attachment.Location = mapper.ConvertLocation(attachmentData.Location.Replace('\\', '/'), attachmentData.SourceId);
+                if (!sourceTypes.ContainsKey(attachment.SourceId)) {
+                    continue;
+                }
                 attachment.SourceType = sourceTypes[attachment.SourceId];
                 string sourcePath = System.IO.Path.Combine(brainData.BrainInfo.DataDirectory, attachmentData.Location);
                 string targetPath = context.Storage.GetAttachmentPath(attachment);

@@ -120,6 +120,10 @@ namespace WelreLio._____x__x__x__xxx_______._x_xx__x_x_x_xx_______x_._xxxx____x_
         ((WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.___x__x_x_xxx___xx___x_x) newAttachment).CreationDateTime = ParseDate(attachment.creationDateTime);
         ((WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.___x__x_x_xxx___xx___x_x) newAttachment).ModificationDateTime = ParseDate(attachment.modificationDateTime);
         newAttachment.Location = mapper.__xxx__xxxx__x_xx__x_x(attachment.location.Replace('\\', '/'), attachment.objectID);
+        if (!sourceTypes.ContainsKey(newAttachment.SourceId))
+        {
+          continue;
+        }
         newAttachment.SourceType = sourceTypes[newAttachment.SourceId];
         string sourcePath = Path.Combine(brainData.Source.fileRoot, attachment.location);
         string targetPath = brain.__x_xxxx__x__x_x______._xx_x_xxxx_xx____x______(newAttachment);

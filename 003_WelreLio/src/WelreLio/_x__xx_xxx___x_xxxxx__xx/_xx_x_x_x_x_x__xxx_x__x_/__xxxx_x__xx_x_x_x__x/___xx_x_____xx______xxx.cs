@@ -113,7 +113,7 @@ namespace WelreLio._x__xx_xxx___x_xxxxx__xx._xx_x_x_x_x_x__xxx_x__x_.__xxxx_x__x
                         link.ThoughtIdA = importer._xxxx___x_xxx___x______(linkData.___xx_xxxxx_________x___);
                         link.ThoughtIdB = importer._xxxx___x_xxx___x______(linkData._xxx____xx_______xx____x);
                         link.Relation = _xx___x_xxx_xxxx_x__xx.Child;
-                        if (int.Parse(linkData._x_xxxx_x__xxxx_xx_x_x__) > 0)
+                        if (ParseInt(linkData._x_xxxx_x__xxxx_xx_x_x__) > 0)
                         { link.Direction += 2; }
                     }
                     else
@@ -140,6 +140,10 @@ namespace WelreLio._x__xx_xxx___x_xxxxx__xx._xx_x_x_x_x_x__xxx_x__x_.__xxxx_x__x
                 attachment.CreationDateTime = ParseDate(entry._xx_xxxxxxxxxxxxx__x_xx);
                 attachment.ModificationDateTime = ParseDate(entry._x___x_x_x_x_xx__xxxx_x);
                 attachment.Location = mapper.____xxxx____x__x__x____x(entry.__x__xxxxxxxxx__x_xxxxx_.Replace('\\', '/'), entry._x_____x___x____x_x_xxx);
+                if (!sourceTypes.ContainsKey(attachment.SourceId))
+                {
+                    continue;
+                }
                 attachment.SourceType = sourceTypes[attachment.SourceId];
 
                 string extractedPath = Path.Combine(_exportData._x__x___xx__x_x_xxxx___.____xxxxx___xxx___xxx, entry.__x__xxxxxxxxx__x_xxxxx_);

@@ -121,7 +121,7 @@ namespace WelreLio._xxxxxx___xxx____xx_x__x.__xxx_x_x__xx_xx__x__x._xxxx_xx_x_x_
                     link.ThoughtIdA = importer._x__xx_x_x_xxxxxx__xxxx_(xmlLink._x__xx_xx__x___x__xxx_xx);
                     link.ThoughtIdB = importer._x__xx_x_x_xxxxxx__xxxx_(xmlLink._x__xx_x__xxx____x_x__x);
                     link.Relation = _xx_x__x__xx__xx____xxx_.Child;
-                    if (int.Parse(xmlLink.___xx___xx_x___xx____xx) > 0)
+                    if (ParseInt(xmlLink.___xx___xx_x___xx____xx) > 0)
                     {
                         link.Direction += 2;
                     }
@@ -150,6 +150,10 @@ namespace WelreLio._xxxxxx___xxx____xx_x__x.__xxx_x_x__xx_xx__x__x._xxxx_xx_x_x_
                     ModificationDateTime = ParseDate(xmlAttachment.___xxx_xxx__x_x__xxxxx__),
                     Location = typeMapper.____x_x__xxxx___xx_x_xx(xmlAttachment.__xx___x_xx_x__xx_x__x_x.Replace('\\', '/'), xmlAttachment.__xxxx__xx__x_xx_x____x)
                 };
+                if (!sourceTypes.ContainsKey(attachment.SourceId))
+                {
+                    continue;
+                }
                 attachment.SourceType = sourceTypes[attachment.SourceId];
 
                 var sourcePath = Path.Combine(_document._x_______xxx_______xx_x.__x_xx_xx_xxx_xxxx_x_xxx, xmlAttachment.__xx___x_xx_x__xx_x__x_x);
