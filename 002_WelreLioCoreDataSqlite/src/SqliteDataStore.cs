@@ -452,9 +452,8 @@ namespace WelreLio.Core.Data.Sqlite
 				conn.GetUnderlyingConnection<SQLiteConnection>().Delete(attachment);
 				attachment.BrainId = newId;
 				attachment.Id = guidTransformer.GetGuid(attachment.Id).Value;
-				// AttachmentId is derived from the already transformed Id, not from the previous
-				// AttachmentId.
-				attachment.AttachmentId = guidTransformer.GetGuid(attachment.Id).Value;
+				// AttachmentId is transformed as the brain database transforms the attachment's own id.
+				attachment.AttachmentId = guidTransformer.GetGuid(attachment.AttachmentId).Value;
 				conn.GetUnderlyingConnection<SQLiteConnection>().Insert(attachment);
 			}
 			foreach (BrainAccessEntry entry in conn.GetUnderlyingConnection<SQLiteConnection>().Table<BrainAccessEntry>().Where(o => o.BrainId == brainId))
