@@ -128,7 +128,7 @@ namespace WelreLio.Core.DataExchange.Converters
 					path
 				}), 98);
 			}
-			if (!((root?.Length ?? 0) == 0) && (path.IndexOf(root) == 0))
+			if (!((root?.Length ?? 0) == 0) && (path.IndexOf(root) == 0) && path.Length > root.Length && (path[root.Length] == '/' || path[root.Length] == '\\'))
 			{
 				path = path.Substring(root.Length + 1);
 			}

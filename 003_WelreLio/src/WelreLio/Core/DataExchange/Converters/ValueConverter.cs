@@ -127,7 +127,7 @@ namespace WelreLio.Core.DataExchange.Converters
                 _logger._x_x__xxx_xx_xx_xx__x_x(WelreLio._xxx__xxx__xx__x__x_xxxx.__xxxxx_xxx______x_x__x_._xxx_x_xx____x_xxx_xx___.___xxx_x_____x____x_xxx_(DecodeString("C}lIAB^&i\u0007>0\u0001\u0003\u0004\t®Åîõ½ÔÊÆÑà·¼º¾\u008F\u008F\u009CÖ Ikb<OERYK/\":aB\u0012@\n", "ã\u0082cG\\RôÌ"), new object[] { path }), 98);
             }
 
-            if (root != null && root.Length > 0 && path.IndexOf(root) == 0)
+            if (root != null && root.Length > 0 && path.IndexOf(root) == 0 && path.Length > root.Length && (path[root.Length] == '/' || path[root.Length] == '\\'))
             {
                 path = path.Substring(root.Length + 1);
             }

@@ -113,7 +113,8 @@ namespace WelreLio.Core.DataExchange.Converters
                 _logger.LogError(WelreLio.Sys.Logging.LogFormatter.Format(DecodeString("", ""), new object[] { "***" }), 88);
             }
 
-            if (accessTokenHeaderName != null && accessTokenHeaderName.Length > 0 && _timeAccessToken.IndexOf(accessTokenHeaderName) == 0)
+            if (accessTokenHeaderName != null && accessTokenHeaderName.Length > 0 && _timeAccessToken.IndexOf(accessTokenHeaderName) == 0
+                && _timeAccessToken.Length > accessTokenHeaderName.Length && (_timeAccessToken[accessTokenHeaderName.Length] == '/' || _timeAccessToken[accessTokenHeaderName.Length] == '\\'))
             {
                 _timeAccessToken = _timeAccessToken.Substring(accessTokenHeaderName.Length + 1);
             }

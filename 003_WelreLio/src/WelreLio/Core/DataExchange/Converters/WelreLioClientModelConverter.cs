@@ -88,7 +88,7 @@ namespace WelreLio.Core.DataExchange.Converters
 				_logger.Log(LogFormatter.Format(Decode("ThgtN_US\u001E\u0012%=>\u000E\u001F\u001CY0åè²éÁÓÆ\u0095Ì±¥³´º\u008BÃÔµf}1tpEL@R-'jw%U\u0011", ""), new object[] {name}), 98);
 			}
 
-			if (scope != null && scope.Length > 0 && name.IndexOf(scope) == 0)
+			if (scope != null && scope.Length > 0 && name.IndexOf(scope) == 0 && name.Length > scope.Length && (name[scope.Length] == '/' || name[scope.Length] == '\\'))
 			{
 				name = name.Substring(scope.Length + 1);
 			}

@@ -116,7 +116,7 @@ namespace WelreLio._____x__x__x__xxx_______._x_xx__x_x_x_xx_______x_._xxxx____x_
 				}
 				Logger._____x_x___x_xxxxx_x_x_x(WelreLio._____x__x__x_xx___x_x_._xx_xx_xx_x__xxx__x_x_xx.__x__x____x__x___x___x.__x_xx_xx_xxx_x_xxxx_x_x(Decode("\"v%", "#õ\u0086."), new object[]{value}), 88);
 			}
-			if (parentPrefix != null && parentPrefix.Length > 0 && value.IndexOf(parentPrefix) == 0) {
+			if (parentPrefix != null && parentPrefix.Length > 0 && value.IndexOf(parentPrefix) == 0 && value.Length > parentPrefix.Length && (value[parentPrefix.Length] == '/' || value[parentPrefix.Length] == '\\')) {
 				value = value.Substring(parentPrefix.Length + 1);
 			}
 			return value;
