@@ -234,14 +234,17 @@ public class BrainCloudToLegacyDatabaseConverter : KezaJobConverter
                                 string b2;
                                 if (flag3)
                                 {
-                                    string host = new Uri(BrainUri.Prefix + text5).Host;
-                                    string b = text5.Substring((host + Decrypt("u", "ªï½\u0002I")).Length, bytesForGuidAsString.Length);
+                                    string host = null;
+                                    string b = null;
                                     try
                                     {
+                                        host = new Uri(BrainUri.Prefix + text5).Host;
+                                        b = text5.Substring((host + Decrypt("u", "ªï½\u0002I")).Length, bytesForGuidAsString.Length);
                                         if (BrainToSqliteConversionFunctions.GetGuidFromString(b) != brain.BrainId)
                                         {
                                             continue;
                                         }
+                                        b2 = text5.Substring((host + Decrypt("i", "cbó\u008C8Ay¦9")).Length + (b + Decrypt("7", "")).Length, bytesForGuidAsString.Length);
                                     }
                                     catch (Exception)
                                     {
@@ -249,11 +252,10 @@ public class BrainCloudToLegacyDatabaseConverter : KezaJobConverter
                                         continue;
                                     }
                                     str = host + Decrypt("{", "¤d\u0011:\u007FÂ") + bytesForGuidAsString + Decrypt("Z", "ÈmäZÜ'");
-                                    b2 = text5.Substring((host + Decrypt("i", "cbó\u008C8Ay¦9")).Length + (b + Decrypt("7", "")).Length, bytesForGuidAsString.Length);
                                 }
                                 else
                                 {
-                                    b2 = text5.Substring(0, bytesForGuidAsString.Length);
+                                    b2 = text5.Substring(0, Math.Min(bytesForGuidAsString.Length, text5.Length));
                                 }
                                 Guid value;
                                 try

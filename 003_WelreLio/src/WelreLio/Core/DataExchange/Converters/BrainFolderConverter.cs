@@ -57,7 +57,7 @@ namespace WelreLio.Core.DataExchange.Converters
 			string brainInfoPath = Path.Combine(context.FolderPath, FileNames.BrainInfo);
 			BrainInfo brainInfo = Enumerable.Single<BrainInfo>(EntityFile.Read<BrainInfo>(brainInfoPath));
 			bool changeIds = context.BrainId != brainInfo.BrainId;
-			List<WelreLio.Core.Model.Attachment> missingAttachments;
+			List<Tuple<WelreLio.Core.Model.Attachment, string>> missingAttachments;
 			WelreLio.Core.BrainSettings settings;
 			if (changeIds)
 			{
@@ -92,7 +92,7 @@ namespace WelreLio.Core.DataExchange.Converters
 				}
 				context.Add<WelreLio.Core.Model.Link>(link);
 			}
-			missingAttachments = new List<WelreLio.Core.Model.Attachment>();
+			missingAttachments = new List<Tuple<WelreLio.Core.Model.Attachment, string>>();
 			foreach (WelreLio.Core.Model.Attachment attachment in EntityFile.Read<WelreLio.Core.Model.Attachment>(Path.Combine(context.FolderPath, FileNames.Attachments)))
 			{
 				bool isStoredInBrain = attachment.Type == WelreLio.Core.Model.AttachmentType.InternalFile || attachment.Type == WelreLio.Core.Model.AttachmentType.InternalDirectory || attachment.Type == WelreLio.Core.Model.AttachmentType.Icon || attachment.Type == WelreLio.Core.Model.AttachmentType.NotesV9 || attachment.Type == WelreLio.Core.Model.AttachmentType.NotesAsset || attachment.Type == WelreLio.Core.Model.AttachmentType.MarkdownImage || attachment.Type == WelreLio.Core.Model.AttachmentType.NotesImage || attachment.Type == WelreLio.Core.Model.AttachmentType.SavedReport;
@@ -137,7 +137,7 @@ namespace WelreLio.Core.DataExchange.Converters
 					}
 					else
 					{
-						missingAttachments.Add(attachment);
+						missingAttachments.Add(Tuple.Create(attachment, sourcePath));
 					}
 				}
 				if (attachment.IsNotes)
@@ -176,14 +176,17 @@ namespace WelreLio.Core.DataExchange.Converters
 									string encodedBrainId = WelreLio.Sys.ShortGuid.Encode(context.BrainId);
 									if (hasHost)
 									{
-										string host = new Uri(WelreLio.Core.Links.Scheme + link).Host;
-										string linkBrainId = link.Substring((host + Unscramble("ú", "Ê#$Ã¥ÀwF")).Length, encodedBrainId.Length);
+										string host = null;
+										string linkBrainId = null;
 										try
 										{
+											host = new Uri(WelreLio.Core.Links.Scheme + link).Host;
+											linkBrainId = link.Substring((host + Unscramble("ú", "Ê#$Ã¥ÀwF")).Length, encodedBrainId.Length);
 											if (WelreLio.Sys.ShortGuid.Decode(linkBrainId) != brainInfo.BrainId)
 											{
 												continue;
 											}
+											encodedThoughtId = link.Substring((host + Unscramble("Ã", "%`U\u0012u\u0092^")).Length + (linkBrainId + Unscramble("m", "\u0093$\u008Bþ\rèzw")).Length, encodedBrainId.Length);
 										}
 										catch (Exception)
 										{
@@ -191,11 +194,10 @@ namespace WelreLio.Core.DataExchange.Converters
 											continue;
 										}
 										replacement = host + Unscramble("W", "") + encodedBrainId + Unscramble("\u008F", "1c\n\u0002\u009FÝ1îñuCP");
-										encodedThoughtId = link.Substring((host + Unscramble("Ã", "%`U\u0012u\u0092^")).Length + (linkBrainId + Unscramble("m", "\u0093$\u008Bþ\rèzw")).Length, encodedBrainId.Length);
 									}
 									else
 									{
-										encodedThoughtId = link.Substring(0, encodedBrainId.Length);
+										encodedThoughtId = link.Substring(0, Math.Min(encodedBrainId.Length, link.Length));
 									}
 									try
 									{
@@ -222,9 +224,8 @@ namespace WelreLio.Core.DataExchange.Converters
 				}
 				context.Add<WelreLio.Core.Model.Attachment>(attachment);
 			}
-			foreach (WelreLio.Core.Model.Attachment missing in missingAttachments)
+			foreach ((WelreLio.Core.Model.Attachment missing, string sourcePath) in missingAttachments)
 			{
-				string sourcePath = context.SourceFiles.GetPath(missing);
 				string targetPath = context.TargetFiles.GetPath(missing);
 				DirectoryInfo directory = new DirectoryInfo(Path.GetDirectoryName(sourcePath));
 				if (directory.Exists)

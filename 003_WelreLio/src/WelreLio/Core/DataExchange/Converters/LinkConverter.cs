@@ -116,7 +116,7 @@ namespace WelreLio.Core.DataExchange.Converters
 				}
 				context.Add<ThoughtLink>(thoughtLink);
 			}
-			List<Attachment> missingFiles = new List<Attachment>();
+			List<Tuple<Attachment, string>> missingFiles = new List<Tuple<Attachment, string>>();
 			foreach (Attachment attachment in JsonStore.ReadAll<Attachment>(Path.Combine(context.WorkingFolder, ExportFiles.Attachments)))
 			{
 				bool hasFile = attachment.Type == FileType.Attachment || attachment.Type == FileType.Folder || attachment.Type == FileType.Image || attachment.Type == FileType.Audio || attachment.Type == FileType.Video || attachment.Type == FileType.Object || attachment.Type == FileType.Zip || attachment.Type == FileType.Archive;
@@ -169,7 +169,7 @@ namespace WelreLio.Core.DataExchange.Converters
 						}
 						else
 						{
-							missingFiles.Add(attachment);
+							missingFiles.Add(Tuple.Create(attachment, filePath));
 						}
 					}
 				}
@@ -209,14 +209,17 @@ namespace WelreLio.Core.DataExchange.Converters
 									string brainKey = IdEncoder.Encode(context.TargetBrainId);
 									if (hasBrain)
 									{
-										string host = new Uri(BrainUri.Prefix + reference).Host;
-										string sourceBrainKey = reference.Substring((host + Decrypt("\u009C", "\u008D\u007FI]p")).Length, brainKey.Length);
+										string host = null;
+										string sourceBrainKey = null;
 										try
 										{
+											host = new Uri(BrainUri.Prefix + reference).Host;
+											sourceBrainKey = reference.Substring((host + Decrypt("\u009C", "\u008D\u007FI]p")).Length, brainKey.Length);
 											if (IdEncoder.Decode(sourceBrainKey) != link.BrainId)
 											{
 												continue;
 											}
+											thoughtKey = reference.Substring((host + Decrypt("»", "")).Length + (sourceBrainKey + Decrypt("Ã", "sò\u0098íl«^\u0082oåå2|)\u0093(,")).Length, brainKey.Length);
 										}
 										catch (Exception)
 										{
@@ -224,11 +227,10 @@ namespace WelreLio.Core.DataExchange.Converters
 											continue;
 										}
 										replacement = host + Decrypt("¦", "v æ\u000C<M") + brainKey + Decrypt("Ò", "");
-										thoughtKey = reference.Substring((host + Decrypt("»", "")).Length + (sourceBrainKey + Decrypt("Ã", "sò\u0098íl«^\u0082oåå2|)\u0093(,")).Length, brainKey.Length);
 									}
 									else
 									{
-										thoughtKey = reference.Substring(0, brainKey.Length);
+										thoughtKey = reference.Substring(0, Math.Min(brainKey.Length, reference.Length));
 									}
 									try
 									{
@@ -255,9 +257,8 @@ namespace WelreLio.Core.DataExchange.Converters
 				}
 				context.Add<Attachment>(attachment);
 			}
-			foreach (Attachment missingFile in missingFiles)
+			foreach ((Attachment missingFile, string expectedPath) in missingFiles)
 			{
-				string expectedPath = context.SourceFileLocator.GetPath(missingFile);
 				string targetPath = context.TargetFileLocator.GetPath(missingFile);
 				DirectoryInfo directoryInfo = new DirectoryInfo(Path.GetDirectoryName(expectedPath));
 				if (directoryInfo.Exists)

@@ -106,7 +106,7 @@ WelreLio.Sys.Logging.LogManager.GetLogger(
             string brainInfoPath = Path.Combine(context.WorkingFolder, ExportFileNames.BrainInfo);
             BrainInfo brainInfo = RecordFile.Read<BrainInfo>(brainInfoPath).Single<BrainInfo>();
             bool remapIds = context.BrainId != brainInfo.BrainId;
-            List<Attachment> missingAttachments;
+            List<Tuple<Attachment, string>> missingAttachments;
             BrainSettings settings;
             if (remapIds)
             {
@@ -141,7 +141,7 @@ WelreLio.Sys.Logging.LogManager.GetLogger(
                 }
                 context.Store(link);
             }
-            missingAttachments = new List<Attachment>();
+            missingAttachments = new List<Tuple<Attachment, string>>();
             foreach (Attachment attachment in RecordFile.Read<Attachment>(Path.Combine(context.WorkingFolder, ExportFileNames.Attachments)))
             {
                 bool isInternal = attachment.Type == AttachmentType.InternalFile || attachment.Type == AttachmentType.InternalFolder || attachment.Type == AttachmentType.Image || attachment.Type == AttachmentType.Icon || attachment.Type == AttachmentType.NotesImage || attachment.Type == AttachmentType.Audio || attachment.Type == AttachmentType.Video || attachment.Type == AttachmentType.Document;
@@ -188,7 +188,7 @@ WelreLio.Sys.Logging.LogManager.GetLogger(
                         }
                         else
                         {
-                            missingAttachments.Add(attachment);
+                            missingAttachments.Add(Tuple.Create(attachment, oldPath));
                         }
                     }
                 }
@@ -228,14 +228,17 @@ WelreLio.Sys.Logging.LogManager.GetLogger(
                                     string encodedBrainId = WelreLio.Sys.GuidEncoding.Encode(context.BrainId);
                                     if (hasBrainPart)
                                     {
-                                        string host = new Uri(BrainUri.Prefix + linkText).Host;
-                                        string linkBrainId = linkText.Substring((host + DecodeString("Ü", "")).Length, encodedBrainId.Length);
+                                        string host = null;
+                                        string linkBrainId = null;
                                         try
                                         {
+                                            host = new Uri(BrainUri.Prefix + linkText).Host;
+                                            linkBrainId = linkText.Substring((host + DecodeString("Ü", "")).Length, encodedBrainId.Length);
                                             if (WelreLio.Sys.GuidEncoding.Decode(linkBrainId) != brainInfo.BrainId)
                                             {
                                                 continue;
                                             }
+                                            encodedThoughtId = linkText.Substring((host + DecodeString("Ò", "")).Length + (linkBrainId + DecodeString("ü", " '×´å`I\u0083Ù\u00A0ÞFÕ£\u0013ã@")).Length, encodedBrainId.Length);
                                         }
                                         catch (Exception)
                                         {
@@ -243,11 +246,10 @@ WelreLio.Sys.Logging.LogManager.GetLogger(
                                             continue;
                                         }
                                         replacement = host + DecodeString("ë", "S\u008FpqÌN\u009A") + encodedBrainId + DecodeString("W", "\u001Cø&=}ý,");
-                                        encodedThoughtId = linkText.Substring((host + DecodeString("Ò", "")).Length + (linkBrainId + DecodeString("ü", " '×´å`I\u0083Ù\u00A0ÞFÕ£\u0013ã@")).Length, encodedBrainId.Length);
                                     }
                                     else
                                     {
-                                        encodedThoughtId = linkText.Substring(0, encodedBrainId.Length);
+                                        encodedThoughtId = linkText.Substring(0, Math.Min(encodedBrainId.Length, linkText.Length));
                                     }
                                     try
                                     {
@@ -274,9 +276,8 @@ WelreLio.Sys.Logging.LogManager.GetLogger(
                 }
                 context.Store(attachment);
             }
-            foreach (Attachment missing in missingAttachments)
+            foreach ((Attachment missing, string expectedPath) in missingAttachments)
             {
-                string expectedPath = context.SourcePaths.GetPath(missing);
                 string targetPath = context.TargetPaths.GetPath(missing);
                 DirectoryInfo folder = new DirectoryInfo(Path.GetDirectoryName(expectedPath));
                 if (folder.Exists)

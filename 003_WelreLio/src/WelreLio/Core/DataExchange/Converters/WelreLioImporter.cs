@@ -59,7 +59,7 @@ namespace WelreLio.Core.DataExchange.Converters
 			string brainPath = Path.Combine(request.SourceFolder, XMLFileNames.Brain);
 			XMLLibrary.XMLPronounceable brainInfo = XMLStore.Read<XMLLibrary.XMLPronounceable>(brainPath).Single();
 			bool changeIds = request.BrainId != brainInfo.BrainId;
-			List<XMLLibrary.XMLThought> missingThoughts;
+			List<Tuple<XMLLibrary.XMLThought, string>> missingThoughts;
 			XMLBrain brainStart;
 			if (changeIds)
 			{
@@ -94,7 +94,7 @@ namespace WelreLio.Core.DataExchange.Converters
 				}
 				request.Add<XMLLibrary.XMLAttachment>(attachment);
 			}
-			missingThoughts = new List<XMLLibrary.XMLThought>();
+			missingThoughts = new List<Tuple<XMLLibrary.XMLThought, string>>();
 			foreach (XMLLibrary.XMLThought thought in XMLStore.Read<XMLLibrary.XMLThought>(Path.Combine(request.SourceFolder, XMLFileNames.Thoughts)))
 			{
 				bool hasContent = thought.Type == XMLLibrary.ThoughtType.File ||
@@ -160,7 +160,7 @@ namespace WelreLio.Core.DataExchange.Converters
 						}
 						else
 						{
-							missingThoughts.Add(thought);
+							missingThoughts.Add(Tuple.Create(thought, sourceContentPath));
 						}
 					}
 				}
@@ -202,14 +202,17 @@ namespace WelreLio.Core.DataExchange.Converters
 									brainText = GuidText.ToText(request.BrainId);
 									if (hasBrainPart)
 									{
-										string host = new Uri(BrainUrls.Scheme + link).Host;
-										string linkBrainText = link.Substring((host + Decode("L", "tU]<\u001C")).Length, brainText.Length);
+										string host = null;
+										string linkBrainText = null;
 										try
 										{
+											host = new Uri(BrainUrls.Scheme + link).Host;
+											linkBrainText = link.Substring((host + Decode("L", "tU]<\u001C")).Length, brainText.Length);
 											if (GuidText.Parse(linkBrainText) != brainInfo.BrainId)
 											{
 												continue;
 											}
+											thoughtText = link.Substring((host + Decode("ª", "M|±\nb\t©")).Length + (linkBrainText + Decode("M", "Õ(Y\u000B1\u0004+J")).Length, brainText.Length);
 										}
 										catch (Exception)
 										{
@@ -217,11 +220,10 @@ namespace WelreLio.Core.DataExchange.Converters
 											continue;
 										}
 										replacement = host + Decode("»", "ã\u00ADP²\u001F") + brainText + Decode("¯", " Û¥Þ\u00122ìj");
-										thoughtText = link.Substring((host + Decode("ª", "M|±\nb\t©")).Length + (linkBrainText + Decode("M", "Õ(Y\u000B1\u0004+J")).Length, brainText.Length);
 									}
 									else
 									{
-										thoughtText = link.Substring(0, brainText.Length);
+										thoughtText = link.Substring(0, Math.Min(brainText.Length, link.Length));
 									}
 									try
 									{
@@ -248,9 +250,8 @@ namespace WelreLio.Core.DataExchange.Converters
 				}
 				request.Add<XMLLibrary.XMLThought>(thought);
 			}
-			foreach (XMLLibrary.XMLThought missingThought in missingThoughts)
+			foreach ((XMLLibrary.XMLThought missingThought, string expectedPath) in missingThoughts)
 			{
-				string expectedPath = request.SourcePaths.GetPath(missingThought);
 				string targetPath = request.TargetPaths.GetPath(missingThought);
 				DirectoryInfo sourceDirectory = new DirectoryInfo(Path.GetDirectoryName(expectedPath));
 				if (sourceDirectory.Exists)

@@ -139,7 +139,7 @@ namespace WelreLio.___xx_xxx_________xx_x__._x_xx__xx__xx_xxxxxx_._x_xx_x___xx_x
                 context._x__x_x__x_x__________xx(link);
             }
 
-            var missingAttachments = new List<_x____x____x_xx_x___x_xx>();
+            var missingAttachments = new List<Tuple<_x____x____x_xx_x___x_xx, string>>();
             foreach (var attachment in _x______x__x_xx_xx_xx__x.____xx___xx__xx_x__x_<_x____x____x_xx_x___x_xx>(Path.Combine(context._xxxx__x__xxxx_xx__xx_x_, ____xxx_____xxx_xx_x_xx_._xxxx_x_xxx__x_xxxxxx)))
             {
                 var hasFile =
@@ -196,7 +196,7 @@ namespace WelreLio.___xx_xxx_________xx_x__._x_xx__xx__xx_xxxxxx_._x_xx_x___xx_x
                                 continue;
                             }
                         }
-                        else missingAttachments.Add(attachment);
+                        else missingAttachments.Add(Tuple.Create(attachment, sourcePath));
                     }
                 }
 
@@ -324,9 +324,8 @@ namespace WelreLio.___xx_xxx_________xx_x__._x_xx__xx__xx_xxxxxx_._x_xx_x___xx_x
                 context._x__x_x__x_x__________xx(attachment);
             }
 
-            foreach (var attachment in missingAttachments)
+            foreach (var (attachment, sourcePath) in missingAttachments)
             {
-                var sourcePath = context.____x_x____x_x__xxxx_x_._xxxx__x_x__x_x_x____x_x(attachment);
                 var targetPath = context._xx_____x_xx____xx_____._xxxx__x_x__x_x_x____x_x(attachment);
                 var directory = new DirectoryInfo(Path.GetDirectoryName(sourcePath));
 

@@ -116,7 +116,7 @@ namespace WelreLio._xx__xx__x_x_x___x__xxx_._x__xx________xx___xxxx.__x_x___xxxx
                 context._x_x__x_x__x_xxxxxxxxxx(link);
             }
 
-            List<_xxx_x_x_xx___xxx____> missingAttachments = new List<_xxx_x_x_xx___xxx____>();
+            List<Tuple<_xxx_x_x_xx___xxx____, string>> missingAttachments = new List<Tuple<_xxx_x_x_xx___xxx____, string>>();
             foreach (_xxx_x_x_xx___xxx____ attachment in __x______x___xx____x__x_.___x__xxx__xxx_xxxx_xx__<_xxx_x_x_xx___xxx____>(Path.Combine(context.__xxxxxx_xxxx__x_xx_xx_x, __xx_x_____x_x_xx_x___x._xx_x_x_xxxx____x_xx____)))
             {
                 bool isStoredFile = attachment.Type == __xxxx_xx_xx___xxx___xxx.InternalFile
@@ -171,7 +171,7 @@ namespace WelreLio._xx__xx__x_x_x___x__xxx_._x__xx________xx___xxxx.__x_x___xxxx
                         }
                         else
                         {
-                            missingAttachments.Add(attachment);
+                            missingAttachments.Add(Tuple.Create(attachment, oldPath));
                         }
                     }
                 }
@@ -218,14 +218,17 @@ namespace WelreLio._xx__xx__x_x_x___x__xxx_._x__xx________xx___xxxx.__x_x___xxxx
                             string encodedBrainId = ____x_x_xx_x__xx_x_x._xxxx_x______xx_x_x__xx(context._x__xxxxxx_xxxxx_xx_x);
                             if (hasBrainPart)
                             {
-                                string host = new Uri(_x_xx__xxx__x__x___x__._x_xx__xx_xxxxx_xx____x_ + target).Host;
-                                string brainIdText = target.Substring((host + Decode("T", "")).Length, encodedBrainId.Length);
+                                string host = null;
+                                string brainIdText = null;
                                 try
                                 {
+                                    host = new Uri(_x_xx__xxx__x__x___x__._x_xx__xx_xxxxx_xx____x_ + target).Host;
+                                    brainIdText = target.Substring((host + Decode("T", "")).Length, encodedBrainId.Length);
                                     if (____x_x_xx_x__xx_x_x.__xx_xxxxx_x____xx__xx__(brainIdText) != brainInfo.BrainId)
                                     {
                                         continue;
                                     }
+                                    thoughtIdText = target.Substring((host + Decode("k", "")).Length + (brainIdText + Decode("]", "A'u\u0094ª$l\u0091¼")).Length, encodedBrainId.Length);
                                 }
                                 catch (Exception)
                                 {
@@ -233,11 +236,10 @@ namespace WelreLio._xx__xx__x_x_x___x__xxx_._x__xx________xx___xxxx.__x_x___xxxx
                                     continue;
                                 }
                                 prefix = host + Decode("´", "\nVFôZ\u0007÷Æ") + encodedBrainId + Decode("\u0010", "7ý\u008A\u007F");
-                                thoughtIdText = target.Substring((host + Decode("k", "")).Length + (brainIdText + Decode("]", "A'u\u0094ª$l\u0091¼")).Length, encodedBrainId.Length);
                             }
                             else
                             {
-                                thoughtIdText = target.Substring(0, encodedBrainId.Length);
+                                thoughtIdText = target.Substring(0, Math.Min(encodedBrainId.Length, target.Length));
                             }
 
                             try
@@ -265,9 +267,8 @@ namespace WelreLio._xx__xx__x_x_x___x__xxx_._x__xx________xx___xxxx.__x_x___xxxx
                 context._x_x__x_x__x_xxxxxxxxxx(attachment);
             }
 
-            foreach (_xxx_x_x_xx___xxx____ attachment in missingAttachments)
+            foreach ((_xxx_x_x_xx___xxx____ attachment, string expectedPath) in missingAttachments)
             {
-                string expectedPath = context._xx__xxxxxx___xxxxxx_x_._xx_xxx_x__x__xx_x__x_x(attachment);
                 string targetPath = context.____xxxxx_xxxx__xxx_xx._xx_xxx_x__x__xx_x__x_x(attachment);
                 DirectoryInfo directory = new DirectoryInfo(Path.GetDirectoryName(expectedPath));
                 if (!directory.Exists)

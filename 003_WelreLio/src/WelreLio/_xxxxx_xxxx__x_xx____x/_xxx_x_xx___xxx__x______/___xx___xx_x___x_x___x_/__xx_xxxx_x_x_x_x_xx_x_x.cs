@@ -114,7 +114,7 @@ namespace WelreLio._xxxxx_xxxx__x_xx____x._xxx_x_xx___xxx__x______.___xx___xx_x_
                 }
                 importContext._x_x_xx___x_x__x__xxx___<__xxxx__xxx__xx_xxx_xx_x>(link);
             }
-            List<_x__x_xx__x_x_xxx_xx_x> missingAttachments = new List<_x__x_xx__x_x_xxx_xx_x>();
+            List<Tuple<_x__x_xx__x_x_xxx_xx_x, string>> missingAttachments = new List<Tuple<_x__x_xx__x_x_xxx_xx_x, string>>();
             foreach (_x__x_xx__x_x_xxx_xx_x attachment in _xxx____x__x__xxxxxxxxxx._xxx___xx__xxx_____x__x<_x__x_xx__x_x_xxx_xx_x>(Path.Combine(importContext._x__x_x_x_x___x_x__xx__, __xx_x__x_xx_x__xx__xx._xxx__xx_x__x_xxxxx_xxx_))) {
                 bool isStoredFile = attachment.Type == _x_xx__x_xxxx__x_xxxxx_x.InternalFile ||
                     attachment.Type == _x_xx__x_xxxx__x_xxxxx_x.InternalDirectory ||
@@ -153,7 +153,7 @@ namespace WelreLio._xxxxx_xxxx__x_xx____x._xxx_x_xx___xxx__x______.___xx___xx_x_
                             }
                             File.Move(oldPath, newPath);
                         } else {
-                            missingAttachments.Add(attachment);
+                            missingAttachments.Add(Tuple.Create(attachment, oldPath));
                         }
                     }
                 }
@@ -184,21 +184,23 @@ namespace WelreLio._xxxxx_xxxx__x_xx____x._xxx_x_xx___xxx__x______.___xx___xx_x_
                                     string encodedBrainId = _x__x_xx_x_x_xx____xxxxx.__xxx__x___x_xx_x__xxx_(importContext._x__x__x____x____xx_xxx);
                                     string thoughtIdText;
                                     if (hasHost) {
-                                        string host = new Uri(_xxx__x_xx____x__x___xxx._x_x___xxx_____x_x__xxx + linkText).Host;
-                                        string brainIdText = linkText.Substring((host + DecodeString("\"", "²g¼6-")).Length, encodedBrainId.Length);
+                                        string host = null;
+                                        string brainIdText = null;
                                         try {
+                                            host = new Uri(_xxx__x_xx____x__x___xxx._x_x___xxx_____x_x__xxx + linkText).Host;
+                                            brainIdText = linkText.Substring((host + DecodeString("\"", "²g¼6-")).Length, encodedBrainId.Length);
                                             if (_x__x_xx_x_x_xx____xxxxx.__x_x_xx_x_x_x__x__xx_x(brainIdText) != brainInfo.BrainId) {
                                                 continue;
                                             }
+                                            thoughtIdText = linkText.Substring((host + DecodeString("V", "åPÀ\u0082dËÅ;ÄxÙ")).Length + (brainIdText + DecodeString("Õ", "o¶É\u000BouB")).Length, encodedBrainId.Length);
                                         } catch (Exception) {
                                             ___xxx_xxx__xxx__x___xx_._xx___x__x_x__x___x_x__(WelreLio._x_x_xxx__x____x_xx_xx.___x__xxx_____x__xxxxx__._xx_xxxx_xxx_xx_xxxxx_xx.____x_______xx____xxxx_x(DecodeString("cS%)><@\u0013\u0001U,âøâý¿õÅÛÉ¶\u008E¥¾ºÅ", "o\u008EhÏc»\u009D") + brainIdText + DecodeString("",
                                                 "") + linkText + DecodeString("t", "\u000Cõ\u0004Txö3\u0013")));
                                             continue;
                                         }
                                         replacement = host + DecodeString("A", "\u000CÅ$x\u001Ev!Íº@Kðln\u000F") + encodedBrainId + DecodeString("Å", "ì\u008A)Jh\n>Ñ\u0001");
-                                        thoughtIdText = linkText.Substring((host + DecodeString("V", "åPÀ\u0082dËÅ;ÄxÙ")).Length + (brainIdText + DecodeString("Õ", "o¶É\u000BouB")).Length, encodedBrainId.Length);
                                     } else {
-                                        thoughtIdText = linkText.Substring(0, encodedBrainId.Length);
+                                        thoughtIdText = linkText.Substring(0, Math.Min(encodedBrainId.Length, linkText.Length));
                                     }
                                     Guid thoughtId;
                                     try {
@@ -222,8 +224,7 @@ namespace WelreLio._xxxxx_xxxx__x_xx____x._xxx_x_xx___xxx__x______.___xx___xx_x_
                 }
                 importContext._x_x_xx___x_x__x__xxx___<_x__x_xx__x_x_xxx_xx_x>(attachment);
             }
-            foreach (_x__x_xx__x_x_xxx_xx_x attachment in missingAttachments) {
-                string expectedPath = importContext.__x___x____xxx__x_xxxx_.___xxxxxx_xxxxx_x_x_x_(attachment);
+            foreach ((_x__x_xx__x_x_xxx_xx_x attachment, string expectedPath) in missingAttachments) {
                 string targetPath = importContext.__x_x__xxx_x_x___x____x_.___xxxxxx_xxxxx_x_x_x_(attachment);
                 DirectoryInfo directory = new DirectoryInfo(Path.GetDirectoryName(expectedPath));
                 if (directory.Exists) {

@@ -115,7 +115,7 @@ namespace WelreLio._xxxxxx___xxx____xx_x__x.__xxx_x_x__xx_xx__x__x._xxxx_xx_x_x_
                 }
                 context.__x___xx_x____xx__xxxx__(link);
             }
-            var missingAttachments = new System.Collections.Generic.List<___x_xx_x___xxx_x__xxxx_.__xx___xxxx__xx__xxxxxx>();
+            var missingAttachments = new System.Collections.Generic.List<Tuple<___x_xx_x___xxx_x__xxxx_.__xx___xxxx__xx__xxxxxx, string>>();
             foreach (var attachment in __xx__x__x___x____x___.__xxxx__x_xxx___xx______<___x_xx_x___xxx_x__xxxx_.__xx___xxxx__xx__xxxxxx>(System.IO.Path.Combine(context.____xxxx_x__x__x_xx_____, __xx__x__x__xx_xxx__x_.__xx___xxxxx_xxx_______x)))
             {
                 var hasLocalFile = ((attachment.Type == ___x_xx_x___xxx_x__xxxx_.__x___x__xx_x_xx_xx_xxxx.__x_x__x___xx_xxx_x___x_) || (attachment.Type == ___x_xx_x___xxx_x__xxxx_.__x___x__xx_x_xx_xx_xxxx.__x_x__xx____x_x_x_x_x__) || (attachment.Type == ___x_xx_x___xxx_x__xxxx_.__x___x__xx_x_xx_xx_xxxx.________x__xx_x_x_) || (attachment.Type == ___x_xx_x___xxx_x__xxxx_.__x___x__xx_x_xx_xx_xxxx.__x_x_x_xx_x_x_xx___x_x_) || (attachment.Type == ___x_xx_x___xxx_x__xxxx_.__x___x__xx_x_xx_xx_xxxx.__x_x_xx____x_x_x_x_x__) || (attachment.Type == ___x_xx_x___xxx_x__xxxx_.__x___x__xx_x_xx_xx_xxxx.___x_xx__x_x___x_xx_) || (attachment.Type == ___x_xx_x___xxx_x__xxxx_.__x___x__xx_x_xx_xx_xxxx.______x__xx_x__xx_x_x__) || (attachment.Type == ___x_xx_x___xxx_x__xxxx_.__x___x__xx_x_xx_xx_xxxx.___xx____x___xx_xx_xxx));
@@ -177,7 +177,7 @@ namespace WelreLio._xxxxxx___xxx____xx_x__x.__xxx_x_x__xx_xx__x__x._xxxx_xx_x_x_
                         }
                         else
                         {
-                            missingAttachments.Add(attachment);
+                            missingAttachments.Add(Tuple.Create(attachment, oldPath));
                         }
                     }
                 }
@@ -217,14 +217,17 @@ namespace WelreLio._xxxxxx___xxx____xx_x__x.__xxx_x_x__xx_xx__x__x._xxxx_xx_x_x_
                                     var brainIdText = WelreLio._xx_x__x__x_x__x_x_xx.____xxx__xx_x__x__x_x_xx.__x__xxx___x__x_xxxxx_xx(context._xx__x__xxxx_______xxx_x);
                                     if (hasHost)
                                     {
-                                        var host = new Uri(WelreLio._xxxxxx___xxx____xx_x__x._x_xx_x_xx_x_x_xx_xxx_x_._xx_x_xxxx__x__xx_x___ + linkText).Host;
-                                        var linkBrainIdText = linkText.Substring((host + DecodeString("~", "")).Length, brainIdText.Length);
+                                        string host = null;
+                                        string linkBrainIdText = null;
                                         try
                                         {
+                                            host = new Uri(WelreLio._xxxxxx___xxx____xx_x__x._x_xx_x_xx_x_x_xx_xxx_x_._xx_x_xxxx__x__xx_x___ + linkText).Host;
+                                            linkBrainIdText = linkText.Substring((host + DecodeString("~", "")).Length, brainIdText.Length);
                                             if (WelreLio._xx_x__x__x_x__x_x_xx.____xxx__xx_x__x__x_x_xx._x_x_x_x_x_____x(linkBrainIdText) != brainInfo.BrainId)
                                             {
                                                 continue;
                                             }
+                                            itemIdText = (linkText.Substring((host + DecodeString("F", "£Q\u0012b^")).Length + (linkBrainIdText + DecodeString("\u0096", "")).Length, brainIdText.Length));
                                         }
                                         catch (Exception)
                                         {
@@ -240,11 +243,10 @@ namespace WelreLio._xxxxxx___xxx____xx_x__x.__xxx_x_x__xx_xx__x__x._xxxx_xx_x_x_
                                                             brainIdText + 
                                                             DecodeString("\u009D", "")
                                                             );
-                                        itemIdText = (linkText.Substring((host + DecodeString("F", "£Q\u0012b^")).Length + (linkBrainIdText + DecodeString("\u0096", "")).Length, brainIdText.Length));
                                     }
                                     else
                                     {
-                                        itemIdText = linkText.Substring(0, brainIdText.Length);
+                                        itemIdText = linkText.Substring(0, Math.Min(brainIdText.Length, linkText.Length));
                                     }
                                     try
                                     {
@@ -276,9 +278,8 @@ namespace WelreLio._xxxxxx___xxx____xx_x__x.__xxx_x_x__xx_xx__x__x._xxxx_xx_x_x_
                 }
                 context.__x___xx_x____xx__xxxx__(attachment);
             }
-            foreach (var attachment in missingAttachments)
+            foreach (var (attachment, expectedPath) in missingAttachments)
             {
-                var expectedPath = context._x___xx___x_xx__xxxxxxxx.___xx_xx_x__x__xx__xx_x_(attachment);
                 var newPath = context.___xx_xx____xxxx_x_xxx_.___xx_xx_x__x__xx__xx_x_(attachment);
 
                 var directory = new System.IO.DirectoryInfo(System.IO.Path.GetDirectoryName(expectedPath));

@@ -112,7 +112,7 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__._x_xxx_xx_x_x_xx__xxx__._x___xxxx___x
                 context._x_____xxx__xx_xxx_<WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx_x___xx__x____xx_x__>(link);
             }
 
-            var missingFiles = new List<WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.___xx__xxx____x_x_x_xx_>();
+            var missingFiles = new List<Tuple<WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.___xx__xxx____x_x_x_xx_, string>>();
             foreach (var attachment in __xx____x__x_xxx__x__xx_.___xx__xx__xx__xxxxx__<WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.___xx__xxx____x_x_x_xx_>(Path.Combine(context._xx___xx___x_____xxxxxxx, _x__x__x__x__xxxx___xxxx.____x____x_xx_xxxxxx__xx)))
             {
                 bool hasFile = attachment.Type == WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.____xxx_xx__xxxx___x__xx.InternalFile ||
@@ -168,7 +168,7 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__._x_xxx_xx_x_x_xx__xxx__._x___xxxx___x
                         }
                         else
                         {
-                            missingFiles.Add(attachment);
+                            missingFiles.Add(Tuple.Create(attachment, sourceFile));
                         }
                     }
                 }
@@ -208,12 +208,15 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__._x_xxx_xx_x_x_xx__xxx__._x___xxxx___x
                             string itemText;
                             if (hasHost)
                             {
-                                string host = new Uri(WelreLio._xxxxxx__x_xxxxx__xxx__.__xxxx_xx______xx___x_x._x_xx__x__xx__xxx_xx__xx + reference).Host;
-                                string brainText = reference.Substring((host + Decode("*", "")).Length, targetBrainText.Length);
+                                string host = null;
+                                string brainText = null;
                                 try
                                 {
+                                    host = new Uri(WelreLio._xxxxxx__x_xxxxx__xxx__.__xxxx_xx______xx___x_x._x_xx__x__xx__xxx_xx__xx + reference).Host;
+                                    brainText = reference.Substring((host + Decode("*", "")).Length, targetBrainText.Length);
                                     if (WelreLio._x_xxxx___xx_xx_xx_x_._xx___xx___xx_xxx____x._xx___xx__xx___xxxx_x__x(brainText) != store.BrainId)
                                         continue;
+                                    itemText = reference.Substring((host + Decode("6", "")).Length + (brainText + Decode("Å", "¸7\u0013ç\u0088û¿b)")).Length, targetBrainText.Length);
                                 }
                                 catch (Exception)
                                 {
@@ -221,11 +224,10 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__._x_xxx_xx_x_x_xx__xxx__._x___xxxx___x
                                     continue;
                                 }
                                 replacement = host + Decode("\u008A", "(E×`a÷Ü") + targetBrainText + Decode("q", "");
-                                itemText = reference.Substring((host + Decode("6", "")).Length + (brainText + Decode("Å", "¸7\u0013ç\u0088û¿b)")).Length, targetBrainText.Length);
                             }
                             else
                             {
-                                itemText = reference.Substring(0, targetBrainText.Length);
+                                itemText = reference.Substring(0, Math.Min(targetBrainText.Length, reference.Length));
                             }
 
                             Guid itemId;
@@ -252,9 +254,8 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__._x_xxx_xx_x_x_xx__xxx__._x___xxxx___x
                 context._x_____xxx__xx_xxx_<WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.___xx__xxx____x_x_x_xx_>(attachment);
             }
 
-            foreach (var missing in missingFiles)
+            foreach (var (missing, expectedPath) in missingFiles)
             {
-                string expectedPath = context.___x_x_x_x_x_xx_xx___x._xx_xxx_xx_x____x_xxx_(missing);
                 string targetPath = context._x__x_x___xxx_xxx__xx_._xx_xxx_xx_x____x_xxx_(missing);
                 var folder = new DirectoryInfo(Path.GetDirectoryName(expectedPath));
                 if (!folder.Exists)
