@@ -95,6 +95,9 @@ namespace WelreLio.Core.DataExchange.Converters
         public void Reset()
         {
             _entityCount = 0;
+            NormalThoughtIds.Clear();
+            _childThoughtIds.Clear();
+            DeferredEntries.Clear();
             CloseWriters();
             _writers.Clear();
             System.IO.Directory.Delete(_outputFolder, true);

@@ -156,6 +156,9 @@ namespace WelreLio.Core.DataExchange.Converters
         public void Reset()
         {
             _writtenCount = 0;
+            NormalThoughtIds.Clear();
+            _childThoughtIds.Clear();
+            PendingItems.Clear();
             CloseWriters();
             _writers.Clear();
 

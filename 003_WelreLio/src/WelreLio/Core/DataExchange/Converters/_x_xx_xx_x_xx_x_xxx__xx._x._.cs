@@ -112,6 +112,9 @@ public sealed class BrainToOutputsConverter : IDisposable {
 
 	public void Reset() {
 		_writtenCount = 0;
+		NormalThoughtIds.Clear();
+		_childThoughtIds.Clear();
+		PendingFileCopies.Clear();
 
 		CloseWriters();
 

@@ -92,6 +92,9 @@ namespace WelreLio._xxxxx_xxxx__x_xx____x._xxx_x_xx___xxx__x______.___xx___xx_x_
         public void Reset()
         {
             this._entryCount = 0;
+            this.FileEntryIds.Clear();
+            this._linkedThoughtIds.Clear();
+            this.Mappings.Clear();
             this.CloseWriters();
             this._writers.Clear();
             Directory.Delete(this._exportFolder, true);
