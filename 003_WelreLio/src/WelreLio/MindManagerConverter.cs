@@ -164,7 +164,7 @@ public class MindManagerConverter : ________xx__x_xx__x__x
             }
             else
             {
-                context._xxx__xxx_xx_x_xx_xx_xx(parentId, thought.Id, WelreLio._x__xx_xxx___x_xxxxx__xx._xx__x___x__xxx_xx_xxx_.__xx_____xx___xx__xxx_x.___x______x__x__, _xx___x_xxx_xxxx_x__xx.PREVIOUS);
+                context._xxx__xxx_xx_x_xx_xx_xx(parentId, thought.Id, WelreLio._x__xx_xxx___x_xxxxx__xx._xx__x___x__xxx_xx_xxx_.__xx_____xx___xx__xxx_x.___x______x__x__, kind);
             }
 
             //submaps

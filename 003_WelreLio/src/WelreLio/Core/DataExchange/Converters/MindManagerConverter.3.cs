@@ -119,7 +119,7 @@ namespace WelreLio.Core.DataExchange.Converters {
       context.Save(thought);
       if (parentId == global::System.Guid.Empty) rootThoughtId = ((Core.Model.Entity)thought).Id;
       else if (relation == Core.Model.ThoughtRelation.NoValue) floatingThoughtIds.Add(((Core.Model.Entity)thought).Id);
-      else context.CreateLink(parentId, ((Core.Model.Entity)thought).Id, global::WelreLio.Core.Model.LinkKind.Normal, global::WelreLio.Core.Model.ThoughtRelation.Child, null, default(global::System.Nullable<global::WelreLio.Common.ArgbColor>), default(global::System.Nullable<global::System.Guid>), global::WelreLio.Core.Model.LinkMeaning.Normal);
+      else context.CreateLink(parentId, ((Core.Model.Entity)thought).Id, global::WelreLio.Core.Model.LinkKind.Normal, relation, null, default(global::System.Nullable<global::WelreLio.Common.ArgbColor>), default(global::System.Nullable<global::System.Guid>), global::WelreLio.Core.Model.LinkMeaning.Normal);
       if (topic.SubTopics != null) {
         foreach (var subTopic in topic.SubTopics.Topic) {
           ImportTopic(subTopic, ((Core.Model.Entity)thought).Id, global::WelreLio.Core.Model.ThoughtRelation.Child, context);

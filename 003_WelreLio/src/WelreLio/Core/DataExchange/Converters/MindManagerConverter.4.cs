@@ -154,7 +154,7 @@ namespace WelreLio.Core.DataExchange.Converters
             }
             else
             {
-                context.CreateLink(parentId, thought.Id, LinkKind.Normal, ThoughtRelation.Child, null, null, null, LinkDirection.OneWay);
+                context.CreateLink(parentId, thought.Id, LinkKind.Normal, relation, null, null, null, LinkDirection.OneWay);
             }
 
             if (topic.SubTopics != null)

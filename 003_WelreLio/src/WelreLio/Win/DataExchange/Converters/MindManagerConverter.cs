@@ -237,7 +237,7 @@ namespace WelreLio.Win.DataExchange.Converters
             }
             else
                 context.CreateLink(parentId, v.Id,
-                    WelreLioClientNative.LinkKind.Normal, WelreLioClientNative.LinkRelation.Child,
+                    WelreLioClientNative.LinkKind.Normal, relation,
                     null, null, null, WelreLioClientNative.LinkStyle.Default);
             if (topic.SubTopics != null)
             {

@@ -167,7 +167,7 @@ namespace WelreLio._x_x___xxx_xx___xxx__x_._xxx__x__xx___xx_xxx_x._x_x_x___xxx__
             {
                 context.__x_____xxxxx_x__xx_xx__(
                 parentId, ((___x___xxx_x_x__x_____x_._xx_x_x_xxxx__x_______x)thought).Id, ___x___xxx_x_x__x_____x_.__xxx_xxx_xxx_x_xxx_x_x_.Normal,
-                    ___x___xxx_x_x__x_____x_._x_x______xx_x_xxxx_xxx_.Child, null, null, null, ___x___xxx_x_x__x_____x_.__x__xx__x______x__xx_xx.Default);
+                    relation, null, null, null, ___x___xxx_x_x__x_____x_.__x__xx__x______x__xx_xx.Default);
             }
 
             // Import Subtopics

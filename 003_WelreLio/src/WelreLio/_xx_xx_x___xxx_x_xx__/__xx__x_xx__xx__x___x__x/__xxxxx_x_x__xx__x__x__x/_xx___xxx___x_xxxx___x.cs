@@ -241,7 +241,7 @@ namespace WelreLio._xx_xx_x___xxx_x_xx__.__xx__x_xx__xx__x___x__x.__xxxxx_x_x__x
                 }
                 else
                 {
-                    importer._xx_x_x_x_____xx_x__xxx(parentId, thought.Id, WelreLio._xx_xx_x___xxx_x_xx__.____x_xx_xx__xxxx___x_.___x_xx_xx__xx___x_xxxxx.Brain, WelreLio._xx_xx_x___xxx_x_xx__.____x_xx_xx__xxxx___x_._x_x_______xxx_xx_____.Child, null, null, null, WelreLio._xx_xx_x___xxx_x_xx__.____x_xx_xx__xxxx___x_._xxx__x_x___xx__x_______.Normal);
+                    importer._xx_x_x_x_____xx_x__xxx(parentId, thought.Id, WelreLio._xx_xx_x___xxx_x_xx__.____x_xx_xx__xxxx___x_.___x_xx_xx__xx___x_xxxxx.Brain, relation, null, null, null, WelreLio._xx_xx_x___xxx_x_xx__.____x_xx_xx__xxxx___x_._xxx__x_x___xx__x_______.Normal);
                 }
             }
 

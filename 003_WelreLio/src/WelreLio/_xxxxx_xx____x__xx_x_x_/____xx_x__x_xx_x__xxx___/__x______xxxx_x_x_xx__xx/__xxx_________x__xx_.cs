@@ -264,7 +264,7 @@ namespace WelreLio._xxxxx_xx____x__xx_x_x_.____xx_x__x_xx_x__xxx___.__x______xxx
 				{
 					context._x___x_x____x___xx(parentId, thought.Id,
 						___xxxx__________x_xx_.Normal,
-						__xx_x_______xxx____x_x_.Child,
+						relation,
 						null,
 						null,
 						null,
