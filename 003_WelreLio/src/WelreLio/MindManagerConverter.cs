@@ -51,7 +51,7 @@ public class MindManagerConverter : ________xx__x_xx__x__x
             Map map;
             using (System.IO.Stream fileStream = System.IO.File.OpenRead(context._x_xx_x_xx_x_xxxx_x__xxx))
             {
-                map =ReadMap(fileStream, context._xx__x___xxxx_x___x__x__);
+                map =ReadMap(fileStream, context._xx__x___xxxx_x___x__x__, true);
             }
 
             Guid rootId = ImportTopic(map.OneTopic.Topic, Guid.Empty, _xx___x_xxx_xxxx_x__xx.URL, context);
@@ -193,9 +193,9 @@ public class MindManagerConverter : ________xx__x_xx__x__x
         }
 
 
-        private Map ReadMap(System.IO.Stream stream, string workFolder)
+        private Map ReadMap(System.IO.Stream stream, string workFolder, bool keepFiles = false)
         {
-            string tempFolder = Path.Combine(workFolder, Guid.NewGuid().ToString()); //create a temporary path to upzip too
+            string tempFolder = keepFiles ? workFolder : Path.Combine(workFolder, Guid.NewGuid().ToString()); //create a temporary path to upzip too (an import keeps the files in the work folder, where its attachments are read from)
             WelreLio.__xxx__x_x_xxx__xx_xx_xx._x_xxx__xx_xx____x____x_.__x___x_xxxx____x__xx__x(stream, tempFolder); //save the upzip file to the damdom path
             Map map;
             using (FileStream fileStream = new FileStream(Path.Combine(tempFolder, MapDocumentFileName), FileMode.Open, FileAccess.Read))
@@ -205,7 +205,7 @@ public class MindManagerConverter : ________xx__x_xx__x__x
             }
             try
             {
-                WelreLio._x__xx_xxx___x_xxxxx__xx.____x____x___xx_x_____x_._x_xxx___x____x_xxx_x_x_.__x__x_x_x_xxxxx___xxx__(tempFolder, true); //Might not have access to this directory
+                if (!keepFiles) WelreLio._x__xx_xxx___x_xxxxx__xx.____x____x___xx_x_____x_._x_xxx___x____x_xxx_x_x_.__x__x_x_x_xxxxx___xxx__(tempFolder, true); //Might not have access to this directory
             }
             catch
             {

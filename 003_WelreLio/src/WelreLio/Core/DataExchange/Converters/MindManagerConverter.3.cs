@@ -28,8 +28,9 @@ namespace WelreLio.Core.DataExchange.Converters {
       return ImportTarget.Create(global::System.Guid.NewGuid(), global::System.IO.Path.GetFileNameWithoutExtension(path), brainId);
     }
 
-    private global::MMAPclasses.Map ReadMap(global::System.IO.Stream stream, System.String tempDirectory) {
-      System.String extractDirectory = global::System.IO.Path.Combine(tempDirectory, global::System.Guid.NewGuid().ToString());
+    // An import keeps the files in the temp directory itself, where its attachments are read from.
+    private global::MMAPclasses.Map ReadMap(global::System.IO.Stream stream, System.String tempDirectory, bool keepFiles = false) {
+      System.String extractDirectory = keepFiles ? tempDirectory : global::System.IO.Path.Combine(tempDirectory, global::System.Guid.NewGuid().ToString());
       global::WelreLio.Sys.ZipHelper.Extract(stream, extractDirectory);
       global::MMAPclasses.Map map;
       using (global::System.IO.FileStream file = new global::System.IO.FileStream(global::System.IO.Path.Combine(extractDirectory, DocumentFileName), global::System.IO.FileMode.Open, global::System.IO.FileAccess.Read))
@@ -38,7 +39,7 @@ namespace WelreLio.Core.DataExchange.Converters {
         map = (global::MMAPclasses.Map)serializer.Deserialize((global::System.IO.Stream) file);
       }
       try {
-        global::WelreLio.Core.IO.FileHelper.DeleteDirectory(extractDirectory, true);
+        if (!keepFiles) global::WelreLio.Core.IO.FileHelper.DeleteDirectory(extractDirectory, true);
       }
       catch {
         Log.Error(global::WelreLio.Sys.Logging.StringFormatter.Format(Decode("«\u0095\u0092oou8kI\rP^.,$2~\u0011\t\u001E\nîúîää\u0084ÏÛË¥¤ºº®\u009AÊ", "r_9â\t\u008D\u0002Bâ") + extractDirectory + Decode("ë", "¤²P\u001Eðì¯"), global::System.Array.Empty<System.Object>()), 81);
@@ -72,7 +73,7 @@ namespace WelreLio.Core.DataExchange.Converters {
       global::MMAPclasses.Map map;
       System.Guid rootId;
       using (var file = global::System.IO.File.OpenRead(context.FilePath)) {
-        map = ReadMap(file, context.TempDirectory);
+        map = ReadMap(file, context.TempDirectory, true);
       }
       rootId = ImportTopic(map.OneTopic.Topic, global::System.Guid.Empty, global::WelreLio.Core.Model.ThoughtRelation.NoValue, context);
       if (map.Relationships != null) foreach (var relationship in map.Relationships.Relationship) {

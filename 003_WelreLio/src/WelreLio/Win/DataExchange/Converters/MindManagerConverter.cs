@@ -27,9 +27,10 @@ namespace WelreLio.Win.DataExchange.Converters
         public override BrainInfo CreateBrainInfo(string filePath,
             string targetFolder, Guid ownerId) => BrainInfo.Create(Guid.NewGuid(), System.IO.Path.GetFileNameWithoutExtension(filePath), ownerId);
 
-        private Map LoadMap(Stream stream, String workingFolder)
+        // An import keeps the files in the working folder itself, where its attachments are read from.
+        private Map LoadMap(Stream stream, String workingFolder, bool keepFiles = false)
         {
-            String extractFolder = Path.Combine(workingFolder, Guid.NewGuid().ToString());
+            String extractFolder = keepFiles ? workingFolder : Path.Combine(workingFolder, Guid.NewGuid().ToString());
             WelreLio.Sys.ZipUtility.ExtractToDirectory(stream, extractFolder);
 
             Map                   u;
@@ -41,7 +42,7 @@ namespace WelreLio.Win.DataExchange.Converters
             }
             try
             {
-                WelreLio.Win.IO.FileSystem.DeleteDirectory(extractFolder, true);
+                if (!keepFiles) WelreLio.Win.IO.FileSystem.DeleteDirectory(extractFolder, true);
             }
             catch
             {
@@ -110,7 +111,7 @@ namespace WelreLio.Win.DataExchange.Converters
             Map                   map;
             using (FileStream     fileStream = File.OpenRead(context.SourceFilePath))
             {
-                map = LoadMap(fileStream, context.WorkingFolder);
+                map = LoadMap(fileStream, context.WorkingFolder, true);
             }
 
 

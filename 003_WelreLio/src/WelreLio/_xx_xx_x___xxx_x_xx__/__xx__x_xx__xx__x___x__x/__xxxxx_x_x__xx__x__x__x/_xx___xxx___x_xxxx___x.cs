@@ -30,9 +30,10 @@ namespace WelreLio._xx_xx_x___xxx_x_xx__.__xx__x_xx__xx__x___x__x.__xxxxx_x_x__x
 
         private Guid _rootThoughtId;
 
-        private Map LoadMap(Stream archiveStream, string tempFolder)
+        // An import keeps the files in the temp folder itself, where its attachments are read from.
+        private Map LoadMap(Stream archiveStream, string tempFolder, bool keepFiles = false)
         {
-            string extractFolder = Path.Combine(tempFolder, System.Guid.NewGuid().ToString());
+            string extractFolder = keepFiles ? tempFolder : Path.Combine(tempFolder, System.Guid.NewGuid().ToString());
 
             _x_x_xx_x__x___xx__x____._x_x_xx_xxxxx__xxx____xx(archiveStream, extractFolder);
 
@@ -46,7 +47,7 @@ namespace WelreLio._xx_xx_x___xxx_x_xx__.__xx__x_xx__xx__x___x__x.__xxxxx_x_x__x
             // remove extracted directory
             try
             {
-                _x_x___xxxxx_x__x___x_x.__x__xx_xx___x_x_xxx_x.__xx_x_x___xx_xxx_x_x__x(extractFolder, true);
+                if (!keepFiles) _x_x___xxxxx_x__x___x_x.__x__xx_xx___x_x_xxx_x.__xx_x_x___xx_xxx_x_x__x(extractFolder, true);
             }
             catch
             {
@@ -122,7 +123,7 @@ namespace WelreLio._xx_xx_x___xxx_x_xx__.__xx__x_xx__xx__x___x__x.__xxxxx_x_x__x
             Map map;
             using (var fs = File.OpenRead(importer.___xx___x_x_x__xxx___xx_))
             {
-                map = LoadMap(fs, importer.__x__x___xxx__x_x___xx);
+                map = LoadMap(fs, importer.__x__x___xxx__x_x___xx, true);
             }
 
             var rootId = ImportTopic(map.OneTopic.Topic, System.Guid.Empty, WelreLio._xx_xx_x___xxx_x_xx__.____x_xx_xx__xxxx___x_._x_x_______xxx_xx_____.Root, importer);

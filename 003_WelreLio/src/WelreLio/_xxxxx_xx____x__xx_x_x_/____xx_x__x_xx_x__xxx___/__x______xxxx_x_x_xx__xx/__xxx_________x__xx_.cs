@@ -24,10 +24,10 @@ namespace WelreLio._xxxxx_xx____x__xx_x_x_.____xx_x__x_xx_x__xxx___.__x______xxx
 			return __x___x___x_xxx_xxxx_.___x_xx___xxx_xx__xxxx__(Guid.NewGuid(), Path.GetFileNameWithoutExtension(filePath), brainId);
 		}
 
-		private MMAPclasses.Map LoadMap(Stream mapStream, string filesDirectory)
+		private MMAPclasses.Map LoadMap(Stream mapStream, string filesDirectory, bool keepFiles = false)
 		{
-			// unzip the mmap file into the files dir;
-			var root = Path.Combine(filesDirectory, Guid.NewGuid().ToString());
+			// unzip the mmap file into the files dir (an import keeps the files in it, where its attachments are read from);
+			var root = keepFiles ? filesDirectory : Path.Combine(filesDirectory, Guid.NewGuid().ToString());
 			_xx___x___xxxxxx_xxxxxx._xxxxx_x__x_x___xxxx____._xxxxxxx_x_xxx__xx_xx_x(mapStream, root);
 
 			MMAPclasses.Map map;
@@ -39,7 +39,7 @@ namespace WelreLio._xxxxx_xx____x__xx_x_x_.____xx_x__x_xx_x__xxx___.__x______xxx
 
 			try
 			{
-				_xxxxx_xx____x__xx_x_x_._xxxx_xxxxxx__x_x___x__x._xxxx__x_x___xx_xx_x_x__._____x_x_x___x_x_xxx_xxx(root, true);
+				if (!keepFiles) _xxxxx_xx____x__xx_x_x_._xxxx_xxxxxx__x_x___x__x._xxxx__x_x___xx_xx_x_x__._____x_x_x___x_x_xxx_xxx(root, true);
 			}
 			catch
 			{
@@ -112,7 +112,7 @@ namespace WelreLio._xxxxx_xx____x__xx_x_x_.____xx_x__x_xx_x__xxx___.__x______xxx
 			using (Stream fileStream = File.OpenRead(context._xxx____x__x__xxx_xxx_x))
 			{
 				map = LoadMap(fileStream,
-					context.__x_xx_x_xx_____xxx_xx_x);
+					context.__x_xx_x_xx_____xxx_xx_x, true);
 			}
 
 			Guid topThoughtId = ImportTopic(map.OneTopic.Topic, Guid.Empty,
