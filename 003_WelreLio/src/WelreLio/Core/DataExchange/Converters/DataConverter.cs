@@ -93,7 +93,7 @@ namespace WelreLio.Core.DataExchange.Converters
                         if (brainId != Guid.Empty && topicId != Guid.Empty)
                         {
                             brainIdText = IdHelper.ToShortString(brainId);
-                            topicId = IdHelper.CreateDerivedId(context.BrainId, topicIdText);
+                            topicId = IdHelper.CreateDerivedId(brainId, topicIdText);
                             topicIdText = IdHelper.ToShortString(topicId);
                             string thumbnail = ThumbnailHelper.GetThumbnailPath(title);  //目标缩略图
                             string replacement;

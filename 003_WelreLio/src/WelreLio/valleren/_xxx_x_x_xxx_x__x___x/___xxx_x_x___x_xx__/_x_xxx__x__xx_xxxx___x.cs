@@ -115,7 +115,7 @@ namespace WelreLio.valleren._xxx_x_x_xxx_x__x___x.___xxx_x_x___x_xx__
                         if (sourceIdGuid != default(Guid) && targetIdGuid != default(Guid))
                         {
                             sourceIdStr = _xx_x__xx__xxx_x__x_x_x_._x__x_xxxx_xxxx__xx_x__x(sourceIdGuid);
-                            targetIdGuid = _xx_x__xx__xxx_x__x_x_x_._xx_xxx_x_x___xx___x_xx_(source.BrainId, targetIdStr);
+                            targetIdGuid = _xx_x__xx__xxx_x__x_x_x_._xx_xxx_x_x___xx___x_xx_(sourceIdGuid, targetIdStr);
                             targetIdStr = _xx_x__xx__xxx_x__x_x_x_._x__x_xxxx_xxxx__xx_x__x(targetIdGuid);
 
                             string paramsStr = WelreLio._xx_xx_x__xx______x____x.__x_xx____x_xxx__xx_x_xx._x__xx___xxx_x__xx_xxx_x(parametersStr);
