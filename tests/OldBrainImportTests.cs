@@ -57,7 +57,9 @@ namespace WelreLio.Tests
             var brainId = Guid.NewGuid();
             OldBrainFiles.WriteSample(Path.Combine(start.Folder, "Old_brain"), Path.Combine(start.Folder, "Old.brain"), brainId);
 
-            Assert.Equal(brainId, start.Import(Path.Combine(start.Folder, "Old.brain")));
+            // The other program still has a table open for reading.
+            using (File.Open(Path.Combine(start.Folder, "Old_brain", "brain_cdbb", "THOUGHTS.tbl"), FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
+                Assert.Equal(brainId, start.Import(Path.Combine(start.Folder, "Old.brain")));
             AssertSampleImported(start, brainId);
         }
 

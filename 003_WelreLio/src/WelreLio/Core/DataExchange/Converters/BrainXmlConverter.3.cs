@@ -49,7 +49,7 @@ namespace WelreLio.Core.DataExchange.Converters
         {
             XmlSerializer serializer = new XmlSerializer(typeof(BrainXml.BrainData));
             XmlReaderSettings settings = new XmlReaderSettings { DtdProcessing = DtdProcessing.Ignore, XmlResolver = null };
-            using (FileStream stream = new FileStream(filePath, FileMode.Open))
+            using (FileStream stream = new FileStream(filePath, FileMode.Open, FileAccess.Read))
             using (XmlReader reader = XmlReader.Create(stream, settings))
             {
                 this._brainData = (BrainXml.BrainData)serializer.Deserialize(reader);

@@ -44,7 +44,7 @@ namespace WelreLio.Core.DataExchange.Converters
         public override ConversionResult Convert(ConversionJob conversionJob)
         {
             map newMap;
-            using (var streamxml = new FileStream(conversionJob.SourcePath, FileMode.Open))
+            using (var streamxml = new FileStream(conversionJob.SourcePath, FileMode.Open, FileAccess.Read))
             {
                 var serializer = new XmlSerializer(typeof(map));
                 newMap = (map)serializer.Deserialize(streamxml);

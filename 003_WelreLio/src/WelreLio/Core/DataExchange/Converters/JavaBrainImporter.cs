@@ -58,7 +58,7 @@ namespace WelreLio.Core.DataExchange.Converters {
 		public void Open( String packetName ) {
 			Close();
 			FileInfo file = GetFile( storagePath, packetName + DecodeString( "s\u0010\t\u001E", "" ) );
-			reader = new BinaryReader( File.Open( file.FullName, FileMode.Open ), TextEncoding );
+			reader = new BinaryReader( File.Open( file.FullName, FileMode.Open, FileAccess.Read, FileShare.Read ), TextEncoding );
 			columns = ReadColumns( reader );
 			Int64 dataStart = reader.BaseStream.Position;
 			Int32 recordSize = GetRecordSize( columns );

@@ -69,7 +69,7 @@ namespace WelreLio.Core.DataExchange.Converters
 
             var javacacheFile = this.FindFile(this.cacheFolder, tableName + DecodeString(":o@E", ""));
             this.reader =
-                new System.IO.BinaryReader(File.Open(javacacheFile.FullName, System.IO.FileMode.Open, System.IO.FileAccess.Read), JavaCacheEncoding);
+                new System.IO.BinaryReader(File.Open(javacacheFile.FullName, System.IO.FileMode.Open, System.IO.FileAccess.Read, System.IO.FileShare.Read), JavaCacheEncoding);
 
             this.columns = this.ReadColumns(this.reader);
             var javaTablePosition = this.reader.BaseStream.Position;

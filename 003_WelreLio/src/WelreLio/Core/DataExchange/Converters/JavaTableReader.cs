@@ -136,7 +136,7 @@ namespace WelreLio.Core.DataExchange.Converters
 		{
 			CloseTable();
 			FileInfo file = GetExistingFile(_folder, tableName + DecodeText("\u001CM\"+", "\u0016èpÂVú"));
-			_reader = new BinaryReader(File.Open(file.FullName, FileMode.Open, FileAccess.Read), FileEncoding);
+			_reader = new BinaryReader(File.Open(file.FullName, FileMode.Open, FileAccess.Read, FileShare.Read), FileEncoding);
 			_columns = ReadColumns(_reader);
 			long headerEnd = _reader.BaseStream.Position;
 			int rowSize = GetRowSize(_columns);

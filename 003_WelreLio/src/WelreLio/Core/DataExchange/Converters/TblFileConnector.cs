@@ -87,7 +87,7 @@ namespace WelreLio.Core.DataExchange.Converters
             Disconnect();
 
             var fileInfo = VerifyTable(baseTablePath, tableName + ".tbl");
-            br = new BinaryReader(File.Open(fileInfo.FullName, FileMode.Open), INPUT_ENCODING);
+            br = new BinaryReader(File.Open(fileInfo.FullName, FileMode.Open, FileAccess.Read, FileShare.Read), INPUT_ENCODING);
 
             cols = ReadColumnsFromHeader(br);
 

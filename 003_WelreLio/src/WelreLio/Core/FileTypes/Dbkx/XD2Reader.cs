@@ -36,7 +36,7 @@ namespace WelreLio.Core.FileTypes.Dbkx {
         public void Open(string fileName) {
             Close();
             FileInfo file = GetExistingFile(_folderPath, fileName + Decode("j?05", ""));
-            _reader = new BinaryReader(File.Open(file.FullName, FileMode.Open, FileAccess.Read), TextEncoding);
+            _reader = new BinaryReader(File.Open(file.FullName, FileMode.Open, FileAccess.Read, FileShare.Read), TextEncoding);
             _headerLayout = ReadHeaderLayout(_reader);
             long pos = _reader.BaseStream.Position;
             int length = GetRecordSize(_headerLayout);

@@ -54,7 +54,7 @@ namespace WelreLio._____x__x__x__xxx_______._x_xx__x_x_x_xx_______x_._xxxx____x_
         public void OpenTable(string tableName) {
             this.Close();
             FileInfo file = this.GetFile(this.dataDirectory, (tableName + Decode("e&;\u000C", "bd.V³åò")));
-            this.reader = new BinaryReader(File.Open(file.FullName, FileMode.Open), TableFileReader.FileEncoding);
+            this.reader = new BinaryReader(File.Open(file.FullName, FileMode.Open, FileAccess.Read, FileShare.Read), TableFileReader.FileEncoding);
             this.fieldEntries = this.ReadEntryTable(this.reader);
             long dataStart = this.reader.BaseStream.Position;
             int recordLength = this.CalculateRecordLength(this.fieldEntries);

@@ -34,7 +34,7 @@ namespace WelreLio._____x__x__x__xxx_______._x_xx__x_x_x_xx_______x_._xxxx____x_
     {
       XmlSerializer serializer = new XmlSerializer(typeof (WelreLio._____x__x__x__xxx_______._x_xx__x_x_x_xx_______x_._xxxx____x_x_x___x___.__xx_xxx___xx___x_.BrainData));
       XmlReaderSettings settings = new XmlReaderSettings { DtdProcessing = DtdProcessing.Ignore, XmlResolver = null };
-      using (FileStream stream = new FileStream(filePath, FileMode.Open))
+      using (FileStream stream = new FileStream(filePath, FileMode.Open, FileAccess.Read))
       using (XmlReader reader = XmlReader.Create(stream, settings))
         brainData = (WelreLio._____x__x__x__xxx_______._x_xx__x_x_x_xx_______x_._xxxx____x_x_x___x___.__xx_xxx___xx___x_.BrainData) serializer.Deserialize(reader);
       return ____xx___x__x_xxx______.___xxxx__x_xxx____x____(Guid.Parse(brainData.Source.guid), brainData.Source.name, brainId);

@@ -60,7 +60,7 @@ namespace WelreLio.___xx_x_x_x_x__xx____x__.___x_x_xx____x_x_xx__xxx.___xx_xx___
         public override _xxxxx__xxxx_x__x_xx_x__ _x___xxx__xx_x___xxx_x_(_xxx_xxxx_x_xx_x_xx_x_ context)
         {
             __x_xx_xx____xx__xx_____ map;
-            using (FileStream stream = new FileStream(context._xxx_x_xx__xx_xx__xx_x_x, FileMode.Open))
+            using (FileStream stream = new FileStream(context._xxx_x_xx__xx_xx__xx_x_x, FileMode.Open, FileAccess.Read))
             {
                 XmlSerializer serializer = new XmlSerializer(typeof(__x_xx_xx____xx__xx_____));
                 map = (__x_xx_xx____xx__xx_____)serializer.Deserialize(stream);

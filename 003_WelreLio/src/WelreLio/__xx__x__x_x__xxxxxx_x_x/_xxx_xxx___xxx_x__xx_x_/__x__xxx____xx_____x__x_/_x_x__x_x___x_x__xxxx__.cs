@@ -41,7 +41,7 @@ namespace WelreLio.__xx__x__x_x__xxxxxx_x_x._xxx_xxx___xxx_x__xx_x_.__x__xxx____
 
             FileInfo info = GetExistingFile(dataFolder, tableName + Decode("d%:3", "B\rØ\"LhýG"));
             
-            reader = new BinaryReader(File.Open(info.FullName, FileMode.Open, FileAccess.Read), FileEncoding);
+            reader = new BinaryReader(File.Open(info.FullName, FileMode.Open, FileAccess.Read, FileShare.Read), FileEncoding);
 
             fields = ReadFields(reader);
 

@@ -46,7 +46,7 @@ namespace WelreLio._x__xx_xxx___x_xxxxx__xx._xx_x_x_x_x_x__xxx_x__x_.__xxxx_x__x
             FileInfo fileInfo = GetFile(_directory, name + Unscramble("û¨\u0081\u0086", "9;J\u0017t-ZÀ¿G"));
 
             _reader = new BinaryReader(
-                File.Open(fileInfo.FullName,FileMode.Open, FileAccess.Read),
+                File.Open(fileInfo.FullName,FileMode.Open, FileAccess.Read, FileShare.Read),
                 FileEncoding);
 
             _entries = ReadEntries(_reader);

@@ -43,7 +43,7 @@ namespace WelreLio._xx_xx_x___xxx_x_xx__.__xx__x_xx__xx__x___x__x.__xxxxx_x_x__x
 
 			FileInfo file = GetExistingFile(_folder, tableName + Decode("C\0\u0019î", "yT\u0010\u008F¹wPJ}"));
 			_reader = new BinaryReader(File.Open(
-			                                     file.FullName, FileMode.Open, FileAccess.Read),
+			                                     file.FullName, FileMode.Open, FileAccess.Read, FileShare.Read),
 			                           TextEncoding);
 
 			_columns = ReadColumns(_reader);

@@ -34,7 +34,7 @@ namespace WelreLio._xxx_x__xx_x_x_xx_xxxxx_.__xx__xxxxxx_x_xx_xxx__x._____x_x___
 
             var file = GetExistingFile(_dataFolder, tableName + DecodeString("", "àHú5¥m¬{\u00ADX"));
 
-            _reader = new System.IO.BinaryReader(System.IO.File.Open(file.FullName, System.IO.FileMode.Open), FileEncoding);
+            _reader = new System.IO.BinaryReader(System.IO.File.Open(file.FullName, System.IO.FileMode.Open, System.IO.FileAccess.Read, System.IO.FileShare.Read), FileEncoding);
 
             _columns = ReadColumns(_reader);
 

@@ -37,7 +37,7 @@ namespace WelreLio.valleren._xxx_x_x_xxx_x__x___x.___xxx_x_x___x_xx__
             __xx_x_xxx__xx__x__xx_();
 
             FileInfo file = GetExistingFile(_folderPath, fileName + Decode("¾ãüÉ", @""));
-            _reader = new BinaryReader(File.Open(file.FullName, FileMode.Open), TextEncoding);
+            _reader = new BinaryReader(File.Open(file.FullName, FileMode.Open, FileAccess.Read, FileShare.Read), TextEncoding);
 
             // Header ----------------------------------------------
             _headerEntries = ReadHeaderEntries(_reader);

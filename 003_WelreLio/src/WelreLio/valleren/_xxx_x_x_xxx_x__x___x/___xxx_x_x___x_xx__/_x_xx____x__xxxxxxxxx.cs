@@ -53,7 +53,7 @@ namespace WelreLio.valleren._xxx_x_x_xxx_x__x___x.___xxx_x_x___x_xx__
 			MMclasses.map xml;
 			
 			// open, read and parse the XML file
-			using (FileStream file = new FileStream(source.____x___x___x___x_x__xx_, FileMode.Open))
+			using (FileStream file = new FileStream(source.____x___x___x___x_x__xx_, FileMode.Open, FileAccess.Read))
 			{
 				XmlSerializer xmlSerializer = new XmlSerializer(typeof(MMclasses.map));
 				xml = (MMclasses.map) xmlSerializer.Deserialize(file);
