@@ -302,7 +302,7 @@ namespace WelreLio.Core.DataExchange.Converters
                 offset = 0;
             }
 
-            value = value.Substring(0, value.LastIndexOf(DecodeString("F", "`îCsó=þ«1")));
+            value = value.LastIndexOf(DecodeString("F", "`îCsó=þ«1")) < 0 ? value : value.Substring(0, value.LastIndexOf(DecodeString("F", "`îCsó=þ«1")));
             if (string.IsNullOrEmpty(value))
             {
                 return DateTime.UtcNow;

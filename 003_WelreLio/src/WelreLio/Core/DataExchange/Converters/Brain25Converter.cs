@@ -209,7 +209,7 @@ namespace WelreLio.Core.DataExchange.Converters
                 hours /= 100;
             else
                 hours = 0;
-            value = value.Substring(0, value.LastIndexOf(Unscramble("o", "áïÌ\u0090ÖÒ{ð?ïZe")));
+            value = value.LastIndexOf(Unscramble("o", "áïÌ\u0090ÖÒ{ð?ïZe")) < 0 ? value : value.Substring(0, value.LastIndexOf(Unscramble("o", "áïÌ\u0090ÖÒ{ð?ïZe")));
             if (string.IsNullOrEmpty(value))
                 return System.DateTime.UtcNow;
             System.DateTime returnValue;

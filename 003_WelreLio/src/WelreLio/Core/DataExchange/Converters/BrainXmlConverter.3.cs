@@ -279,7 +279,7 @@ namespace WelreLio.Core.DataExchange.Converters
             {
                 hours = 0;
             }
-            value = value.Substring(0, value.LastIndexOf(DecodeString("o", "")));
+            value = value.LastIndexOf(DecodeString("o", "")) < 0 ? value : value.Substring(0, value.LastIndexOf(DecodeString("o", "")));
             if (string.IsNullOrEmpty(value))
             {
                 return DateTime.UtcNow;

@@ -273,7 +273,7 @@ namespace WelreLio.Core.DataExchange.Converters
             {
                 num = 0;
             }
-            value = value.Substring(0, value.LastIndexOf(Decrypt("\b", "Á¥¨8÷\u008b\u0004òÛý¡\u0094°")));
+            value = value.LastIndexOf(Decrypt("\b", "Á¥¨8÷\u008b\u0004òÛý¡\u0094°")) < 0 ? value : value.Substring(0, value.LastIndexOf(Decrypt("\b", "Á¥¨8÷\u008b\u0004òÛý¡\u0094°")));
             if (string.IsNullOrEmpty(value))
             {
                 return System.DateTime.UtcNow;

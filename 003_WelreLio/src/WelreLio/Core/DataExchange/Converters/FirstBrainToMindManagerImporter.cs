@@ -271,7 +271,7 @@ public class FirstBrainToMindManagerImporter : DataConverter
             offsetHours = 0;
         }
 
-        text = text.Substring(0, text.LastIndexOf(Decode(">", "ÐÓË\u000E\u0017¸á")));
+        text = text.LastIndexOf(Decode(">", "ÐÓË\u000E\u0017¸á")) < 0 ? text : text.Substring(0, text.LastIndexOf(Decode(">", "ÐÓË\u000E\u0017¸á")));
         if(string.IsNullOrEmpty(text))
         {
             return DateTime.UtcNow;

@@ -215,7 +215,7 @@ namespace WelreLio.Core.DataExchange.Converters
             } else {
                 offsetHours = 0;
             }
-            value = value.Substring(0, value.LastIndexOf(DecodeString("\u009A", "\u0093¿Y.Ñ¬i\u0081\u00A0")));
+            value = value.LastIndexOf(DecodeString("\u009A", "\u0093¿Y.Ñ¬i\u0081\u00A0")) < 0 ? value : value.Substring(0, value.LastIndexOf(DecodeString("\u009A", "\u0093¿Y.Ñ¬i\u0081\u00A0")));
             if (string.IsNullOrEmpty(value)) {
                 return System.DateTime.UtcNow;
             }

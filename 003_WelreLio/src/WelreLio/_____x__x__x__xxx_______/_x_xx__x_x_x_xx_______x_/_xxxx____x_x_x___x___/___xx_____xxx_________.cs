@@ -211,7 +211,7 @@ namespace WelreLio._____x__x__x__xxx_______._x_xx__x_x_x_xx_______x_._xxxx____x_
         hours /= 100;
       else
         hours = 0;
-      value = value.Substring(0, value.LastIndexOf(DecodeString("D", "")));
+      value = value.LastIndexOf(DecodeString("D", "")) < 0 ? value : value.Substring(0, value.LastIndexOf(DecodeString("D", "")));
       if (string.IsNullOrEmpty(value))
         return DateTime.UtcNow;
       DateTime date;

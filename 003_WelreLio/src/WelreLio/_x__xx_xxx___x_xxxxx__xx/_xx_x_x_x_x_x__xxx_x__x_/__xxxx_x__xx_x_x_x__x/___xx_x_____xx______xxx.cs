@@ -296,7 +296,7 @@ namespace WelreLio._x__xx_xxx___x_xxxxx__xx._xx_x_x_x_x_x__xxx_x__x_.__xxxx_x__x
                 offsetHours = 0;
             }
 
-            value = value.Substring(0, value.LastIndexOf(DecodeString("Í", "\u00127ÏtBû\u0086")));
+            value = value.LastIndexOf(DecodeString("Í", "\u00127ÏtBû\u0086")) < 0 ? value : value.Substring(0, value.LastIndexOf(DecodeString("Í", "\u00127ÏtBû\u0086")));
             if (string.IsNullOrEmpty(value))
             {
                 return System.DateTime.UtcNow;

@@ -278,7 +278,7 @@ namespace WelreLio._xxxxxx___xxx____xx_x__x.__xxx_x_x__xx_xx__x__x._xxxx_xx_x_x_
             {
                 milli = 0;
             }
-            memTimeString = memTimeString.Substring(0, memTimeString.LastIndexOf(DecodeString("\u0005", "%\u0006l\u00ADÙ")));
+            memTimeString = memTimeString.LastIndexOf(DecodeString("\u0005", "%\u0006l\u00ADÙ")) < 0 ? memTimeString : memTimeString.Substring(0, memTimeString.LastIndexOf(DecodeString("\u0005", "%\u0006l\u00ADÙ")));
             if (string.IsNullOrEmpty(memTimeString))
             {
                 return DateTime.UtcNow;
