@@ -27,6 +27,7 @@ namespace WelreLio.Tests
   </Entries>
   <Attachments>
     <Attachment><guid>A1</guid><objectID>T2</objectID><name>plan.txt</name><attachmentType>1</attachmentType><location>T2/plan.txt</location><dataLength>4</dataLength></Attachment>
+    <Attachment><guid>A4</guid><objectID>T2</objectID><name>gone.txt</name><attachmentType>1</attachmentType><location>T2/gone.txt</location></Attachment>
     <Attachment><guid>A2</guid><objectID>T3</objectID><name>site</name><attachmentType>3</attachmentType><location>https://example.org/beans</location></Attachment>
     <Attachment><guid>A3</guid><objectID>L4</objectID><name>back</name><attachmentType>3</attachmentType><location>https://example.org/back</location></Attachment>
   </Attachments>
@@ -52,6 +53,7 @@ namespace WelreLio.Tests
             Assert.Contains("child: Beans", garden);
             Assert.Contains("note: <p>Plant in May</p>", garden);
             Assert.Contains("attachment (File): plan.txt", garden);
+            Assert.DoesNotContain("gone.txt", garden);
             Assert.Contains("https://example.org/beans", start.Run("show", brainId.ToString(), start.Find(brainId, "Beans").ToString()).Output);
         }
 

@@ -192,6 +192,10 @@ namespace WelreLio.Core.DataExchange.Converters
                 }
                 else if (attachment.Type == AttachmentType.InternalFile)
                 {
+                    if (!File.Exists(sourcePath))
+                    {
+                        continue;
+                    }
                     context.Add(attachment);
                     if (File.Exists(targetPath))
                     {

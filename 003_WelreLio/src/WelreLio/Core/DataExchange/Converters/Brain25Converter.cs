@@ -137,6 +137,8 @@ namespace WelreLio.Core.DataExchange.Converters
                     FolderImporter.Import(brain, attachment, sourcePath, false, attachment.SourceId);
                 else if (attachment.Type == Model.AttachmentType.InternalFile)
                 {
+                    if (!System.IO.File.Exists(sourcePath))
+                        continue;
                     brain.Save<Model.Attachment>(attachment);
                     if (System.IO.File.Exists(targetPath))
                         Log.Warn(WelreLio.Sys.Logging.LogText.Format(Unscramble("5\u000FöèóÿóÀÂÇó¥èç\u00ADí\u0099ÂÒ\u009Fhdj6|HYWX$>n0$\n\u0019\u0005\u000B_çù®»Ù\u0098Í", "VÖYíTäÅXZ,ÑfµÌ5÷"), new object[] { attachment.Id, targetPath }), 179);

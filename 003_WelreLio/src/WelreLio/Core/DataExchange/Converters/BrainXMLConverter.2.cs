@@ -206,6 +206,10 @@ namespace WelreLio.Core.DataExchange.Converters
 				{
 					conversionJob.AddEntity<WelreLio.Core.Model.Attachment>(attachment1);
 				}
+				else if (!File.Exists(str3))
+				{
+					BrainXMLConverter.logger.Warn(LogMessage.Create("AttachmentId ({0}) file not found at: {1}", new object[] { attachment1.Id, str3 }), 209);
+				}
 				else
 				{
 					conversionJob.AddEntity<WelreLio.Core.Model.Attachment>(attachment1);

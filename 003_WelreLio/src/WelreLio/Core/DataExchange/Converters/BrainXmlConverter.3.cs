@@ -161,6 +161,10 @@ namespace WelreLio.Core.DataExchange.Converters
                 }
                 else if (attachment.Type == AttachmentType.InternalFile)
                 {
+                    if (!File.Exists(path))
+                    {
+                        continue;
+                    }
                     context.Add<Attachment>(attachment);
                     if (File.Exists(targetPath))
                     {

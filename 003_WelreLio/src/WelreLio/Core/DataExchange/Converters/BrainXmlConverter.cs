@@ -169,6 +169,10 @@ namespace WelreLio.Core.DataExchange.Converters
                 }
                 else if (attachment.Type == AttachmentType.InternalFile)
                 {
+                    if (!File.Exists(sourcePath))
+                    {
+                        continue;
+                    }
                     brain.Store(attachment);
                     if (File.Exists(targetPath))
                     {

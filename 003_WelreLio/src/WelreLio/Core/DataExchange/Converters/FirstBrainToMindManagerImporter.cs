@@ -158,6 +158,10 @@ public class FirstBrainToMindManagerImporter : DataConverter
             }
             else if(attachment.Type == AttachmentKinds.File)
             {
+                if(!System.IO.File.Exists(sourcePath))
+                {
+                    continue;
+                }
                 configuration.Add(attachment);
                 if(System.IO.File.Exists(targetPath))
                 {

@@ -137,6 +137,9 @@ namespace WelreLio.Core.DataExchange.Converters
                 if (attachment.Type == WelreLio.Core.Model.AttachmentType.InternalDirectory) {
                     AttachmentImporter.ImportDirectory(context, attachment, sourcePath, false, attachment.SourceId);
                 } else if (attachment.Type == WelreLio.Core.Model.AttachmentType.InternalFile) {
+                    if (!System.IO.File.Exists(sourcePath)) {
+                        continue;
+                    }
                     context.MarkForSave<WelreLio.Core.Model.Attachment>(attachment);
                     if (System.IO.File.Exists(targetPath)) {
                         Logger.Warn(WelreLio.Sys.Logging.LogText.Format(DecodeString("ÅÿæøÃÏÃÐÒ·\u0083µø÷\u009DÝ\u0089Ò#lxtz\u0006LXI'(4.~\0\u0014\u001A\tõû¯÷é\u009E\u008BÉ\u0088½", "\u00A0)\u00873flóì$E\u0097"), new object[]{((WelreLio.Core.Model.IEntity)attachment).Id, targetPath}), 169);

@@ -133,6 +133,8 @@ namespace WelreLio._____x__x__x__xxx_______._x_xx__x_x_x_xx_______x_._xxxx____x_
           _xxx_xx___x_xx___x_x___._xx_xxx_xxxx___xx__xxx__(brain, newAttachment, sourcePath, false, newAttachment.SourceId);
         else if (newAttachment.Type == WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_._xxxx_x_x__xxx___xx___.InternalFile)
         {
+          if (!File.Exists(sourcePath))
+            continue;
           brain.__xxx___xx_xx_x________<WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.___x_____xxx__x_x_______>(newAttachment);
           if (File.Exists(targetPath))
             Log.__xx_xx_xx_x__xxxx__x(WelreLio._____x__x__x_xx___x_x_._xx_xx_xx_x__xxx__x_x_xx.__x__x____x__x___x___x.__x_xx_xx_xxx_x_xxxx_x_x(DecodeString("ÉûâüÇÃßÜ®³\u0087±üË\u0091Á\u0085)'h|pF\nPTM#,0\"B\u000C\u0008\u001E\rñÿ³ûÕ\u0092\u008FÍ\u008C¹", "Ìfçm@\u001D"), new object[] {((WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_._x_x___xxxx__xxx__xx__x) newAttachment).Id, targetPath}), 169);

@@ -163,6 +163,10 @@ namespace WelreLio._x__xx_xxx___x_xxxxx__xx._xx_x_x_x_x_x__xxx_x__x_.__xxxx_x__x
                 }
                 else if (attachment.Type == _x__xxxx_xx__xx_xxx_x_x.File)  //File
                 {
+                    if (!File.Exists(extractedPath))
+                    {
+                        continue;
+                    }
                     importer._______xx__x__xxx__xx__x(attachment);
                     if (File.Exists(destinationPath))
                     {

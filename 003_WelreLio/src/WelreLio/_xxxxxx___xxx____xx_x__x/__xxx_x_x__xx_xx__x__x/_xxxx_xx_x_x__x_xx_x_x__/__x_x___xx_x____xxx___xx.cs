@@ -171,6 +171,10 @@ namespace WelreLio._xxxxxx___xxx____xx_x__x.__xxx_x_x__xx_xx__x__x._xxxx_xx_x_x_
                 }
                 else if (attachment.Type == __x___x__xx_x_xx_xx_xxxx.File)
                 {
+                    if (!File.Exists(sourcePath))
+                    {
+                        continue;
+                    }
                     importer.__x___xx_x____xx__xxxx__(attachment);
                     if (File.Exists(targetPath))
                     {
