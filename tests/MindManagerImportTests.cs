@@ -25,7 +25,7 @@ namespace WelreLio.Tests
     <ap:NotesGroup><ap:NotesXhtmlData><html xmlns=""http://www.w3.org/1999/xhtml""><p>Plant in May</p></html></ap:NotesXhtmlData></ap:NotesGroup>
     <ap:Hyperlink Url=""https://example.org/tomatoes""/>
     <ap:AttachmentGroup><ap:AttachmentData FileName=""plan.txt"" FileSize=""4"" Type=""urn:mindjet:File""><cor:Uri>bin/plan.txt</cor:Uri></ap:AttachmentData></ap:AttachmentGroup>
-    <ap:SubTopics><ap:Topic OId=""{Id(Cherry)}""><ap:Text PlainText=""Cherry""><ap:Font/></ap:Text></ap:Topic></ap:SubTopics>
+    <ap:SubTopics><ap:Topic OId=""{Id(Cherry)}""><ap:Text PlainText=""Cherry""/></ap:Topic></ap:SubTopics>
    </ap:Topic>
    <ap:Topic OId=""{Id(Beans)}""><ap:Text PlainText=""Beans""><ap:Font/></ap:Text>
     <ap:FloatingTopics><ap:Topic OId=""{Id(Stakes)}""><ap:Text PlainText=""Stakes""><ap:Font/></ap:Text></ap:Topic></ap:FloatingTopics></ap:Topic>

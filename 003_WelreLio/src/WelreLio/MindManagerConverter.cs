@@ -79,7 +79,7 @@ public class MindManagerConverter : ________xx__x_xx__x__x
             thought.Id = context._xxxx___x_xxx___x______(new Guid(topic.OId)); //Need to save old Guid for relationships
 
             //topic font color          
-            if (topic.Text != null && topic.Text.Font.Color != null)
+            if (topic.Text != null && topic.Text.Font?.Color != null)
             {
                 thought.__xxxx__xx_x_______xxxx_ = ToColor(topic.Text.Font.Color);
             }

@@ -88,7 +88,7 @@ namespace WelreLio.Core.DataExchange.Converters {
       System.String name = topic.Text == null ? DefaultTopicName : topic.Text.PlainText;
       Core.Model.Thought thought = CreateThought(name, context.BrainId);
       ((Core.Model.Entity)thought).Id = context.MapId(new global::System.Guid(topic.OId));
-      if (topic.Text != null && topic.Text.Font.Color != null) thought.ForegroundColor = new global::WelreLio.Common.ArgbColor?(ToColor(topic.Text.Font.Color));
+      if (topic.Text != null && topic.Text.Font?.Color != null) thought.ForegroundColor = new global::WelreLio.Common.ArgbColor?(ToColor(topic.Text.Font.Color));
       if (topic.Color != null && topic.Color.FillColor != null) thought.BackgroundColor = new global::WelreLio.Common.ArgbColor?(ToColor(topic.Color.FillColor));
       try {
         if (topic.NotesGroup != null) context.SetNotes(topic.NotesGroup.NotesXhtmlData.Any.InnerXml.ToString(), ((Core.Model.Entity)thought).Id);

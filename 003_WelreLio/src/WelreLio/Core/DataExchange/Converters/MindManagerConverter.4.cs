@@ -71,7 +71,7 @@ namespace WelreLio.Core.DataExchange.Converters
 
             thought.Id = context.MapId(new Guid(topic.OId));
 
-            if ((topic.Text != null) && (topic.Text.Font.Color != null))
+            if ((topic.Text != null) && (topic.Text.Font?.Color != null))
             {
                 thought.ForegroundColor = ToColor(topic.Text.Font.Color);
             }

@@ -175,7 +175,7 @@ namespace WelreLio.Core.DataExchange.Converters
             var thought = CreateThought(name, context.Owner);
             thought.Id = context.MapId(new System.Guid(topic.OId));
 
-            if (topic.Text != null && topic.Text.Font.Color != null)
+            if (topic.Text != null && topic.Text.Font?.Color != null)
             {
                 thought.ForegroundColor = ToColor(topic.Text.Font.Color);
             }

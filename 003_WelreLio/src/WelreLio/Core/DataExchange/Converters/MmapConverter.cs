@@ -97,7 +97,7 @@ namespace WelreLio.Core.DataExchange.Converters
             Thought thought = CreateSimpleThought(name, conversionJob.DestinationBrainId);
             thought.Id = conversionJob.GetGuid(new Guid(topic.OId));
 
-            if (topic.Text != null && topic.Text.Font.Color != null)
+            if (topic.Text != null && topic.Text.Font?.Color != null)
             {
                 thought.ForegroundColor = ByteArrayToColor(topic.Text.Font.Color);
             }

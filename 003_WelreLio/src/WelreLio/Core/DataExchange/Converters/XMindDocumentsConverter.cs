@@ -313,7 +313,7 @@ namespace WelreLio.Core.DataExchange.Converters
 
             thought.Id = context.GetMappedId(new Guid(topic.OId));
 
-            if (topic.Text != null && topic.Text.Font.Color != null)
+            if (topic.Text != null && topic.Text.Font?.Color != null)
                 thought.ForegroundColor = ColorFromBytes(topic.Text.Font.Color);
 
             if (topic.Color != null && topic.Color.FillColor != null)

@@ -154,7 +154,7 @@ namespace WelreLio.Win.DataExchange.Converters
                               v = CreateThought(u, context.BrainId);
 
             v.Id                                = context.MapId(new Guid(topic.OId));
-            if (topic.Text != null && topic.Text.Font.Color != null)
+            if (topic.Text != null && topic.Text.Font?.Color != null)
             {
                 v.ForegroundColor = ToColor(topic.Text.Font.Color);
             }

@@ -77,7 +77,7 @@ namespace WelreLio._x_x___xxx_xx___xxx__x_._xxx__x__xx___xx_xxx_x._x_x_x___xxx__
             string name = topic.Text == null ? defaultTopicName : topic.Text.PlainText;
             ___x___xxx_x_x__x_____x_.___xxx_x_____xxxxx_xxx_ thought = _x_xxxxxx_xx_x__xxxx_x(name, context._x_x_x___x__xxxx_);
             ((___x___xxx_x_x__x_____x_._xx_x_x_xxxx__x_______x)thought).Id = context.__x_xx___x_x__xx__xx(new System.Guid(topic.OId));
-            if (topic.Text != null && topic.Text.Font.Color != null)
+            if (topic.Text != null && topic.Text.Font?.Color != null)
             {
                 thought._x____xx_____x___x_xxxx_ = ToColor(topic.Text.Font.Color);
             }

@@ -176,7 +176,7 @@ namespace WelreLio._x_xxx__xx_xxx___.__xxx_x_xxx____x_xx__x_x.____xxx___x__x____
             string name = topic.Text == null ? DefaultTopicName : topic.Text.PlainText;
             WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_.___xxxxx_x_xx___xx__xx_ thought = _xxxx_xx___x___x__xxx(name, context._x_x_____xx_xx_x___x____);
             ((WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_.__xxxxxxxxxxxx____x__x_)thought).Id = context._xx___x___xx_x_x_____x_x(new System.Guid(topic.OId));
-            if (topic.Text != null && topic.Text.Font.Color != null)
+            if (topic.Text != null && topic.Text.Font?.Color != null)
             {
                 thought._xx_x__x_x___x____xx_xx_ = ToColor(topic.Text.Font.Color);
             }

@@ -173,7 +173,7 @@ namespace WelreLio._xx__xx__x_x_x___x__xxx_._x__xx________xx___xxxx.__x_x___xxxx
             __xxxx_x______x_x__xx_xx._xx_xx_x__x_x_xx_xx_xxx_ thought = _x_xx_x_x_xx_____xx___x_(title, context._x__xxxxxx_xxxxx_xx_x);
             ((__xxxx_x______x_x__xx_xx.___x_xx_x__xxx__x__x___)thought).Id =
                 context._xxx__xxxx___x_x_x_xx(new Guid(topic.OId));
-            if (topic.Text != null && topic.Text.Font.Color != null)
+            if (topic.Text != null && topic.Text.Font?.Color != null)
             {
                 thought._x_x__xx__x__xx_x_xxxx =
                     new __xx____x____xxxx_____xx.__x_x__x_x_xx__xx_xxx_x_?(ToColor(topic.Text.Font.Color));

@@ -149,7 +149,7 @@ namespace WelreLio._xx_xx_x___xxx_x_xx__.__xx__x_xx__xx__x___x__x.__xxxxx_x_x__x
             WelreLio._xx_xx_x___xxx_x_xx__.____x_xx_xx__xxxx___x_.______x_x_x_xxxxx_x__x_x thought = _x_xx__xxxx__xxxxx_xx_x(name, importer._x_xxxx__x___xx_x_x_xxx);
             thought.Id = importer.____xx_xx__xx_x_x_x____x(new System.Guid(topic.OId));
 
-            if (topic.Text != null && topic.Text.Font.Color != null)
+            if (topic.Text != null && topic.Text.Font?.Color != null)
             {
                 thought._x___x_____x_xxxx_x_xx_x = ToColor(topic.Text.Font.Color);
             }

@@ -149,7 +149,7 @@ namespace WelreLio._xxxxx_xx____x__xx_x_x_.____xx_x__x_xx_x__xxx___.__x______xxx
 			_x_xx__x__x____x_x_x_x thought = _x_xx_x_____xxxx__xxxx_x(name, context._x____xx_x____x_x___x_x);
 			thought.Id =
 			   context._x______x__x_____x___xxx(new Guid(topic.OId));
-			if (topic.Text != null && topic.Text.Font.Color != null)
+			if (topic.Text != null && topic.Text.Font?.Color != null)
 			{
 				thought.__x_xx_x__x____xx___xx__ =
 				   ToColor(topic.Text.Font.Color);

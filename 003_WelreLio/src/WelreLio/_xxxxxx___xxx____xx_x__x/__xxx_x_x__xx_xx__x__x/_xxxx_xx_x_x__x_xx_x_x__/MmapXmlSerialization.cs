@@ -283,7 +283,7 @@ namespace WelreLio._xxxxxx___xxx____xx_x__x.__xxx_x_x__xx_xx__x__x._xxxx_xx_x_x_
 
             thought.Id = context._x__xx_x_x_xxxxxx__xxxx_(new Guid(topic.OId));
 
-            if (topic.Text != null && topic.Text.Font.Color != null)
+            if (topic.Text != null && topic.Text.Font?.Color != null)
             {
                 thought.__x_____x___x__x = ToColor(topic.Text.Font.Color);
             }
