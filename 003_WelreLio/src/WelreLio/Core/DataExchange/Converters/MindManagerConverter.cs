@@ -273,7 +273,7 @@ namespace WelreLio.Core.DataExchange.Converters
             string fullPath = System.IO.Path.GetFullPath(System.IO.Path.Combine(basePath, relativePath));
             string prefix = System.IO.Path.EndsInDirectorySeparator(basePath) ? basePath : basePath + System.IO.Path.DirectorySeparatorChar;
             if (!fullPath.StartsWith(prefix, StringComparison.OrdinalIgnoreCase))
-                throw new System.IO.IOException("The path lies outside the folder.");
+                throw new System.IO.IOException();
             return System.IO.Path.Combine(folder, relativePath);
         }
 
