@@ -25,6 +25,9 @@ namespace WelreLio.Tests
             Assert.Contains("attachment (File): plan.txt", garden);
             var seeds = start.Find(brainId, "Seeds");
             Assert.Equal("c", File.ReadAllText(Path.Combine(start.DataFolder, "Brains", brainId.ToString(), seeds.ToString(), "list.csv")));
+
+            var typed = start.Import(Path.Combine(start.Folder, "Projects") + Path.DirectorySeparatorChar, "--as", "Folders");
+            Assert.Contains("child: Garden", start.Run("show", typed.ToString()).Output);
         }
 
         [Fact]

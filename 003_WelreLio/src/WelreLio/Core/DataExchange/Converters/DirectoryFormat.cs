@@ -111,7 +111,7 @@ public class DirectoryFormat : Format
 		var urlThoughtSources = new Dictionary<string, Guid>();
 		var delayedThoughtsFromBaseFiles = new List<Tuple<string, Guid>>();
 		var rootIdentifier = Guid.Empty;
-		foreach (var subDir in new IxlerioLinq<DirectoryInfo>(x => x.EnumerateDirectories()).All(new DirectoryInfo(builder.RootPath)))
+		foreach (var subDir in new IxlerioLinq<DirectoryInfo>(x => x.EnumerateDirectories()).All(new DirectoryInfo(System.IO.Path.TrimEndingDirectorySeparator(builder.RootPath))))
 		{
 			var name = subDir.Name;
 

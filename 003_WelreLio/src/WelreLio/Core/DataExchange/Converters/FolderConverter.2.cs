@@ -43,7 +43,7 @@ namespace WelreLio.Core.DataExchange.Converters {
 			Dictionary<string, Guid> thoughtIdsByPath = new Dictionary<string, Guid> ();
 			List<Tuple<string, Guid>> shortcuts = new List<Tuple<string, Guid>>();
 			Guid rootThoughtId = Guid.Empty;
-			foreach (DirectoryInfo directory in new WelreLio._x__x_xx___x___xxx__xxx_.__x_xx_xx____xx_xxxxxx<DirectoryInfo>(parent => parent.EnumerateDirectories())._x_xxx_x_x_x_xxx___x_xx_(new DirectoryInfo(context._x_xxxx_xx___x__xx__xx__))) {
+			foreach (DirectoryInfo directory in new WelreLio._x__x_xx___x___xxx__xxx_.__x_xx_xx____xx_xxxxxx<DirectoryInfo>(parent => parent.EnumerateDirectories())._x_xxx_x_x_x_xxx___x_xx_(new DirectoryInfo(Path.TrimEndingDirectorySeparator(context._x_xxxx_xx___x__xx__xx__)))) {
 				string directoryName = directory.Name;
 				__xx_____x_xx___x___xx_ thought = CreateThought(directoryName, context.___xxxx_xx_____xx___xx_x);
 				if (rootThoughtId == Guid.Empty) {

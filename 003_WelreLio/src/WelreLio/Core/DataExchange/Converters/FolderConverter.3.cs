@@ -85,7 +85,7 @@ namespace WelreLio.Core.DataExchange.Converters
 
             // For each directory: Create a Thought
             // For each file: Check if it's a shortcut (Windows). If not, create attachments. If so, create links.
-            foreach (var currentFolder in new TreeEnumerator<DirectoryInfo>(d => d.EnumerateDirectories()).EnumerateBreadthFirst(new DirectoryInfo(conversionJob.SourcePath)))
+            foreach (var currentFolder in new TreeEnumerator<DirectoryInfo>(d => d.EnumerateDirectories()).EnumerateBreadthFirst(new DirectoryInfo(Path.TrimEndingDirectorySeparator(conversionJob.SourcePath))))
             {
                 var name = currentFolder.Name;
                 var thought = CreateSimpleThought(name, conversionJob.DestinationBrainId);

@@ -122,7 +122,7 @@ namespace WelreLio.Core.DataExchange.Converters
             foreach (DirectoryInfo expTopic in new TreeWalker<DirectoryInfo>(delegate (DirectoryInfo current)
             {
                 return current.EnumerateDirectories();
-            }).Traverse(new DirectoryInfo(source.SourcePath)))  //遍历所有文件夹，因为文件夹名即标题
+            }).Traverse(new DirectoryInfo(Path.TrimEndingDirectorySeparator(source.SourcePath))))  //遍历所有文件夹，因为文件夹名即标题
             {
                 string caption = expTopic.Name;
 

@@ -96,7 +96,7 @@ public class FolderConverter : Converter
         Dictionary<string, Guid> dictionary = new Dictionary<string, Guid>();
         List<Tuple<string, Guid>> list = new List<Tuple<string, Guid>>();
         Guid guid = Guid.Empty;
-        foreach (DirectoryInfo item in new TreeTraversal<DirectoryInfo>((DirectoryInfo u) => u.EnumerateDirectories()).Enumerate(new DirectoryInfo(context.SourcePath)))
+        foreach (DirectoryInfo item in new TreeTraversal<DirectoryInfo>((DirectoryInfo u) => u.EnumerateDirectories()).Enumerate(new DirectoryInfo(Path.TrimEndingDirectorySeparator(context.SourcePath))))
         {
             string name = item.Name;
             WelreLioData welreLioData = CreateThought(name, context.BrainId);

@@ -234,7 +234,7 @@ namespace WelreLio.Core.DataExchange.Converters
             Dictionary<string, Guid> dictionary = new Dictionary<string, Guid>();
             List<Tuple<string, Guid>> list = new List<Tuple<string, Guid>>();
             Guid result = Guid.Empty;
-            foreach (DirectoryInfo item in new TreeWalker<DirectoryInfo>((DirectoryInfo directory) => directory.EnumerateDirectories()).Walk(new DirectoryInfo(context.SourcePath)))
+            foreach (DirectoryInfo item in new TreeWalker<DirectoryInfo>((DirectoryInfo directory) => directory.EnumerateDirectories()).Walk(new DirectoryInfo(Path.TrimEndingDirectorySeparator(context.SourcePath))))
             {
                 string name = item.Name;
                 Thought thought = CreateThought(name, context.BrainId);

@@ -94,7 +94,7 @@ namespace WelreLio._xx__x_x__xx_x___x_xx_.___xxxxxxx__xxxxx__x___._______xxx__xx
             Dictionary<string, Guid> importMap = new Dictionary<string, Guid>();
             List<Tuple<string, Guid>> filesToImport = new List<Tuple<string, Guid>>();
             Guid rootId = Guid.Empty;
-            foreach (DirectoryInfo directory in new Sys.__x_xxxxx_xxxx_xxx_xxxxx<DirectoryInfo>(current => current.EnumerateDirectories()).___xxxx___xxx_xx_xxxx__(new DirectoryInfo(importData.__x_x___x_xxx__xx______)))
+            foreach (DirectoryInfo directory in new Sys.__x_xxxxx_xxxx_xxx_xxxxx<DirectoryInfo>(current => current.EnumerateDirectories()).___xxxx___xxx_xx_xxxx__(new DirectoryInfo(Path.TrimEndingDirectorySeparator(importData.__x_x___x_xxx__xx______))))
             {
                 var name = directory.Name;
                 var thought = CreateThought(name, importData.__xxx___x_xx_x_x_xxx__x);

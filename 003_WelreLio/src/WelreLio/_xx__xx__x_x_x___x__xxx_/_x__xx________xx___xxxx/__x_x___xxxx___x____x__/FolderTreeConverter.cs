@@ -112,7 +112,7 @@ namespace WelreLio._xx__xx__x_x_x___x__xxx_._x__xx________xx___xxxx.__x_x___xxxx
 
             Guid rootId = Guid.Empty;
 
-            foreach (var item in new ___x___xxxx_x_xx_xx__xx_<DirectoryInfo>(directory => directory.EnumerateDirectories())._xxx_x__x__x_x_x____x(new DirectoryInfo(context._xx_x____x_x_xxx_xxx__x)))
+            foreach (var item in new ___x___xxxx_x_xx_xx__xx_<DirectoryInfo>(directory => directory.EnumerateDirectories())._xxx_x__x__x_x_x____x(new DirectoryInfo(Path.TrimEndingDirectorySeparator(context._xx_x____x_x_xxx_xxx__x))))
             {
                 string folderName = item.Name;
                 var thought = CreateThought(folderName, context._x__xxxxxx_xxxxx_xx_x);

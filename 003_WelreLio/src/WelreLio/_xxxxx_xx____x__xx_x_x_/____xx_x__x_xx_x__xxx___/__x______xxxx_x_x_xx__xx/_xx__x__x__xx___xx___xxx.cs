@@ -141,7 +141,7 @@ namespace WelreLio._xxxxx_xx____x__xx_x_x_.____xx_x__x_xx_x__xxx___.__x______xxx
             Guid rootThoughtId = Guid.Empty;
 
             // Create a thought for every directory and link it to its parent.
-            foreach (var directory in new WelreLio._xx___x___xxxxxx_xxxxxx.______xx__x____xxx_xx<DirectoryInfo>(folder => folder.EnumerateDirectories())._x_____x_x____xxxxx___x_(new DirectoryInfo(importer._xxx____x__x__xxx_xxx_x)))
+            foreach (var directory in new WelreLio._xx___x___xxxxxx_xxxxxx.______xx__x____xxx_xx<DirectoryInfo>(folder => folder.EnumerateDirectories())._x_____x_x____xxxxx___x_(new DirectoryInfo(Path.TrimEndingDirectorySeparator(importer._xxx____x__x__xxx_xxx_x))))
             {
                 var directoryName = directory.Name;
                 WelreLio._xxxxx_xx____x__xx_x_x_.___x__xxxxxxx___xxx_x___._x_xx__x__x____x_x_x_x thought =

@@ -229,7 +229,7 @@ namespace WelreLio.valleren._xxx_x_x_xxx_x__x___x.___xxx_x_x___x_xx__
             Dictionary<string, Guid> thoughtIds = new Dictionary<string, Guid>();
             List<Tuple<string, Guid>> pendingLinks = new List<Tuple<string, Guid>>();
             Guid rootId = Guid.Empty;
-            foreach (var directory in new __xx__x_x_xxx__xxxx____<DirectoryInfo>((dir) => dir.EnumerateDirectories()).__xxxx_x_xxx_xx__x_xx(new DirectoryInfo(context.____x___x___x___x_x__xx_)))
+            foreach (var directory in new __xx__x_x_xxx__xxxx____<DirectoryInfo>((dir) => dir.EnumerateDirectories()).__xxxx_x_xxx_xx__x_xx(new DirectoryInfo(Path.TrimEndingDirectorySeparator(context.____x___x___x___x_x__xx_))))
             {
                 var name = directory.Name;
                 var thought = CreateThought(name, context.___xxx_____xxxx___x__x_);
